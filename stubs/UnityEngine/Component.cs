@@ -1,0 +1,46 @@
+// Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: the link to the game object, component look-ups, enabled, coroutines.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        GameObject m_gameObject;
+        internal bool awoken, started;
+
+        internal virtual void Attach(GameObject go) { m_gameObject = go; }
+
+        public GameObject gameObject { get { return m_gameObject; } }
+        public Transform transform { get { return m_gameObject.transform; } }
+        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+
+        public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
+        public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
+    }
+
+    public class Behaviour : Component
+    {
+        bool m_enabled = true;
+
+        public bool enabled
+        {
+            get { return m_enabled; }
+            set
+            {
+                if (m_enabled == value) return;
+                m_enabled = value;
+                if (awoken && gameObject.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return m_enabled && gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+    }
+}
