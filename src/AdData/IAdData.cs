@@ -1,0 +1,7 @@
+namespace AdData {
+    /// <summary>
+    /// Marks a network's settings asset.
+    /// </summary>
+    public interface IAdData {
+    }
+}

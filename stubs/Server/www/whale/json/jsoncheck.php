@@ -1,0 +1,1 @@
+nend,imobile,zucks,webview,testdevice,admob,fluct,imobileadx,maio
