@@ -152,24 +152,22 @@ public class DragMoveObject : MonoBehaviour
             var size_x = coll.bounds.size.x / 2f;
             var size_y = coll.bounds.size.y / 2f;
             var af_p = self.position;
-            var pos = self.localPosition;
+            var pos = self.position;
 
-            // Local coordinates are compared with world bounds here, so clamping only matches when
-            // the parent has no offset or scale.
             if (pos.x + size_x > rage.bounds.max.x)
             {
                 af_p.x = rage.bounds.max.x - size_x;
             }
-            else if (self.localPosition.x - size_x < rage.bounds.min.x)
+            else if (pos.x - size_x < rage.bounds.min.x)
             {
                 af_p.x = rage.bounds.min.x + size_x;
             }
 
-            if (self.localPosition.y + size_y > rage.bounds.max.y)
+            if (pos.y + size_y > rage.bounds.max.y)
             {
                 af_p.y = rage.bounds.max.y - size_y;
             }
-            else if (self.localPosition.y - size_y < rage.bounds.min.y)
+            else if (pos.y - size_y < rage.bounds.min.y)
             {
                 af_p.y = rage.bounds.min.y + size_y;
             }

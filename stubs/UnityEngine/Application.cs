@@ -1,23 +1,52 @@
-// Stand-in for the Unity engine's Application: persistentDataPath is a real folder in the machine's temporary folder.
+// Stand-in for the Unity engine's Application: persistentDataPath and temporaryCachePath are real folders in the machine's
+// temporary folder, streamingAssetsPath is StreamingAssets beside the program, OpenURL is recorded (Engine.OpenedURLs),
+// and the system language is what the host sets (Engine.SetLanguage; Japanese at start).
+using System;
+using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
+    public enum SystemLanguage
+    {
+        Chinese = 6,
+        English = 10,
+        Japanese = 22,
+        Korean = 23,
+        ChineseSimplified = 40,
+        ChineseTraditional = 41,
+        Unknown = 42
+    }
+
     public static class Application
     {
-        static string dataPath;
+        static string dataPath, cachePath;
 
-        public static string persistentDataPath
+        static string Folder(ref string path, string name)
         {
-            get
+            if (path == null)
             {
-                if (dataPath == null)
-                {
-                    dataPath = Path.Combine(Path.GetTempPath(), "game-persistent");
-                    Directory.CreateDirectory(dataPath);
-                }
-                return dataPath;
+                path = Path.Combine(Path.GetTempPath(), name);
+                Directory.CreateDirectory(path);
             }
+            return path;
         }
+
+        public static string persistentDataPath { get { return Folder(ref dataPath, "game-persistent"); } }
+        public static string temporaryCachePath { get { return Folder(ref cachePath, "game-cache"); } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        public static string unityVersion { get { return "2017.4.40f1"; } }
+        public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.Japanese;
+
+        public static void OpenURL(string url) { Engine.OpenedURLs.Add(url); }
+    }
+
+    public static partial class Engine
+    {
+        /// <summary>Every address given to Application.OpenURL, in order.</summary>
+        public static readonly List<string> OpenedURLs = new List<string>();
+
+        /// <summary>Host: sets the device language that Application.systemLanguage reports.</summary>
+        public static void SetLanguage(SystemLanguage language) { Application.systemLanguage = language; }
     }
 }

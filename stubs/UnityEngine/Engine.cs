@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class Engine
+    public static partial class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -41,6 +41,18 @@ namespace UnityEngine
             Errors.Clear();
             Time.time = Time.deltaTime = Time.levelLoad = 0f;
             Time.frameCount = 0;
+            ResetHost();
+        }
+
+        /// <summary>Sets the host's settings and records back: pointer, screen, language, loaded assets, opened URLs, Java calls.</summary>
+        static void ResetHost()
+        {
+            Input.Reset();
+            SetScreen(640, 960);
+            SetLanguage(SystemLanguage.Japanese);
+            Resources.Reset();
+            OpenedURLs.Clear();
+            JavaCalls.Clear();
         }
 
         /// <summary>One frame: Start, input, Update, coroutines, LateUpdate, then the destroys asked for.</summary>
@@ -100,8 +112,8 @@ namespace UnityEngine
             return messages[(type, name)] = found;
         }
 
-        /// <summary>Sends a message (Awake, OnEnable, OnMouseDown, ...) to a component that has it.</summary>
-        internal static void Send(Component c, string message)
+        /// <summary>Sends a message (Awake, OnEnable, OnMouseDown, ...) to a component or asset that has it.</summary>
+        internal static void Send(Object c, string message)
         {
             var m = Find(c.GetType(), message);
             if (m == null) return;

@@ -1,0 +1,50 @@
+// Stand-in for the Unity engine's Java bridge: AndroidJavaObject records each call (Engine.JavaCalls), and an
+// AndroidJavaProxy's Invoke calls its C# method of that name, as the Java side does through the proxy.
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject
+    {
+        readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            this.className = className;
+            Engine.JavaCalls.Add(new Engine.JavaCall { className = className, methodName = "<init>", args = args });
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+            Engine.JavaCalls.Add(new Engine.JavaCall { className = className, methodName = methodName, args = args });
+        }
+    }
+
+    public class AndroidJavaProxy
+    {
+        public readonly string javaInterfaceName;
+
+        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
+
+        /// <summary>Called as the Java side calls the interface: runs the public method of that name.</summary>
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
+        {
+            GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public).Invoke(this, args);
+            return null;
+        }
+    }
+
+    public static partial class Engine
+    {
+        public sealed class JavaCall
+        {
+            public string className;
+            public string methodName;
+            public object[] args;
+        }
+
+        /// <summary>Every Java object made and method called through AndroidJavaObject, in order.</summary>
+        public static readonly List<JavaCall> JavaCalls = new List<JavaCall>();
+    }
+}

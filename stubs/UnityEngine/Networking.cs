@@ -1,0 +1,141 @@
+// Stand-in for the Unity engine's web requests (UnityWebRequest, DownloadHandler, WWW): real HTTP through HttpClient, each
+// request sent to the server named by the environment variable GAME_SERVER with its path and query kept, so no run calls
+// an address that the code names (WWW reads a local file path from disk, as Unity does). The request runs on its own
+// thread; isDone turns true when it completes, so a coroutine that yields it waits.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    internal static class Web
+    {
+        static readonly HttpClient client = new HttpClient();
+
+        /// <summary>The address on the GAME_SERVER server with the URL's path and query; throws when GAME_SERVER is not set.</summary>
+        static Uri Target(string url)
+        {
+            var server = Environment.GetEnvironmentVariable("GAME_SERVER");
+            if (string.IsNullOrEmpty(server)) throw new InvalidOperationException("GAME_SERVER is not set");
+            return new Uri(server.TrimEnd('/') + new Uri(url).PathAndQuery);
+        }
+
+        /// <summary>Status code, reason and body; throws on a failure to connect.</summary>
+        internal static async Task<(long, string, byte[])> Get(string url, Dictionary<string, string> headers)
+        {
+            using (var request = new HttpRequestMessage(HttpMethod.Get, Target(url)))
+            {
+                foreach (var h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                using (var response = await client.SendAsync(request).ConfigureAwait(false))
+                    return ((long)response.StatusCode, response.ReasonPhrase, await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
+            }
+        }
+    }
+
+    internal sealed class WebOperation : AsyncOperation
+    {
+        internal Task task;
+        public override bool isDone { get { return task.IsCompleted; } }
+    }
+
+    public class DownloadHandler
+    {
+        internal byte[] data;
+
+        public byte[] bytes { get { return data; } }
+        public string text { get { return data == null ? null : Encoding.UTF8.GetString(data); } }
+    }
+
+    public class UnityWebRequest : IDisposable
+    {
+        readonly string url;
+        readonly Dictionary<string, string> headers = new Dictionary<string, string>();
+        WebOperation operation;
+
+        UnityWebRequest(string url) { this.url = url; }
+
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri); }
+
+        public int redirectLimit { get; set; } = 32;
+        public DownloadHandler downloadHandler { get; } = new DownloadHandler();
+        public long responseCode { get; private set; }
+
+        /// <summary>True only when the request could not be made (no connection); an HTTP error status is not one.</summary>
+        public bool isError { get; private set; }
+        public string error { get; private set; }
+        public bool isDone { get { return operation != null && operation.isDone; } }
+
+        public void SetRequestHeader(string name, string value) { headers[name] = value; }
+
+        /// <summary>Starts the request; the operation is done when the answer has come or the request failed.</summary>
+        public AsyncOperation Send()
+        {
+            operation = new WebOperation { task = Task.Run(Run) };
+            return operation;
+        }
+
+        async Task Run()
+        {
+            try
+            {
+                var (code, _, body) = await Web.Get(url, headers).ConfigureAwait(false);
+                responseCode = code;
+                downloadHandler.data = body;
+            }
+            catch (Exception e)
+            {
+                isError = true;
+                error = e.Message;
+            }
+        }
+
+        public void Dispose() { }
+    }
+}
+
+namespace UnityEngine
+{
+    using UnityEngine.Networking;
+
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        readonly Task task;
+        byte[] data;
+        string failure;
+
+        /// <summary>Starts the download; a rooted path or file:// address is read from disk.</summary>
+        public WWW(string url) { task = Task.Run(() => Fetch(url)); }
+
+        async Task Fetch(string url)
+        {
+            try
+            {
+                if (Path.IsPathRooted(url) || url.StartsWith("file://", StringComparison.Ordinal))
+                {
+                    data = File.ReadAllBytes(url.StartsWith("file://", StringComparison.Ordinal) ? new Uri(url).LocalPath : url);
+                    return;
+                }
+                var (code, reason, body) = await Web.Get(url, new Dictionary<string, string>()).ConfigureAwait(false);
+                data = body;
+                if (code >= 400) failure = code + " " + reason;
+            }
+            catch (Exception e)
+            {
+                failure = e.Message;
+            }
+        }
+
+        public bool isDone { get { return task.IsCompleted; } }
+        public override bool keepWaiting { get { return !isDone; } }
+
+        /// <summary>Null while running and on success; the failure, or the HTTP status of an error answer.</summary>
+        public string error { get { return isDone ? failure : null; } }
+        public byte[] bytes { get { return isDone && data != null ? data : new byte[0]; } }
+        public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+        public void Dispose() { }
+    }
+}
