@@ -14,7 +14,7 @@ public static class StringExtension
 		if (ColorUtility.TryParseHtmlString(self.ToUpper(), out end_color)) {
 			return end_color;
 		}
-		return end_color;
+		return Color.white;
 	}
 
 	/// <summary>
