@@ -77,5 +77,15 @@ namespace GoogleMobileAds.Api
         public void Show() { IsVisible = true; }
         public void Hide() { IsVisible = false; }
         public void Destroy() { IsDestroyed = true; IsVisible = false; }
+
+        /// <summary>The player taps the ad (the host's to call): the ad opens and the app is left.</summary>
+        public void Click()
+        {
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdLeavingApplication?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>The player comes back from the ad (the host's to call).</summary>
+        public void Return() { OnAdClosed?.Invoke(this, EventArgs.Empty); }
     }
 }

@@ -18,12 +18,14 @@ namespace ZucksAdNetwork
 
         static readonly Dictionary<AndroidJavaObject, Interstitial> interstitials = new Dictionary<AndroidJavaObject, Interstitial>();
 
+#pragma warning disable CA2255 // registered when the stand-ins load, before any Java object is made
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Register()
         {
             Engine.JavaClasses["net.zucks.unity.ZucksUnityAdBanner"] = Banner;
             Engine.JavaClasses["net.zucks.unity.ZucksUnityAdInterstitial"] = InterstitialCall;
         }
+#pragma warning restore CA2255
 
         /// <summary>showBanner(frameId, x, y, listener, sizeAdjust, unityVersion, pluginVersion) answers at once; hide and destroy answer nothing.</summary>
         static void Banner(AndroidJavaObject self, string method, object[] args)

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's Java bridge: AndroidJavaObject records each call (Engine.JavaCalls), and an
-// AndroidJavaProxy's Invoke calls its C# method of that name, as the Java side does through the proxy.
+// AndroidJavaProxy's Invoke calls its C# method of that name, as the Java side does through the proxy. A library's stand-in
+// may give the Java side of a class (Engine.JavaClasses), which then answers each call made on its objects.
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -18,6 +20,8 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             Engine.JavaCalls.Add(new Engine.JavaCall { className = className, methodName = methodName, args = args });
+            Action<AndroidJavaObject, string, object[]> java;
+            if (Engine.JavaClasses.TryGetValue(className, out java)) java(this, methodName, args);
         }
     }
 
@@ -46,5 +50,8 @@ namespace UnityEngine
 
         /// <summary>Every Java object made and method called through AndroidJavaObject, in order.</summary>
         public static readonly List<JavaCall> JavaCalls = new List<JavaCall>();
+
+        /// <summary>The Java side of a class by its name: called with the object, method and arguments of each call.</summary>
+        public static readonly Dictionary<string, Action<AndroidJavaObject, string, object[]>> JavaClasses = new Dictionary<string, Action<AndroidJavaObject, string, object[]>>();
     }
 }

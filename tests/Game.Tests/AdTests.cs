@@ -48,10 +48,10 @@ namespace Game.Tests
             base.Dispose();
         }
 
-        static Act.Data Setting(string key) { return Act.Extensions.ActDataUtility.GetAssetData.GetDatas.Single(d => d.Key == key); }
+        static global::Act.Data Setting(string key) { return Act.Extensions.ActDataUtility.GetAssetData.GetDatas.Single(d => d.Key == key); }
 
         /// <summary>Sets an ActData value for this test.</summary>
-        void Act(string key, string value)
+        void Config(string key, string value)
         {
             if (!settings.ContainsKey(key)) settings[key] = Setting(key).Value;
             Setting(key).SetValue(value);
@@ -106,7 +106,7 @@ namespace Game.Tests
         [Fact]
         public void BottomBannerShowsThroughTheNetworkTheSettingsName()
         {
-            Act("bottom_bannermode", "zucks");
+            Config("bottom_bannermode", "zucks");
             Cache("zucks");
             var ad = Scene<GameAd>();
             Assert.Same(ad, Singleton<AdManager>.Instance);
@@ -119,8 +119,8 @@ namespace Game.Tests
         [Fact]
         public void ABannerFallsBackToTheNextNetworkOfSubBannerWhenItsOwnFails()
         {
-            Act("bottom_bannermode", "zucks");
-            Act("sub_banner", "zucks,webview,nend");
+            Config("bottom_bannermode", "zucks");
+            Config("sub_banner", "zucks,webview,nend");
             Cache("zucks", File.ReadAllText(Served("zucks.json")).Replace("_frame_bottom", ""));
             Cache("webview");
             var ad = Scene<AdManager>();
@@ -133,7 +133,7 @@ namespace Game.Tests
 
             // With every backup failing too, the slot falls to nend, which is not set up.
             Engine.Reset();
-            Act("sub_banner", "webview");
+            Config("sub_banner", "webview");
             File.Delete(Cached("webview"));
             typeof(AdDataUtility).GetField("webviewdata", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             Scene<AdManager>();
@@ -143,7 +143,7 @@ namespace Game.Tests
         [Fact]
         public void RectangleShowsInTheMenuThroughItsOwnNetworkAndStaysDarkWhenAllFail()
         {
-            Act("rectanglemode", "webview");
+            Config("rectanglemode", "webview");
             Cache("webview");
             var ad = Scene<AdManager>();
             ad.RectangleShow("レクタングル");
@@ -156,8 +156,8 @@ namespace Game.Tests
             Assert.False(view.IsVisible);
 
             Engine.Reset();
-            Act("rectanglemode", "zucks");
-            Act("sub_rectan", "nend,imobile");
+            Config("rectanglemode", "zucks");
+            Config("sub_rectan", "nend,imobile");
             Scene<AdManager>().RectanShow("レクタングル");
             Assert.Equal(AdBannerType.None, AdManager.RectanType);
         }
@@ -165,7 +165,7 @@ namespace Game.Tests
         [Fact]
         public void GoogleBannersAreBuiltOnTheirFirstShowWithTheTestDevices()
         {
-            Act("bottom_bannermode", "admob");
+            Config("bottom_bannermode", "admob");
             Cache("admob");
             Cache("testdevice");
             var ad = Scene<AdManager>();
@@ -176,6 +176,8 @@ namespace Game.Tests
             Assert.Equal(AdPosition.Bottom, view.Position);
             Assert.Equal(new[] { "TEST_DEVICE_ID" }, view.Request.TestDevices);
             Assert.True(view.IsLoaded && view.IsVisible);
+            view.Click();
+            Assert.True(AdInterstitial.IsExclusion);
             ad.BannerHide();
             Assert.False(view.IsVisible);
             ad.BannerShow("下段バナー");
@@ -189,7 +191,7 @@ namespace Game.Tests
         [Fact]
         public void WithAdsDisabledJapanStillGetsNendAndTheWorldGetsFluctOnFirstShow()
         {
-            Act("adenable", "adoff");
+            Config("adenable", "adoff");
             Cache("nend");
             Cache("fluct");
             var ad = Scene<AdManager>();
@@ -225,13 +227,15 @@ namespace Game.Tests
         [Fact]
         public void WebViewHouseBannerLoadsItsPageAndATapOpensTheAddressOutside()
         {
-            Act("top_bannermode", "webview");
-            Act("rectanglemode", "zucks");
+            Config("top_bannermode", "webview");
+            Config("rectanglemode", "zucks");
             Cache("webview");
             Cache("zucks");
-            var ad = Scene<AdManager>();
+            var ad = Make<AdManager>();
             var events = new List<string>();
             ad.OnBannerEvent += (asp, state) => events.Add(asp + " " + state);
+            ad.gameObject.SetActive(true);
+            Engine.Frame();
             ad.BannerShow("上段バナー");
             var view = View(ad, "WebViewTopBanner0");
             Until(() => events.Count > 0);
@@ -278,6 +282,7 @@ namespace Game.Tests
             Assert.Equal("show failed", events.Last());
         }
 
+#if ACTPACKAGE
         [Fact]
         public void ActPackageLoadsThisPlayersPageAndShowsItOnceLoaded()
         {
@@ -286,7 +291,7 @@ namespace Game.Tests
             Set(pack, "canvas", pack.gameObject.AddComponent<Canvas>());
             Set(pack, "close", pack.gameObject.AddComponent<CanvasGroup>());
             pack.gameObject.SetActive(true);
-            Act("actadrate", "10");
+            Config("actadrate", "10");
             Assert.True(pack.EnableDisplay());
             pack.Load();
             var view = pack.GetComponent<WebViewObject>();
@@ -299,9 +304,10 @@ namespace Game.Tests
             Assert.True(pack.IsShow && view.IsVisible);
             Assert.Contains("actpackage", view.Page);
 
-            Act("actadrate", "1");
+            Config("actadrate", "1");
             Assert.False(pack.EnableDisplay());
         }
+#endif
 
         [Fact]
         public void CrewAdShowsItsPageOnceLoaded()
@@ -341,11 +347,11 @@ namespace Game.Tests
         public void PlayersOutsideJapanGetTheWorldNetworksUnlessWorldIsAdIsOff()
         {
             Engine.SetLanguage(SystemLanguage.English);
-            Act("bottom_bannermode", "zucks");
-            Act("world_bottom_bannermode", "admob");
+            Config("bottom_bannermode", "zucks");
+            Config("world_bottom_bannermode", "admob");
             var ad = Scene<AdManager>();
             Assert.Equal(AdBannerType.Admob, AdManager.BottomType);
-            Act("worldisad", "off");
+            Config("worldisad", "off");
             ad.Init();
             Assert.Equal(AdBannerType.Zucks, AdManager.BottomType);
         }
