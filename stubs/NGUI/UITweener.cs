@@ -1,4 +1,4 @@
-// Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition): they run over the frame runner's time while enabled and call their finish callback at the end.
+// Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition, TweenRotation): they run over the frame runner's time while enabled and call their finish callback at the end.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
@@ -77,4 +77,13 @@ public class TweenPosition : UITweener
         comp.ResetToBeginning();
         return comp;
     }
+}
+
+/// <summary>Turns its object's local rotation between two sets of Euler angles.</summary>
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor) { transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, factor)); }
 }

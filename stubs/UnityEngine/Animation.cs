@@ -28,6 +28,8 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; } = true;
 
+        public void Play(bool withChildren) { isPlaying = true; }
         public void Stop() { isPlaying = false; }
+        public void Stop(bool withChildren) { isPlaying = false; }
     }
 }

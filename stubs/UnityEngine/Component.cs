@@ -42,5 +42,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        /// <summary>Stops the coroutine that was started with this very iterator, if it still runs.</summary>
+        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
     }
 }

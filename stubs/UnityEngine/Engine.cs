@@ -163,6 +163,12 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            foreach (var c in coroutines.ToArray())
+                if (c.owner == owner && c.stack.Count > 0 && c.stack.Last() == routine) Finish(c);
+        }
+
         static bool Ready(Coroutine c)
         {
             switch (c.waiting)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's web requests (UnityWebRequest, DownloadHandler, WWW): real HTTP through HttpClient, each
+// Stand-in for the Unity engine's web requests (UnityWebRequest, DownloadHandler, WWW, WWWForm): real HTTP through HttpClient, each
 // request sent to the server named by the environment variable GAME_SERVER with its path and query kept, so no run calls
 // an address that the code names (WWW reads a local file path from disk, as Unity does). The request runs on its own
 // thread; isDone turns true when it completes, so a coroutine that yields it waits.
@@ -23,12 +23,13 @@ namespace UnityEngine.Networking
             return new Uri(server.TrimEnd('/') + new Uri(url).PathAndQuery);
         }
 
-        /// <summary>Status code, reason and body; throws on a failure to connect.</summary>
-        internal static async Task<(long, string, byte[])> Get(string url, Dictionary<string, string> headers)
+        /// <summary>Status code, reason and body; with a form, a POST of it url-encoded. Throws on a failure to connect.</summary>
+        internal static async Task<(long, string, byte[])> Get(string url, Dictionary<string, string> headers, byte[] form = null)
         {
-            using (var request = new HttpRequestMessage(HttpMethod.Get, Target(url)))
+            using (var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Target(url)))
             {
                 foreach (var h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
+                if (form != null) request.Content = new ByteArrayContent(form) { Headers = { { "Content-Type", "application/x-www-form-urlencoded" } } };
                 using (var response = await client.SendAsync(request).ConfigureAwait(false))
                     return ((long)response.StatusCode, response.ReasonPhrase, await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
             }
@@ -54,10 +55,12 @@ namespace UnityEngine.Networking
         readonly string url;
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         WebOperation operation;
+        byte[] form;
 
         UnityWebRequest(string url) { this.url = url; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri); }
+        public static UnityWebRequest Post(string uri, WWWForm formData) { return new UnityWebRequest(uri) { form = formData.data }; }
 
         public int redirectLimit { get; set; } = 32;
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
@@ -81,7 +84,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                var (code, _, body) = await Web.Get(url, headers).ConfigureAwait(false);
+                var (code, _, body) = await Web.Get(url, headers, form).ConfigureAwait(false);
                 responseCode = code;
                 downloadHandler.data = body;
             }
@@ -99,6 +102,16 @@ namespace UnityEngine.Networking
 namespace UnityEngine
 {
     using UnityEngine.Networking;
+
+    /// <summary>Form fields for a POST, sent url-encoded.</summary>
+    public class WWWForm
+    {
+        readonly List<string> fields = new List<string>();
+
+        public void AddField(string fieldName, string value) { fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value)); }
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+        public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
+    }
 
     public class WWW : CustomYieldInstruction, IDisposable
     {

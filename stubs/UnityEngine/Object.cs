@@ -24,6 +24,16 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keep = true;
         }
 
+        /// <summary>The first component of type T on an active object, or null.</summary>
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var go in Engine.objects)
+                if (!go.destroyed && go.activeInHierarchy)
+                    foreach (var c in go.components)
+                        if (c is T found && !c.destroyed) return found;
+            return null;
+        }
+
         public override string ToString() { return name; }
 
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }

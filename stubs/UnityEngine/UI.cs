@@ -28,6 +28,7 @@ namespace UnityEngine.UI
 
     public class Image : UIBehaviour
     {
+        public Color color { get; set; } = Color.white;
     }
 
     public class Slider : UIBehaviour
