@@ -1,0 +1,371 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using EscapeSystem;
+using GameExtention;
+using GameServerStub;
+using Malee;
+using TMPro;
+using UI;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The jobs of the files that the game's helpers bring into the build.</summary>
+    public class HelperJobTests : SceneTest
+    {
+        static AudioController Audio()
+        {
+            var audio = Make<AudioController>();
+            audio.gameObject.SetActive(true);
+            return audio;
+        }
+
+        static void FillList<T>(object target, string field, params T[] items)
+        {
+            var list = (ReorderableArray<T>)Activator.CreateInstance(target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
+            foreach (var item in items) list.Add(item);
+            Set(target, field, list);
+        }
+
+        [Fact]
+        public void CylinderScrollsOneSymbolAndReportsTheCountsWhenTheScrollEnds()
+        {
+            Audio();
+            var cylinder = Make<Cylinder>();
+            var render = new GameObject("drum").AddComponent<SpriteRenderer>();
+            render.material.mainTexture = new Texture { width = 400 };
+            Set(cylinder, "renders", new List<Renderer> { render });
+            Set(cylinder, "contents", 4);
+            Set(cylinder, "interval", 0.5f);
+            Set(cylinder, "looptype", Enum.Parse(typeof(Cylinder).GetNestedType("LoopType", BindingFlags.NonPublic), "RighttoLeft"));
+            cylinder.gameObject.SetActive(true);
+            List<int> counts = null;
+            cylinder.OnCheck += c => counts = new List<int>(c);
+
+            cylinder.TexMove(0);
+            cylinder.TexMove(0);
+            Engine.Run(0.3f);
+            Assert.Null(counts);
+            Engine.Run(0.3f);
+            Assert.Equal(new List<int> { 1 }, counts);
+            Assert.Equal(-0.25f, render.material.mainTextureOffset.x, 3);
+        }
+
+        [Fact]
+        public void DeviceObjActiveKeepsTheObjectOnlyForAndroid()
+        {
+            var android = Make<DeviceObjActive>();
+            Set(android, "device", DeviceObjActive.Device.Android | DeviceObjActive.Device.iOS);
+            android.gameObject.SetActive(true);
+            var ios = Make<DeviceObjActive>();
+            Set(ios, "device", DeviceObjActive.Device.iOS);
+            ios.gameObject.SetActive(true);
+            Assert.True(android.gameObject.activeSelf);
+            Assert.False(ios.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void DragRotationCountsATurnOnceThePointerHasPassedEveryCheckpoint()
+        {
+            var cam = Make<Camera>("up camera");
+            cam.transform.position = new Vector3(0f, 0f, -10f);
+            cam.gameObject.SetActive(true);
+            var input = Make<InputEventTrigger>();
+            Set(input, "upcamera", cam);
+            input.gameObject.SetActive(true);
+
+            var drag = Make<DragRotation>();
+            var checkpoint = new GameObject("checkpoint").AddComponent<BoxCollider2D>();
+            checkpoint.transform.position = new Vector3(1f, 0f, 0f);
+            var exit = new GameObject("exit").AddComponent<BoxCollider2D>();
+            exit.transform.position = new Vector3(1f, 0f, 0f);
+            var collType = typeof(DragRotation).GetNestedType("CollObj", BindingFlags.NonPublic);
+            var coll = Activator.CreateInstance(collType, true);
+            Set(coll, "coll", checkpoint);
+            var colls = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(collType));
+            colls.Add(coll);
+            Set(drag, "colls", colls);
+            Set(drag, "exitcolls", new List<Collider2D> { exit });
+            Set(drag, "dummypointer", new GameObject("pointer").transform);
+            Set(drag, "disc", new GameObject("disc").transform);
+            drag.gameObject.SetActive(true);
+            var turns = new List<int>();
+            drag.OnRotationCheck += count => turns.Add(count);
+
+            Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(0f, 1f, 0f)), true);
+            Engine.Frame();
+            drag.OnDown();
+            Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(1f, 0f, 0f)), true);
+            Engine.Frame();
+            drag.OnDrag();
+            Assert.Equal(new List<int> { 1 }, turns);
+            Assert.False(checkpoint.enabled);
+        }
+
+        [Fact]
+        public void FPSCheckShowsTheFrameRateEveryHalfSecond()
+        {
+            var fps = Make<FPSCheck>();
+            var label = new GameObject("label").AddComponent<UILabel>();
+            Set(fps, "label", label);
+            fps.gameObject.SetActive(true);
+            Engine.Run(0.55f, 1f / 30f);
+            Assert.Equal("30.00", label.text);
+        }
+
+        [Fact]
+        public void HintTextDLReadsTheStagesHintsFromTheServer()
+        {
+            GameServer.Start();
+            var hints = Make<HintTextDL>();
+            Set(hints, "splittags", new List<string> { "\n" });
+            hints.gameObject.SetActive(true);
+            var done = false;
+            hints.StartCoroutine(Load(hints.Init(5, "hint"), () => done = true));
+            Assert.True(Engine.RunUntil(() => done));
+            Assert.Equal("hint_05", hints.GetData("hint"));
+            Assert.Equal("answer_05", hints.GetData("answer"));
+            Assert.Equal("None", hints.GetData("hint2"));
+        }
+
+        static IEnumerator Load(Coroutine load, Action done)
+        {
+            yield return load;
+            done();
+        }
+
+        [Fact]
+        public void RenderersDataSetsTheAlphaOfEveryRendererBelowIt()
+        {
+            var data = Make<RenderersData>();
+            var a = Make<SpriteRenderer>("a", data.transform);
+            var b = new GameObject("b").AddComponent<SpriteRenderer>();
+            b.transform.SetParent(data.transform, false);
+            data.gameObject.SetActive(true);
+            data.SetMaterialAlpha(0.25f);
+            Assert.Equal(0.25f, a.material.color.a);
+            Assert.Equal(0.25f, b.material.color.a);
+        }
+
+        [Fact]
+        public void GameObjInActiveHidesTheSpritesObject()
+        {
+            var sprite = new GameObject("sprite").AddComponent<SpriteRenderer>();
+            new GameObject("hook").AddComponent<GameObjInActive>().Execute(sprite);
+            Assert.False(sprite.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void SceneIDtoTextChangeRelabelsTheHintButtonOnlyInStage08()
+        {
+            SceneManager.LoadScene("Stage08");
+            var change = Make<SceneIDtoTextChange>();
+            var text = new GameObject("text").AddComponent<TextMeshProUGUI>();
+            text.text = "ヒント";
+            Set(change, "text", text);
+            change.gameObject.SetActive(true);
+            Engine.Frame();
+            Assert.Equal("ひんと", text.text);
+            Assert.Equal(34f, text.fontSize);
+
+            SceneManager.LoadScene("Stage07");
+            var other = Make<SceneIDtoTextChange>();
+            var text7 = new GameObject("text").AddComponent<TextMeshProUGUI>();
+            text7.text = "ヒント";
+            Set(other, "text", text7);
+            other.gameObject.SetActive(true);
+            Engine.Frame();
+            Assert.Equal("ヒント", text7.text);
+        }
+
+        [Fact]
+        public void SpriteCountLockReportsEveryTapInOrderUntilSolved()
+        {
+            Audio();
+            var lockobj = new GameObject("lock").AddComponent<SpriteCountLock>();
+            var reports = new List<string>();
+            lockobj.OnCheck += keys => reports.Add(string.Join(",", keys));
+            lockobj.OnButtonTap(2);
+            lockobj.OnButtonTap(0);
+            lockobj.Clear();
+            lockobj.OnButtonTap(1);
+            lockobj.IsAnswer = true;
+            lockobj.OnButtonTap(3);
+            Assert.Equal(new[] { "2", "2,0", "1" }, reports);
+        }
+
+        [Fact]
+        public void SpriteGroupTweenAlphaFadesTheGroupAndFinishesOnce()
+        {
+            var tween = Make<SpriteGroupTweenAlpha>();
+            var sprite = new GameObject("sprite").AddComponent<SpriteRenderer>();
+            Set(tween, "_from", 1f);
+            Set(tween, "_to", 0f);
+            Set(tween, "tween_groups", new List<SpriteRenderer> { sprite });
+            var finished = 0;
+            tween.OnFinish = new UnityEvent();
+            tween.OnFinish.AddListener(() => finished++);
+            tween.enabled = false;
+            tween.gameObject.SetActive(true);
+
+            tween.Play();
+            Engine.Run(0.5f);
+            Assert.InRange(sprite.color.a, 0.4f, 0.6f);
+            Engine.Run(0.6f);
+            Assert.Equal(0f, sprite.color.a);
+            Assert.Equal(1, finished);
+            Assert.False(tween.IsPlaying);
+            Assert.True(tween.IsFinished);
+        }
+
+        [Fact]
+        public void ToggleLockReportsEachSwitchAsZeroOrOne()
+        {
+            Audio();
+            var lockobj = Make<ToggleLock>();
+            var buttons = new ToggleButton[2];
+            for (int i = 0; i < 2; i++)
+            {
+                buttons[i] = Make<ToggleButton>("switch" + i);
+                Set(buttons[i], "normal", new GameObject("normal"));
+                Set(buttons[i], "push", new GameObject("push"));
+                buttons[i].gameObject.SetActive(true);
+            }
+            FillList(lockobj, "buttons", buttons);
+            lockobj.gameObject.SetActive(true);
+            List<int> keys = null;
+            lockobj.OnCheck += k => keys = new List<int>(k);
+            lockobj.OnButtonTap(1);
+            Assert.Equal(new List<int> { 0, 1 }, keys);
+            lockobj.OnButtonTap(1);
+            Assert.Equal(new List<int> { 0, 0 }, keys);
+        }
+
+        static UGUISoundVolume Volume()
+        {
+            var volume = Make<UGUISoundVolume>();
+            Set(volume, "self", volume.gameObject.AddComponent<Canvas>());
+            foreach (var slider in new[] { "global", "bgm", "se" })
+                Set(volume, slider, new GameObject(slider).AddComponent<Slider>());
+            volume.gameObject.SetActive(true);
+            return volume;
+        }
+
+        [Fact]
+        public void SoundVolumePanelAppliesTheSavedVolumesAndSavesThemOnHide()
+        {
+            Audio();
+            PlayerPrefs.SetFloat("bgm_volume", 0.5f);
+            var volume = Volume();
+            Assert.Same(volume, Singleton<UGUISoundVolume>.Instance);
+            Assert.Equal(0.5f, AudioController.GetCategoryVolume("BGM"));
+            Assert.Equal(1f, AudioController.GetCategoryVolume("StageSE"));
+
+            Get<Slider>(volume, "se").value = 0.25f;
+            volume.OnSEVolChanged();
+            Assert.Equal(0.25f, AudioController.GetCategoryVolume("StageSE"));
+            Assert.False(PlayerPrefs.HasKey("se_volume"));
+            volume.Hide();
+            Assert.Equal(0.25f, PlayerPrefs.GetFloat("se_volume"));
+            Assert.False(Get<Canvas>(volume, "self").enabled);
+
+            // The panel kept from an earlier scene stays; the next scene's copy goes.
+            var copy = Volume();
+            Engine.Frame();
+            Assert.True(copy == null);
+            Assert.Same(volume, Singleton<UGUISoundVolume>.Instance);
+        }
+
+        [Fact]
+        public void VolumeContentsAppliesAndSavesItsOwnSliderAtOnce()
+        {
+            Audio();
+            var contents = Make<UGUIVolumeContents>();
+            Set(contents, "soundtype", Enum.Parse(typeof(UGUIVolumeContents).GetNestedType("SoundType", BindingFlags.NonPublic), "BGM"));
+            Set(contents, "volume", new GameObject("slider").AddComponent<Slider>());
+            contents.gameObject.SetActive(true);
+            contents.Volume = 0.3f;
+            contents.OnChanged();
+            Assert.Equal(0.3f, AudioController.GetCategoryVolume("BGM"), 3);
+            Assert.Equal(0.3f, PlayerPrefs.GetFloat("bgm_volume"), 3);
+        }
+
+        [Fact]
+        public void ButtonObjRunsItsEventAndHidesWithItsCollider()
+        {
+            var sprite = new GameObject("button").AddComponent<UI2DSprite>();
+            var coll = sprite.gameObject.AddComponent<BoxCollider2D>();
+            var button = new ButtonObj();
+            Set(button, "button", sprite);
+            var taps = 0;
+            button.SetEvent(() => taps++);
+            button.EventExecute();
+            Assert.Equal(1, taps);
+
+            button.SetActive(false, false);
+            Assert.False(button.IsActive);
+            Assert.False(coll.enabled);
+            button.SetActive(true, true);
+            Assert.True(button.IsActive);
+            Assert.True(coll.enabled);
+            Assert.Equal(Color.white, button.color);
+            button.IsActive = false;
+            Assert.False(sprite.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void StageLevelButtonTintsAndShowsItsPartsByReleaseState()
+        {
+            var level = Make<UIStageLevelUGUI>();
+            var tint = Make<uGUIChildColor>();
+            var image = new GameObject("image").AddComponent<Image>();
+            Set(tint, "childs", new List<Image> { image });
+            tint.gameObject.SetActive(true);
+            var release = new GameObject("release");
+            Set(level, "button", tint);
+            Set(level, "release", release);
+            Set(level, "clear", new GameObject("clear"));
+            Set(level, "pre_color", Color.gray);
+            level.gameObject.SetActive(true);
+
+            level.IsRelease = false;
+            Assert.Equal(Color.gray, image.color);
+            Assert.False(release.activeSelf);
+            level.IsRelease = true;
+            Assert.Equal(Color.white, image.color);
+            Assert.True(release.activeSelf);
+        }
+
+        [Fact]
+        public void TutorialShowsItsTextOnlyTheFirstTime()
+        {
+            Audio();
+            var tutorial = Make<UITutorial>();
+            var text = new GameObject("text");
+            text.SetActive(false);
+            var scroll = new GameObject("scroll").AddComponent<ScrollRect>();
+            Set(tutorial, "body", tutorial.gameObject.AddComponent<Canvas>());
+            Set(tutorial, "scroll", scroll);
+            Set(tutorial, "text", text);
+            tutorial.gameObject.SetActive(true);
+            var closed = 0;
+            tutorial.OnCloseEvent += () => closed++;
+
+            tutorial.Show();
+            Assert.True(text.activeSelf);
+            Assert.Equal(1f, scroll.verticalNormalizedPosition);
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
+            tutorial.Hide();
+            Assert.False(text.activeSelf);
+            Assert.Equal(1, closed);
+            tutorial.Show();
+            Assert.False(text.activeSelf);
+        }
+    }
+}
