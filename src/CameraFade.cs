@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using CoroutineExtension;
 
 /// <summary>
 /// Screen fader for scene changes and covered switches. Each scene holds one, with its own camera
@@ -29,10 +30,28 @@ public class CameraFade : MonoBehaviour
 
     private static CameraFade instance;
 
+    private static bool isactive;
+
+    /// <summary>
+    /// The runner of the fade; a fade whose runner is gone has stopped.
+    /// </summary>
+    private static CoroutineRunner fader;
+
     /// <summary>
     /// True while a fade or transition runs.
     /// </summary>
-    public static bool IsActive { get; private set; }
+    public static bool IsActive
+    {
+        get
+        {
+            return isactive && fader != null;
+        }
+        private set
+        {
+            isactive = value;
+            fader = CoroutineCommon.Runner;
+        }
+    }
 
     /// <summary>
     /// Set by the leaving scene before Trans; the next scene clears it and waits for the running

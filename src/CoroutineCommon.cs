@@ -14,7 +14,7 @@ public static class CoroutineCommon
     /// <summary>
     /// Created on first use, and again if a scene change or a reset destroyed it.
     /// </summary>
-    private static CoroutineRunner Runner
+    internal static CoroutineRunner Runner
     {
         get
         {
