@@ -134,6 +134,20 @@ namespace Game.Tests
             Assert.Equal("None", hints.GetData("hint2"));
         }
 
+        [Fact]
+        public void HintTextDLKeepsWhatItHasWhenAFileIsMissing()
+        {
+            GameServer.Start();
+            var hints = Make<HintTextDL>();
+            Set(hints, "splittags", new List<string> { "\n" });
+            hints.gameObject.SetActive(true);
+            var done = false;
+            hints.StartCoroutine(Load(hints.Init(5, "hint", "missing"), () => done = true));
+            Assert.True(Engine.RunUntil(() => done));
+            Assert.Equal("hint_05", hints.GetData("hint"));
+            Assert.Empty(Engine.Errors);
+        }
+
         static IEnumerator Load(Coroutine load, Action done)
         {
             yield return load;
