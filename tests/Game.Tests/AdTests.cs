@@ -248,6 +248,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EnteringStageSelectShowsTheInterstitialAtItsRate()
+        {
+            Cache("zucks");
+            Scene<AdInterstitial>();
+            foreach (var rate in new[] { "100", "0" })
+            {
+                Config("stselect_showrate", rate);
+                var select = Make<UI.StageSelect.UIStageSelectUGUI>();
+                Set(select, "buttons", new UI.StageSelect.UIStageLevelUGUIList());
+                select.gameObject.SetActive(true);
+                Engine.Run(1f);
+                Assert.Single(Java("showInterstitial"));
+            }
+        }
+
+        [Fact]
         public void StageSelectInterstitialShowsOnlyWhileThePlayerHasNotLeftTheApp()
         {
             Cache("zucks");
@@ -282,7 +298,6 @@ namespace Game.Tests
             Assert.Equal("show failed", events.Last());
         }
 
-#if ACTPACKAGE
         [Fact]
         public void ActPackageLoadsThisPlayersPageAndShowsItOnceLoaded()
         {
@@ -307,7 +322,6 @@ namespace Game.Tests
             Config("actadrate", "1");
             Assert.False(pack.EnableDisplay());
         }
-#endif
 
         [Fact]
         public void CrewAdShowsItsPageOnceLoaded()
