@@ -6,7 +6,7 @@ namespace StageExtension
 /// <summary>
 /// Non-generic counterpart of BaseQuestion&lt;T&gt;, holding the manager only as BaseGameManager.
 /// </summary>
-public class BaseQuestion : MonoBehaviour
+public class BaseQuestion : MonoBehaviour, IStageObject
 {
 	protected BaseGameManager manager;
 	

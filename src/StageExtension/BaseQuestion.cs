@@ -7,7 +7,7 @@ namespace StageExtension
 	/// Base for stage questions whose manager is a specific BaseGameManager subtype, so subclasses
 	/// reach its members without casting.
 	/// </summary>
-	public class BaseQuestion<T> : MonoBehaviour where T : BaseGameManager
+	public class BaseQuestion<T> : MonoBehaviour, IStageObject where T : BaseGameManager
 	{
 		protected T manager;
 		
@@ -30,6 +30,12 @@ namespace StageExtension
 			GetBgObj = manager.GetBgObj;
 			GetUpScreen = manager.GetUpScreen;
 			GetItem = manager.GetItem;
+		}
+		
+		// StageBehavior hands every stage object the manager as BaseGameManager.
+		void IStageObject.Init (BaseGameManager _manager)
+		{
+			Init ((T)_manager);
 		}
 		
 		public virtual void StageActiveChange ()

@@ -5,7 +5,7 @@ namespace StageExtension
 /// <summary>
 /// Gimmick on the background view, built on the non-generic BaseQuestion.
 /// </summary>
-public class BgGimmickBase : BaseQuestion
+public class BgGimmickBase : BaseQuestion, IStageObject
 {
     public BgGimmickBase() : base()
     {

@@ -7,7 +7,7 @@ namespace UI
     public class ButtonObj
     {
         [SerializeField]
-        private UIBasicSprite         button;
+        protected UIBasicSprite       button;
 
         private EventDelegate.Callback callback = null;
         private Collider2D             coll2d;

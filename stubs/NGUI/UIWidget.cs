@@ -86,4 +86,5 @@ public class UISprite : UIBasicSprite
 
 public class UI2DSprite : UIBasicSprite
 {
+    public Sprite sprite2D { get; set; }
 }

@@ -16,4 +16,7 @@ public class tk2dCamera : MonoBehaviour
 
     public tk2dCameraSettings CameraSettings { get { return cameraSettings; } }
     public float ZoomFactor { get; set; } = 1f;
+
+    /// <summary>The camera that draws the screen: the Camera on the same object.</summary>
+    public Camera ScreenCamera { get { return GetComponent<Camera>(); } }
 }

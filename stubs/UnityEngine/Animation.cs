@@ -12,6 +12,7 @@ namespace UnityEngine
         public readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
         public void Play(string stateName) { played.Add(stateName); }
+        public void Play(string stateName, int layer) { played.Add(stateName); }
         public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
     }
 

@@ -1,0 +1,7 @@
+namespace UI
+{
+    /// <summary>
+    /// ボタンがタップされた時（indexはボタンの番号）
+    /// </summary>
+    public delegate void ButtonTap(int index);
+}
