@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using EscapeSystem;
 using UI;
 using UnityEngine;
@@ -48,9 +49,10 @@ namespace Game.Tests
 
         /// <summary>
         /// An inactive stage scene: backgrounds (and close-ups under "アップ"), item close-ups, three item slots, the tool bars,
-        /// the text window and the clear screen under the UI manager. SetActive(true) on its object starts it.
+        /// the text window and the clear screen under the UI manager; the item sprites go into the slots' atlas.
+        /// SetActive(true) on its object starts it.
         /// </summary>
-        internal static T Stage<T>(string[] bgs, string[] bgups, string[] itemups) where T : BaseGameManager
+        internal static T Stage<T>(string[] bgs, string[] bgups, string[] itemups, params string[] sprites) where T : BaseGameManager
         {
             var stage = Make<T>("Stage");
             stage.stagebehavior = stage.gameObject.AddComponent<StageBehavior>();
@@ -77,7 +79,7 @@ namespace Game.Tests
                 Set(box, "active_frame", Child<UI2DSprite>(box, "frame").gameObject);
                 boxes.Add(box);
             }
-            foreach (var name in new[] { "st1_item_a", "st1_item_b" }) atlas.spriteList.Add(new UISpriteData { name = name, width = 10, height = 10 });
+            foreach (var name in sprites.Concat(new[] { "st1_item_a", "st1_item_b" })) atlas.spriteList.Add(new UISpriteData { name = name, width = 10, height = 10 });
             Set(items, "itemboxes", boxes);
             Set(stage, "itemmanager", items);
 

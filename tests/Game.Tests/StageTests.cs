@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using EscapeSystem;
+using GameServerStub;
+using StageExtension;
+using UI;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The stage scripts played as a player would: their scene hooks called in turn, the text window read and tapped
+    /// away, to the clear screen (or, for stage 8, the ending scene).
+    /// </summary>
+    public class StageTests : SceneTest
+    {
+        /// <summary>Every text line shown so far, in order.</summary>
+        readonly List<string> lines = new List<string>();
+
+        /// <summary>
+        /// A stage scene under its scene name, with the audio, the fade and the server every scene reaches; the item
+        /// sprites go into the slots' atlas.
+        /// </summary>
+        static T Scene<T>(string scene, string[] bgs, string[] bgups, string[] itemups, params string[] sprites) where T : BaseGameManager
+        {
+            GameServer.Start();
+            SceneManager.LoadScene(scene);
+            new GameObject("AudioController").AddComponent<AudioController>();
+            new GameObject("CameraFade").AddComponent<CameraFade>();
+            var stage = FrameworkTests.Stage<T>(bgs, bgups, itemups, sprites);
+            Get<GameObject>(stage.GetTextWindow, "body").SetActive(false);
+            foreach (var hidden in new[] { "panel", "clearfade", "clearobj" }) Get<GameObject>(Clear(stage), hidden).SetActive(false);
+            return stage;
+        }
+
+        /// <summary>A tappable object with a sprite, placed on a background or close-up.</summary>
+        static BgObjEvent Obj(BaseGameManager stage, string bgtag, string name)
+        {
+            var obj = FrameworkTests.Child<BgObjEvent>(stage.GetBgObj.transform.Find(bgtag), name);
+            obj.gameObject.AddComponent<SpriteRenderer>();
+            return obj;
+        }
+
+        /// <summary>An inactive component placed inside an item close-up (or, with no such close-up, on a background).</summary>
+        static T In<T>(BaseGameManager stage, string tag) where T : Component
+        {
+            var parent = stage.GetUpScreen.transform.Find(tag) ?? stage.GetBgObj.transform.Find(tag);
+            return Make<T>(tag, parent);
+        }
+
+        static SpriteGroupTweenAlpha Fade(BaseGameManager stage, string name)
+        {
+            var fade = Make<SpriteGroupTweenAlpha>(name, stage.transform);
+            fade.enabled = false;
+            fade.OnFinish = new UnityEvent();
+            fade.gameObject.SetActive(true);
+            return fade;
+        }
+
+        /// <summary>Runs frames until done, reading and tapping away each line the text window shows.</summary>
+        void Play(BaseGameManager stage, Func<bool> done, int frames = 60 * 120)
+        {
+            var label = Get<UILabel>(stage.GetTextWindow, "textlabel");
+            Assert.True(Engine.RunUntil(() =>
+            {
+                if (stage.GetTextWindow.IsActive)
+                {
+                    lines.Add(label.text);
+                    stage.GetTextWindow.OnTap();
+                }
+                return done();
+            }, frames));
+            Assert.Empty(Engine.Errors);
+        }
+
+        /// <summary>Reads and taps away the line shown now, if any.</summary>
+        void Read(BaseGameManager stage)
+        {
+            Play(stage, () => !stage.GetTextWindow.IsActive);
+        }
+
+        /// <summary>Plays until the stage takes taps again after the line given.</summary>
+        void PlayTo(BaseGameManager stage, string line)
+        {
+            Play(stage, () => lines.Contains(line) && !stage.GetBgObj.IsColl && !stage.GetTextWindow.IsActive);
+        }
+
+        /// <summary>The entry a lock passes to the stage's check (the locks are not yet in the build on their own).</summary>
+        static void Enter(object lk, string field, params int[] keys)
+        {
+            Get<PushedKeyCheck>(lk, field)(new List<int>(keys));
+        }
+
+        static ItemBox Slot(BaseGameManager stage, int index)
+        {
+            return Get<List<ItemBox>>(stage.GetItem, "itemboxes")[index];
+        }
+
+        static UIStageClear Clear(BaseGameManager stage)
+        {
+            return Get<UIStageClear>(stage, "stageclear");
+        }
+
+        Stage01 Stage01Scene()
+        {
+            var stage = Scene<Stage01>("Stage01", new[] { "壊れた船", "洞窟" }, new[] { "洞窟の二胡" },
+                new[] { "折れた木の棒", "弦", "木の棒", "海賊旗(閉)", "海賊旗(開)", "日記", "日記ロック", "日記開く" },
+                "st1_item_br_eda", "st1_item_ito", "st1_item_re_eda", "st1_item_flag1", "st1_item_diary");
+            Set(stage, "item", new Stage01.Item
+            {
+                breakrod = Obj(stage, "壊れた船", "rod"), flag = Obj(stage, "壊れた船", "flag"),
+                diary = Obj(stage, "洞窟", "diary"), erhustring = Obj(stage, "洞窟の二胡", "string"),
+            });
+            var diarylock = In<CountLock>(stage, "日記ロック");
+            Set(diarylock, "buttons", new Collider2DList());
+            Set(diarylock, "normals", new SpriteRenderList());
+            diarylock.gameObject.SetActive(true);
+            Set(stage, "diarylock", diarylock);
+            Set(stage, "diarylock_answer", new List<int> { 3, 1, 4 });
+            Set(stage, "diarylocks", new SpriteRenderList { new GameObject("shut").AddComponent<SpriteRenderer>(), new GameObject("open").AddComponent<SpriteRenderer>() });
+            Set(stage, "blackfade", Fade(stage, "blackfade"));
+            stage.gameObject.SetActive(true);
+            PlayTo(stage, "開始イベント1");
+            return stage;
+        }
+
+        /// <summary>Moves by the back button and plays until the move is over.</summary>
+        void Back(BaseGameManager stage, string to)
+        {
+            stage.GetUIManager.ToolBar.Bottombar.OnBack();
+            Play(stage, () => stage.GetBgObj.GetBgTag == to && !stage.GetBgObj.IsColl);
+        }
+
+        [Fact]
+        public void Stage01IsPlayedFromTheBrokenBranchToTheDiaryLockAndTheClearScreen()
+        {
+            var stage = Stage01Scene();
+            var toolbar = stage.GetUIManager.ToolBar;
+
+            stage.OnGetBreakeRod();
+            Read(stage);
+            toolbar.OnUpClose();
+            Back(stage, "洞窟");
+            stage.stagebehavior.OnBgUpShow("洞窟の二胡");
+            stage.OnGetErhuString();
+            Read(stage);
+            Slot(stage, 0).OnItem();
+            stage.OnBreakRodAndErhuString();
+            Read(stage);
+            Assert.Equal("木の棒", stage.GetUpScreen.GetUpObjTag);
+
+            toolbar.OnUpClose();
+            stage.OnGetDiary();
+            Read(stage);
+            toolbar.OnUpClose();
+            Back(stage, "壊れた船");
+            Slot(stage, 0).OnItem();
+            stage.OnGetFlag();
+            Read(stage);
+            Assert.Equal("海賊旗(閉)", Slot(stage, 0).ItemUpobjTag);
+
+            Slot(stage, 1).OnItem();
+            Slot(stage, 1).OnItem();
+            stage.OnDiary();
+            Enter(Get<CountLock>(stage, "diarylock"), "OnCheck", 3, 1, 4);
+            Play(stage, () => Clear(stage).IsClearScreen);
+
+            Assert.Equal(1, PlayerPrefs.GetInt("stage2_release"));
+            Assert.Equal("日記開く", stage.GetUpScreen.GetUpObjTag);
+            Assert.Equal(new[] { "開始イベント1", "折れた木の棒ゲット", "弦ゲット", "木の棒修理", "日記ゲット", "海賊旗ゲット", "開いた", "クリア" }, lines);
+        }
+
+        [Fact]
+        public void AWrongDiaryEntryShowsTheWrongAnswerTextAndLeavesTheLockShutTillItIsOpenedAfresh()
+        {
+            var stage = Stage01Scene();
+            var diarylock = Get<CountLock>(stage, "diarylock");
+            stage.OnGetDiary();
+            stage.OnDiary();
+
+            Enter(diarylock, "OnCheck", 3, 1);
+            Assert.False(stage.GetTextWindow.IsActive);
+            Enter(diarylock, "OnCheck", 3, 1, 5);
+            Read(stage);
+            Engine.Run(2f);
+            Assert.Equal("不正解", lines[lines.Count - 1]);
+            Assert.True(diarylock.IsError && !diarylock.IsAnswer);
+            Assert.Equal("日記ロック", stage.GetUpScreen.GetUpObjTag);
+            Assert.False(Clear(stage).IsClearScreen);
+            Assert.Equal(0, PlayerPrefs.GetInt("stage2_release"));
+
+            stage.GetUIManager.ToolBar.OnUpClose();
+            stage.OnDiary();
+            Assert.False(diarylock.IsError);
+        }
+    }
+}
