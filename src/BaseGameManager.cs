@@ -162,10 +162,11 @@ public class BaseGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 背景の移動が終わった時（StageBehavior.BgShowから）
+    /// 背景の移動が終わった時（StageBehavior.BgShowから）：閉じたアップと共に隠れた下のバーを戻す
     /// </summary>
     public void BgMovedEvent(string stagetag)
     {
+        GetToolBar.IsToolBarActive(ToolBarType.Bottom, true);
         MoveButtonSwitch();
     }
 

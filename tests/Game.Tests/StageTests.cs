@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using EscapeSystem;
 using GameServerStub;
@@ -127,11 +128,57 @@ namespace Game.Tests
             return stage;
         }
 
-        /// <summary>Moves by the back button and plays until the move is over.</summary>
+        /// <summary>Moves by the button or hook given and plays until the move is over.</summary>
+        void Go(BaseGameManager stage, string to, Action press)
+        {
+            press();
+            Play(stage, () => stage.GetBgObj.GetBgTag == to && !stage.GetBgObj.IsColl);
+        }
+
         void Back(BaseGameManager stage, string to)
         {
-            stage.GetUIManager.ToolBar.Bottombar.OnBack();
-            Play(stage, () => stage.GetBgObj.GetBgTag == to && !stage.GetBgObj.IsColl);
+            Go(stage, to, stage.GetUIManager.ToolBar.Bottombar.OnBack);
+        }
+
+        /// <summary>A stage that starts as every stage does: on its first background, with StageBehavior's buttons wired.</summary>
+        class RigStage : BaseGameManager
+        {
+            protected override IEnumerator IInit()
+            {
+                yield return base.IInit();
+                BgMove("中華風(外)", "中華風(外)");
+                stagebehavior.Init(this);
+            }
+
+            protected override void MoveButtonSwitch() { stagebehavior.ArrowButtonCheck(); }
+        }
+
+        [Fact]
+        public void TheArrowsAndTheBackButtonMoveBetweenTheBackgroundsStageBehaviorNames()
+        {
+            var stage = Scene<RigStage>("Stage05", new[] { "滝", "中華風(外)", "中華風(中)", "洋風(外)", "和風(外)" }, new[] { "棚" }, new string[0]);
+            stage.gameObject.SetActive(true);
+            Engine.Run(1.5f);
+            var bar = stage.GetUIManager.ToolBar;
+            var bottom = bar.Bottombar;
+            Assert.True(bottom.LeftArrow.IsActive && !bottom.RightArrow.IsActive && !bottom.back.IsActive);
+
+            Go(stage, "滝", () => bar.OnArrow(bottom.LeftArrow.CachedTransform));
+            Assert.True(!bottom.LeftArrow.IsActive && bottom.RightArrow.IsActive);
+            Go(stage, "中華風(外)", () => bar.OnArrow(bottom.RightArrow.CachedTransform));
+            Go(stage, "中華風(中)", stage.stagebehavior.OnBg05Move);
+            Assert.True(bottom.back.IsActive && !bottom.LeftArrow.IsActive);
+            Assert.Equal("アジアの建物", bar.Topbar.BgTagLabel);
+
+            // A close-up open at the move is closed, and the bar comes back with the new background.
+            stage.stagebehavior.OnBgUpShow("棚");
+            Back(stage, "中華風(外)");
+            Assert.True(!stage.IsBgUp && bottom.IsActive && bottom.LeftArrow.IsActive);
+
+            Go(stage, "洋風(外)", stage.stagebehavior.OnBg06Move);
+            Go(stage, "和風(外)", () => bar.OnArrow(bottom.LeftArrow.CachedTransform));
+            Back(stage, "洋風(外)");
+            Assert.Equal("西洋", bar.Topbar.BgTagLabel);
         }
 
         [Fact]
