@@ -128,6 +128,15 @@ namespace Game.Tests
             return stage;
         }
 
+        static BoxCover Cover<T>(BaseGameManager stage, string tag) where T : BoxCover
+        {
+            var cover = In<T>(stage, tag);
+            Set(cover, "close", new GameObject("close"));
+            Set(cover, "open", new GameObject("open"));
+            cover.gameObject.SetActive(true);
+            return cover;
+        }
+
         /// <summary>Moves by the button or hook given and plays until the move is over.</summary>
         void Go(BaseGameManager stage, string to, Action press)
         {
@@ -218,6 +227,86 @@ namespace Game.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("stage2_release"));
             Assert.Equal("日記開く", stage.GetUpScreen.GetUpObjTag);
             Assert.Equal(new[] { "開始イベント1", "折れた木の棒ゲット", "弦ゲット", "木の棒修理", "日記ゲット", "海賊旗ゲット", "開いた", "クリア" }, lines);
+        }
+
+        [Fact]
+        public void Stage02IsPlayedFromTheKnifeAndTheChestLockToTheFloodAndTheClearButton()
+        {
+            var stage = Scene<Stage02>("Stage02", new[] { "洞窟" }, new[] { "洞窟の宝箱", "洞窟の宝箱ロック" },
+                new[] { "日記", "日記開く", "小刀", "コイン本", "翻訳本" },
+                "st1_item_diary", "st2_item_knife", "st2_item_coin_zukan", "st2_item_translation_book");
+            Set(stage, "item", new Stage02.Item
+            {
+                knifes = new BgObjEventList { Obj(stage, "洞窟", "knife"), Obj(stage, "洞窟", "knife2") },
+                coinbook = Obj(stage, "洞窟の宝箱", "coinbook"), translatebook = Obj(stage, "洞窟の宝箱", "translatebook"),
+            });
+            Set(stage, "bg_statue", Fade(stage, "statue"));
+            var statue = In<TweenExtension.TweenObject>(stage, "洞窟");
+            statue.gameObject.AddComponent<BoxCollider2D>();
+            Set(stage, "up_statue", statue);
+            Set(stage, "rope", Obj(stage, "洞窟", "rope").GetComponent<SpriteRenderer>());
+            Set(stage, "shipcover", Obj(stage, "洞窟", "shipcover"));
+            var boxlock = In<CountLock>(stage, "洞窟の宝箱ロック");
+            Set(boxlock, "buttons", new Collider2DList());
+            Set(boxlock, "normals", new SpriteRenderList());
+            Set(boxlock, "okbutton", new GameObject("ok").AddComponent<BoxCollider2D>());
+            boxlock.gameObject.SetActive(true);
+            Set(stage, "boxlock", boxlock);
+            Set(stage, "boxlock_answer", new List<int> { 2, 0, 1 });
+            var boxcover = Obj(stage, "洞窟", "boxcover").gameObject.AddComponent<BoxCollider2D>();
+            boxcover.enabled = false;
+            Set(stage, "boxcover", boxcover);
+            var coin = Fade(stage, "coin");
+            Set(coin, "coll", coin.gameObject.AddComponent<BoxCollider2D>());
+            coin.OnFinish.AddListener(stage.CoinAlphaFinish);
+            Set(stage, "coin", coin);
+            var chest = Cover<BoxCover>(stage, "洞窟の宝箱");
+            Set(stage, "boxcover_obj", chest);
+            Set(stage, "camera_anima", new GameObject("camera").AddComponent<Animator>());
+            var fadein = Fade(stage, "fadein");
+            fadein.OnFinish.AddListener(stage.FadeInFinish);
+            Set(stage, "fadein", fadein);
+            Set(stage, "dust", new GameObject("dust"));
+            Set(stage, "fadetime", 1f);
+            Set(stage, "clearanima", true);
+            stage.gameObject.SetActive(true);
+            PlayTo(stage, "開始イベント2");
+
+            stage.OnStatue();
+            Play(stage, () => lines.Contains("像移動前"));
+            stage.StatueMoveFinish();
+            PlayTo(stage, "像移動後");
+            stage.OnGetKnife();
+            Read(stage);
+            Assert.True(boxcover.enabled);
+            stage.GetUIManager.ToolBar.OnUpClose();
+            Slot(stage, 1).OnItem();
+            stage.OnRope();
+            stage.OnRope();
+            Read(stage);
+            Assert.False(stage.GetItem.SelectedItem == "小刀" || Get<BgObjEvent>(stage, "shipcover").IsActive);
+
+            stage.stagebehavior.OnBgUpShow("洞窟の宝箱");
+            stage.OnBoxCover();
+            Enter(boxlock, "OnCheck", 2, 0, 1);
+            PlayTo(stage, "開いた");
+            Assert.True(chest.IsOpen && boxlock.IsAnswer);
+            Assert.Equal(new[] { "洞窟の宝箱" }, Get<List<string>>(stage, "bguplist"));
+            stage.OnGetCoinBook();
+            stage.OnCoin();
+            PlayTo(stage, "コイン透過後");
+            stage.OnGetTranslateBook();
+            Read(stage);
+            stage.GetUIManager.ToolBar.OnUpClose();
+
+            Slot(stage, 2).OnItem();
+            stage.OnWall();
+            var clear = Clear(stage);
+            Play(stage, () => Get<Collider2D>(clear, "coll_clearbutton").enabled);
+            Assert.Equal(1, PlayerPrefs.GetInt("stage3_release"));
+            clear.OnClearButton();
+            Play(stage, () => clear.IsClearScreen);
+            Assert.Equal(new[] { "解読", "地響き前", "地響き", "クリア" }, lines.GetRange(lines.Count - 4, 4));
         }
 
         [Fact]
