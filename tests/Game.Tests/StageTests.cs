@@ -137,6 +137,23 @@ namespace Game.Tests
             return cover;
         }
 
+        static SpriteLock Cycle(BaseGameManager stage, string tag)
+        {
+            var lk = In<SpriteLock>(stage, tag);
+            lk.sprites = new SpriteList();
+            Set(lk, "buttons", new ButtonSpriteList());
+            lk.gameObject.SetActive(true);
+            return lk;
+        }
+
+        static ShelfLock Sequence(BaseGameManager stage, string tag)
+        {
+            var lk = In<ShelfLock>(stage, tag);
+            Set(lk, "buttons", new Collider2DList());
+            lk.gameObject.SetActive(true);
+            return lk;
+        }
+
         /// <summary>Moves by the button or hook given and plays until the move is over.</summary>
         void Go(BaseGameManager stage, string to, Action press)
         {
@@ -307,6 +324,61 @@ namespace Game.Tests
             clear.OnClearButton();
             Play(stage, () => clear.IsClearScreen);
             Assert.Equal(new[] { "解読", "地響き前", "地響き", "クリア" }, lines.GetRange(lines.Count - 4, 4));
+        }
+
+        [Fact]
+        public void Stage05IsPlayedFromTheButterflyAndTheShellsToTheShelfLockAndTheScroll()
+        {
+            var stage = Scene<Stage05>("Stage05", new[] { "中華風(外)", "洋風(外)", "洋風(中)" },
+                new[] { "光る蝶", "洋風(中)の棚", "棚のロック", "棚のロックアップ", "巻物" }, new[] { "辞書", "へら" },
+                "st5_item_dictionary", "st5_item_hera");
+            Set(stage, "item", new Stage05.Item
+            {
+                dictionary = Obj(stage, "中華風(外)", "dictionary"), spatula = Obj(stage, "洋風(外)", "spatula"), scroll = Obj(stage, "洋風(中)の棚", "scroll"),
+            });
+            var butterfly = new GameObject("butterfly").AddComponent<Animator>();
+            Set(stage, "bg", new Stage05.Bg { butterfly = butterfly });
+            var shelf = Make<ShelfCover>("shelf", stage.GetBgObj.transform.Find("洋風(中)の棚"));
+            Set(shelf, "close", new GameObject("close"));
+            Set(shelf, "open", new GameObject("open"));
+            shelf.gameObject.SetActive(true);
+            var shelflock = Cycle(stage, "棚のロックアップ");
+            Set(stage, "bgup", new Stage05.kb
+            {
+                bg07_shelflock = shelflock, bg07_shelf = shelf, boxlock = Sequence(stage, "巻物"),
+                shells = new BgObjEventList { Obj(stage, "棚のロック", "shell"), Obj(stage, "棚のロック", "shell2") },
+            });
+            Set(stage, "bg07_shelflock_answer", new List<int> { 1, 2, 0 });
+            stage.gameObject.SetActive(true);
+            PlayTo(stage, "開始イベント2");
+            Assert.Equal("洋風(外)", stage.GetBgObj.GetBgTag);
+
+            stage.OnGetSpatula();
+            Read(stage);
+            stage.GetUIManager.ToolBar.OnUpClose();
+            stage.stagebehavior.OnBg07Move();
+            Play(stage, () => butterfly.played.Contains("st5_fly"));
+            Assert.True(stage.GetBgObj.IsColl && !stage.IsBgUp);
+            stage.ButterflyEventFinish();
+            PlayTo(stage, "光る蝶イベント終了");
+
+            stage.stagebehavior.OnBgUpShow("洋風(中)の棚");
+            stage.OnShelfCover();
+            stage.OnShelfUpCover();
+            Read(stage);
+            Slot(stage, 0).OnItem();
+            stage.OnShelfUpCover();
+            PlayTo(stage, "貝とる");
+            stage.OnShelfUpCover();
+            Assert.Equal("棚のロックアップ", Get<List<string>>(stage, "bguplist")[2]);
+            Enter(shelflock, "cb", 1, 2, 0);
+            PlayTo(stage, "引き出し開ける");
+            Assert.True(shelf.IsOpen);
+
+            stage.OnGetScroll();
+            Play(stage, () => Clear(stage).IsClearScreen);
+            Assert.Equal(1, PlayerPrefs.GetInt("stage6_release"));
+            Assert.Equal(new[] { "光る蝶イベント前", "光る蝶イベント", "光る蝶イベント終了", "貝が引っ付いてる", "貝とる", "引き出し開ける", "クリア" }, lines.GetRange(3, lines.Count - 3));
         }
 
         [Fact]
