@@ -31,7 +31,7 @@ namespace UnityEngine
                     if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) Call(() => m.Invoke(null, null));
         }
 
-        /// <summary>Destroys every object at once and sets the clock back, for a fresh start (as between two tests).</summary>
+        /// <summary>Destroys every object at once, sets the clock back and leaves no scene active, for a fresh start (as between two tests).</summary>
         public static void Reset()
         {
             foreach (var go in objects.ToArray()) DestroyNow(go);
@@ -40,6 +40,7 @@ namespace UnityEngine
             pending.Clear();
             Errors.Clear();
             Time.time = Time.deltaTime = Time.levelLoad = 0f;
+            SceneManagement.SceneManager.activeName = "";
             Time.frameCount = 0;
             ResetHost();
         }

@@ -11,12 +11,6 @@ namespace Game.Tests
     /// <summary>The escape framework's jobs (shared/jobs.md §3): backgrounds, item slots, tag-routed handlers, the sender, stage objects, hint data.</summary>
     public class EscapeFrameworkTests : SceneTest
     {
-        public override void Dispose()
-        {
-            SceneManager.LoadScene(string.Empty);
-            base.Dispose();
-        }
-
         class Gimmick : BgGimmickBase
         {
             public BgObjManager Bg { get { return GetBgObj; } }
