@@ -3,7 +3,6 @@ using EscapeSystem;
 using StageExtension;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
