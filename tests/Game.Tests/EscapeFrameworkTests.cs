@@ -3,6 +3,7 @@ using EscapeSystem;
 using StageExtension;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
