@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's web requests (UnityWebRequest, DownloadHandler, WWW, WWWForm): real HTTP through HttpClient, each
 // request sent to the server named by the environment variable GAME_SERVER with its path and query kept, so no run calls
 // an address that the code names (WWW reads a local file path from disk, as Unity does). The request runs on its own
-// thread; isDone turns true when it completes, so a coroutine that yields it waits.
+// thread; a look at isDone waits for its answer (up to 10 s of real time), so a request takes one frame of game time
+// however busy the machine is, and a coroutine that yields it waits.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,12 +35,18 @@ namespace UnityEngine.Networking
                     return ((long)response.StatusCode, response.ReasonPhrase, await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false));
             }
         }
+
+        internal static bool Done(Task task)
+        {
+            ((IAsyncResult)task).AsyncWaitHandle.WaitOne(10000);
+            return task.IsCompleted;
+        }
     }
 
     internal sealed class WebOperation : AsyncOperation
     {
         internal Task task;
-        public override bool isDone { get { return task.IsCompleted; } }
+        public override bool isDone { get { return Web.Done(task); } }
     }
 
     public class DownloadHandler
@@ -141,7 +148,7 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone { get { return task.IsCompleted; } }
+        public bool isDone { get { return Web.Done(task); } }
         public override bool keepWaiting { get { return !isDone; } }
 
         /// <summary>Null while running and on success; the failure, or the HTTP status of an error answer.</summary>
