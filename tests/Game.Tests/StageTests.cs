@@ -382,6 +382,94 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Stage06IsPlayedFromTheSealKeyAndTheDiggingToTheWoodenBoxAndTheLetter()
+        {
+            var stage = Scene<Stage06>("Stage06", new[] { "洋風(中)", "洋風(外)" },
+                new[] { "中華風(内)の箱", "中華風(内)の箱のロック", "洋風(中)の土", "木箱ロック" },
+                new[] { "印鑑", "印鑑上", "印鑑下", "印鑑分解", "スコップ", "時計", "火かき棒", "つづら", "手紙" },
+                "st6_item_inkankey", "st6_item_inkan_key", "st6_item_inkan_inkan", "st6_item_scoop", "st6_item_clock", "st6_item_hikakibou", "st6_item_box");
+            Set(stage, "item", new Stage06.Item
+            {
+                seal = Obj(stage, "洋風(外)", "seal"), scop = Obj(stage, "中華風(内)の箱", "scop"), poker = Obj(stage, "洋風(中)の土", "poker"),
+                box = Obj(stage, "洋風(中)", "box"), clocks = new BgObjEventList { Obj(stage, "中華風(内)の箱", "clock") },
+            });
+            var shake = new GameObject("shake").AddComponent<Animator>();
+            var dust = new GameObject("dust").AddComponent<ParticleSystem>();
+            var outsidesoil = Obj(stage, "洋風(中)", "soil");
+            Set(stage, "bg", new Stage06.Bg { dust = dust, shake = shake, bg07_soil = outsidesoil });
+            var key = In<TweenExtension.TweenObject>(stage, "中華風(内)の箱のロック");
+            key.gameObject.AddComponent<SpriteRenderer>().enabled = false;
+            key.gameObject.AddComponent<BoxCollider2D>();
+            var soil = Fade(stage, "soil");
+            soil.OnFinish.AddListener(stage.SoilTweenFinish);
+            var dug = Fade(stage, "dug");
+            Set(dug, "coll", dug.gameObject.AddComponent<BoxCollider2D>());
+            dug.OnFinish.AddListener(stage.Bg07_SoliTweenFinish);
+            var woodlock = Cycle(stage, "木箱ロック");
+            var woodbox = Cover<BoxCover>(stage, "洋風(中)の土");
+            var boxlock = Sequence(stage, "中華風(内)の箱のロック");
+            Set(stage, "bgup", new Stage06.kl
+            {
+                boxkey = key, boxlock = boxlock, box_lockcover = Obj(stage, "中華風(内)の箱のロック", "cover"),
+                boxcover = Cover<BoxCover>(stage, "中華風(内)の箱"), soil = soil, bg07_soil = dug, woodboxlock = woodlock, woodbox = woodbox,
+                charcoal = Obj(stage, "洋風(中)", "charcoal"),
+            });
+            Set(stage, "itemup", new Stage06.ItemUp { box = Cover<BoxCover>(stage, "つづら") });
+            Set(stage, "boxlock_answer", new List<int> { 3, 0, 2 });
+            Set(stage, "woodboxlock_answer", new List<int> { 1, 1 });
+            stage.gameObject.SetActive(true);
+            Play(stage, () => shake.played.Contains("stop"));
+            stage.ShakeAnimaFinish();
+            PlayTo(stage, "開始イベント4");
+            Assert.True(stage.GetBgObj.GetBgTag == "洋風(外)" && !dust.gameObject.activeSelf);
+
+            var toolbar = stage.GetUIManager.ToolBar;
+            stage.OnGetSeal();
+            Read(stage);
+            stage.OnSeal();
+            Read(stage);
+            toolbar.OnUpClose();
+            stage.stagebehavior.OnBgUpShow("中華風(内)の箱のロック");
+            Enter(boxlock, "OnCheck", 3, 0, 2);
+            Assert.False(boxlock.IsAnswer || stage.GetTextWindow.IsActive);
+            Slot(stage, 0).OnItem();
+            stage.OnUseSealTop();
+            stage.SealTopTweenFinish();
+            PlayTo(stage, "箱に鍵使用");
+            Enter(boxlock, "OnCheck", 3, 0, 2);
+            PlayTo(stage, "開いた");
+
+            stage.OnGetScop();
+            Read(stage);
+            toolbar.OnUpClose();
+            Slot(stage, 0).OnItem();
+            stage.OnBg07_Soil();
+            PlayTo(stage, "bg7土消える");
+            Slot(stage, 0).OnItem();
+            stage.OnUseScop();
+            PlayTo(stage, "スコップ使用後");
+            stage.OnUseScop();
+            Read(stage);
+            Assert.Equal("時計", Slot(stage, 0).ItemUpobjTag);
+
+            stage.stagebehavior.OnBgUpShow("洋風(中)の土");
+            stage.OnWoodBox();
+            Enter(woodlock, "cb", 1, 1);
+            PlayTo(stage, "木箱開ける");
+            Assert.True(woodbox.IsOpen);
+            stage.OnCharcoal();
+            stage.OnGetPoker();
+            Read(stage);
+            toolbar.OnUpClose();
+            Slot(stage, 2).OnItem();
+            stage.OnUsePoker();
+            Play(stage, () => Clear(stage).IsClearScreen);
+            Assert.Equal("手紙", stage.GetUpScreen.GetUpObjTag);
+            Assert.Equal(1, PlayerPrefs.GetInt("stage7_release"));
+            Assert.Equal(new[] { "つづらゲット", "クリア" }, lines.GetRange(lines.Count - 2, 2));
+        }
+
+        [Fact]
         public void AWrongDiaryEntryShowsTheWrongAnswerTextAndLeavesTheLockShutTillItIsOpenedAfresh()
         {
             var stage = Stage01Scene();
