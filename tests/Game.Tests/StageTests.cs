@@ -52,6 +52,11 @@ namespace Game.Tests
             return Make<T>(tag, parent);
         }
 
+        static bool Shown(BaseGameManager stage, string bgtag)
+        {
+            return stage.GetBgObj.GetBg("アップ", bgtag).activeSelf;
+        }
+
         static SpriteGroupTweenAlpha Fade(BaseGameManager stage, string name)
         {
             var fade = Make<SpriteGroupTweenAlpha>(name, stage.transform);
@@ -152,6 +157,28 @@ namespace Game.Tests
             Set(lk, "buttons", new Collider2DList());
             lk.gameObject.SetActive(true);
             return lk;
+        }
+
+        /// <summary>The background and close-up cameras, and the UI camera the item slots are seen through.</summary>
+        static void Cameras(BaseGameManager stage)
+        {
+            var cameras = FrameworkTests.Child<GameExtention.CameraController>(stage, "cameras");
+            var bgcam = FrameworkTests.Child<BgCamera>(cameras, "bgcamera");
+            bgcam.gameObject.AddComponent<Camera>();
+            bgcam.gameObject.AddComponent<tk2dCamera>();
+            Set(cameras, "stage_cam", bgcam);
+            Set(cameras, "sub_cam", FrameworkTests.Child<UpCamera>(cameras, "upcamera"));
+            Set(stage, "cameracontroller", cameras);
+            var uicam = FrameworkTests.Child<UICamera>(stage.GetUIManager, "uicamera");
+            uicam.gameObject.AddComponent<Camera>();
+            Set(stage.GetUIManager, "uicamera", uicam);
+        }
+
+        static BgObjEvent Animated(BaseGameManager stage, string bgtag, string name)
+        {
+            var obj = Obj(stage, bgtag, name);
+            obj.gameObject.AddComponent<Animator>();
+            return obj;
         }
 
         /// <summary>Moves by the button or hook given and plays until the move is over.</summary>
@@ -467,6 +494,91 @@ namespace Game.Tests
             Assert.Equal("手紙", stage.GetUpScreen.GetUpObjTag);
             Assert.Equal(1, PlayerPrefs.GetInt("stage7_release"));
             Assert.Equal(new[] { "つづらゲット", "クリア" }, lines.GetRange(lines.Count - 2, 2));
+        }
+
+        [Fact]
+        public void Stage08IsPlayedFromTheGeyserThroughThePhotosTheBagAndTheRaftPartsToTheEnding()
+        {
+            var stage = Scene<Stage08>("Stage08", new[] { "間欠泉", "和風(中)", "洞窟" },
+                new[] { "間欠泉のバッグ", "メモと設計図", "イカダ設計図", "写真1", "写真2枚", "写真3枚", "バッグのロック", "縄梯子" }, new string[0],
+                "st8_item_memo", "st8_item_photo_1", "st8_item_photo_2", "st8_item_photo_3", "st8_item_ladder");
+            Cameras(stage);
+            var uiship = stage.GetUIManager.ToolBar.gameObject.AddComponent<UIShip>();
+            Set(uiship, "itembox", new GameObject("itembox"));
+            Set(uiship, "self", new GameObject("icon"));
+            var photo2 = Animated(stage, "和風(中)", "photo2");
+            Set(stage, "item", new Stage08.Item
+            {
+                shipmemos = new BgObjEventList { Obj(stage, "間欠泉のバッグ", "memo") }, photos = new BgObjEventList { Obj(stage, "和風(中)", "photo") },
+                oar = Animated(stage, "間欠泉", "oar"), photo_2 = photo2, wood = Obj(stage, "間欠泉のバッグ", "wood"), support = Obj(stage, "洞窟", "support"),
+                rope = Obj(stage, "洞窟", "rope"), ropeladder = Obj(stage, "和風(中)", "ladder"), sail = Obj(stage, "洞窟", "sail"),
+            });
+            var geyser = Animated(stage, "間欠泉", "geyser");
+            var ladder = Obj(stage, "間欠泉", "ladder");
+            ladder.IsRender = false;
+            var raft = Fade(stage, "raft");
+            raft.gameObject.AddComponent<TweenExtension.TweenObject>();
+            Set(stage, "bg", new Stage08.Bg { geyser = geyser, ropeladder = ladder, ikada = raft, geyser2 = Fade(stage, "geyser2") });
+            var ship = In<Ship>(stage, "イカダ設計図");
+            foreach (var part in new[] { "oar", "woodbase", "support", "rope", "sail" })
+            {
+                var drawn = new GameObject(part);
+                drawn.SetActive(false);
+                Set(ship, part, drawn);
+            }
+            ship.gameObject.SetActive(true);
+            var baglock = Cycle(stage, "バッグのロック");
+            var bag = (BagCover)Cover<BagCover>(stage, "間欠泉のバッグ");
+            var plan = new Stage08.lk { ship = ship, baglock = baglock, bag = bag };
+            foreach (var part in new[] { "oar", "support", "rope", "wood", "sail" })
+            {
+                var onplan = Obj(stage, "イカダ設計図", part);
+                onplan.IsActive = false;
+                typeof(Stage08.lk).GetField(part).SetValue(plan, onplan);
+            }
+            Set(stage, "bgup", plan);
+            Set(stage, "baglock_answer", new List<int> { 2, 2, 1 });
+            stage.gameObject.SetActive(true);
+            Play(stage, () => geyser.GetComponent<Animator>().played.Contains("firstevent"));
+            Assert.True(uiship.IsActive && geyser.IsRender && !stage.IsBgUp);
+            stage.GeyserAnimaFinish();
+            PlayTo(stage, "間欠泉アニメーション後");
+
+            stage.OnGetOar();
+            PlayTo(stage, "オールゲット");
+            Assert.True(Shown(stage, "イカダ設計図") && plan.oar.IsActive == false);
+            stage.GetUIManager.ToolBar.Bottombar.OnBack();
+            Play(stage, () => photo2.GetComponent<Animator>().played.Contains("down"));
+            Assert.Equal("和風(中)", stage.GetBgObj.GetBgTag);
+            stage.Photo2_AnimaFinish();
+            PlayTo(stage, "写真落ちてくる");
+            stage.OnGetPhoto2();
+            Read(stage);
+            stage.OnGetPhoto();
+            Read(stage);
+            Assert.Equal("写真3枚", Slot(stage, 1).ItemUpobjTag);
+
+            stage.stagebehavior.OnBgUpShow("間欠泉のバッグ");
+            stage.OnBagLock();
+            Enter(baglock, "cb", 2, 2, 1);
+            PlayTo(stage, "バッグ開ける");
+            Assert.True(bag.IsOpen);
+            stage.OnGetWoodBase();
+            PlayTo(stage, "土台ゲット");
+            stage.OnGetRopeLadder();
+            Read(stage);
+            Slot(stage, 2).OnItem();
+            stage.OnUseRopeLadder();
+            Go(stage, "洞窟", stage.OnUseRopeLadder);
+
+            stage.OnGetSupport();
+            PlayTo(stage, "支柱ゲット");
+            stage.OnGetRope();
+            PlayTo(stage, "ロープゲット");
+            stage.OnGetSail();
+            Play(stage, () => SceneManager.GetActiveScene().name == "ED");
+            Assert.Equal(1, PlayerPrefs.GetInt("stage8_clear"));
+            Assert.Equal(new[] { "イカダ完成", "間欠泉前", "間欠泉後" }, lines.GetRange(lines.Count - 3, 3));
         }
 
         [Fact]
