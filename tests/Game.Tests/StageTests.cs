@@ -21,6 +21,12 @@ namespace Game.Tests
         /// <summary>Every text line shown so far, in order.</summary>
         readonly List<string> lines = new List<string>();
 
+        public override void Dispose()
+        {
+            AdInterstitial.IsExclusion = false;
+            base.Dispose();
+        }
+
         /// <summary>
         /// A stage scene under its scene name, with the audio, the fade and the server every scene reaches; the item
         /// sprites go into the slots' atlas.
@@ -67,19 +73,24 @@ namespace Game.Tests
         }
 
         /// <summary>Runs frames until done, reading and tapping away each line the text window shows.</summary>
-        void Play(BaseGameManager stage, Func<bool> done, int frames = 60 * 120)
+        void Play(UITextWindow window, Func<bool> done, int frames = 60 * 120)
         {
-            var label = Get<UILabel>(stage.GetTextWindow, "textlabel");
+            var label = Get<UILabel>(window, "textlabel");
             Assert.True(Engine.RunUntil(() =>
             {
-                if (stage.GetTextWindow.IsActive)
+                if (window.IsActive)
                 {
                     lines.Add(label.text);
-                    stage.GetTextWindow.OnTap();
+                    window.OnTap();
                 }
                 return done();
             }, frames));
             Assert.Empty(Engine.Errors);
+        }
+
+        void Play(BaseGameManager stage, Func<bool> done)
+        {
+            Play(stage.GetTextWindow, done);
         }
 
         /// <summary>Reads and taps away the line shown now, if any.</summary>
@@ -579,6 +590,100 @@ namespace Game.Tests
             Play(stage, () => SceneManager.GetActiveScene().name == "ED");
             Assert.Equal(1, PlayerPrefs.GetInt("stage8_clear"));
             Assert.Equal(new[] { "イカダ完成", "間欠泉前", "間欠泉後" }, lines.GetRange(lines.Count - 3, 3));
+        }
+
+        /// <summary>The audio and the fade of an end scene, and a text window over its own hidden body.</summary>
+        static UITextWindow EndScene(string scene)
+        {
+            SceneManager.LoadScene(scene);
+            new GameObject("AudioController").AddComponent<AudioController>();
+            new GameObject("CameraFade").AddComponent<CameraFade>();
+            var window = Make<UITextWindow>();
+            var body = new GameObject("body");
+            body.SetActive(false);
+            Set(window, "body", body);
+            Set(window, "namelabel", FrameworkTests.Child<UILabel>(window, "name"));
+            Set(window, "textlabel", FrameworkTests.Child<UILabel>(window, "line"));
+            Set(window, "face", FrameworkTests.Child<UI2DSprite>(window, "face"));
+            window.gameObject.SetActive(true);
+            return window;
+        }
+
+        [Fact]
+        public void TheEndingNarratesOverItsFlashesThenItsMenuReviewsAndGoesHomeOnce()
+        {
+            var window = EndScene("ED");
+            var toolbar = Make<UIToolBar>();
+            Set(toolbar, "topbar", new GameObject("top").AddComponent<UITopbar>());
+            Set(toolbar, "bottombar", new GameObject("bottom").AddComponent<UIBottombar>());
+            toolbar.gameObject.SetActive(true);
+            var ending = Make<Ending>();
+            var gui = new GameObject("gui").AddComponent<Animator>();
+            gui.gameObject.SetActive(false);
+            var eye = new GameObject("eye").AddComponent<Animator>();
+            var whale = new GameObject("whale").AddComponent<SpriteRenderer>();
+            whale.enabled = false;
+            var shake = new GameObject("shake").AddComponent<Animator>();
+            shake.enabled = false;
+            var effect = new GameObject("effectcamera");
+            Set(ending, "toolbar", toolbar);
+            Set(ending, "textwindow", window);
+            Set(ending, "gui", gui);
+            Set(ending, "effectcamera", effect);
+            Set(ending, "eye", eye);
+            Set(ending, "fader", new GameObject("fader").AddComponent<SpriteRenderer>());
+            Set(ending, "whale", whale);
+            Set(ending, "shake", shake);
+            ending.gameObject.SetActive(true);
+
+            Play(window, () => eye.played.Contains("start"));
+            ending.EyeAnimaFinish();
+            Play(window, () => gui.gameObject.activeSelf);
+            Assert.Equal(new[] { "ed1", "ed1_1", "ed2", "ed3", "ed3_1", "ed4", "ed5" }, lines);
+            Assert.True(whale.enabled && !effect.activeSelf && !shake.enabled);
+
+            ending.OnReview();
+            Assert.Equal(1, PlayerPrefs.GetInt("レビュー"));
+            Assert.Equal("https://store.example/review", Engine.OpenedURLs[Engine.OpenedURLs.Count - 1]);
+            Assert.True(AdInterstitial.IsExclusion);
+            ending.OnNotReview();
+            ending.OnSelect();
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Home", 300));
+            Engine.Run(2f);
+            Assert.Equal("Home", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void TheCreditsRollOnTheirAnimationEventsThenTheMenuReviewsAndGoesToTheSelect()
+        {
+            EndScene("Result");
+            var result = Make<Result>();
+            var bg = new GameObject("bg").AddComponent<Animator>();
+            var credit = new GameObject("credit").AddComponent<Animator>();
+            var gui = new GameObject("gui").AddComponent<Animator>();
+            var review = new GameObject("review");
+            Set(result, "bg_anima", bg);
+            Set(result, "credit", credit);
+            Set(result, "gui", gui);
+            Set(result, "review", review);
+            CameraFade.IsFadeLock = true;
+            result.gameObject.SetActive(true);
+
+            Assert.True(Engine.RunUntil(() => bg.played.Contains("move"), 300));
+            Assert.False(CameraFade.IsFadeLock);
+            result.BgAnimaEvent("app");
+            result.BgAnimaEvent("finish");
+            Engine.Run(1.6f);
+            Assert.Equal(new[] { "0_1_05", "1_0_1" }, credit.played);
+            Assert.Equal(new[] { "0_1_05" }, gui.played);
+
+            result.OnReview();
+            Assert.Equal(1, PlayerPrefs.GetInt("レビュー"));
+            Assert.Equal("https://store.example/review", Engine.OpenedURLs[Engine.OpenedURLs.Count - 1]);
+            result.OnNotReview();
+            Assert.False(review.activeSelf);
+            result.OnSelect();
+            Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Select", 300));
         }
 
         [Fact]
