@@ -233,6 +233,7 @@ namespace Game.Tests
             Go(stage, "中華風(中)", stage.stagebehavior.OnBg05Move);
             Assert.True(bottom.back.IsActive && !bottom.LeftArrow.IsActive);
             Assert.Equal("アジアの建物", bar.Topbar.BgTagLabel);
+            Assert.True(AudioController.IsPlaying("inside"));
 
             // A close-up open at the move is closed, and the bar comes back with the new background.
             stage.stagebehavior.OnBgUpShow("棚");
@@ -684,6 +685,53 @@ namespace Game.Tests
             Assert.False(review.activeSelf);
             result.OnSelect();
             Assert.True(Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Select", 300));
+        }
+
+        [Fact]
+        public void OneTimeLinesShowOnceAndAnItemLineClosesTheOpenCloseUps()
+        {
+            var stage = Scene<RigStage>("Stage05", new[] { "中華風(外)" }, new[] { "棚" }, new string[0]);
+            stage.gameObject.SetActive(true);
+            Engine.Run(1.5f);
+            var behavior = stage.stagebehavior;
+
+            behavior.OnOnceSerif_Stage("辞書ゲット");
+            Read(stage);
+            behavior.OnOnceSerif_Stage("辞書ゲット");
+            behavior.OnBgUpShow("棚");
+            behavior.GetItemSeif("棚の鍵", "");
+            Read(stage);
+            Assert.False(stage.IsBgUp);
+            behavior.GetItemSeif("棚の鍵", "");
+            behavior.OnNoneGetItem();
+            Read(stage);
+            Assert.Equal(3, lines.Count);
+            Assert.Equal("辞書ゲット", lines[0]);
+            Assert.StartsWith("アイテム入手時_", lines[1]);
+            Assert.StartsWith("入手不可_", lines[2]);
+
+            behavior.SetOnData("st5_data");
+            Assert.Equal(1, PlayerPrefs.GetInt("st5_data"));
+        }
+
+        [Fact]
+        public void AnItemCloseUpTurnsOnTheCloseUpCameraAndTheDarkOverlayTillItCloses()
+        {
+            var stage = Scene<RigStage>("Stage05", new[] { "中華風(外)" }, new string[0], new[] { "日記" });
+            Cameras(stage);
+            var cameras = stage.GetCameraCon;
+            var overlay = new GameObject("overlay").AddComponent<SpriteRenderer>();
+            Set(cameras.GetBgCamera, "upeffect_obj", overlay.gameObject);
+            cameras.GetBgCamera.bgeffect = BgCamera.BgEffect.ON;
+            stage.gameObject.SetActive(true);
+            Engine.Run(1.5f);
+            Assert.False(cameras.IsUpCamera || overlay.gameObject.activeSelf);
+            Assert.Equal(0.6f, overlay.color.a, 3);
+
+            stage.GetUpScreen.Show("日記");
+            Assert.True(cameras.IsUpCamera && overlay.gameObject.activeSelf);
+            stage.GetUIManager.ToolBar.OnUpClose();
+            Assert.False(cameras.IsUpCamera || overlay.gameObject.activeSelf);
         }
 
         [Fact]
