@@ -110,9 +110,7 @@ public class SpriteGroupTweenAlpha : MonoBehaviour
                 delaytime = Time.realtimeSinceStartup + delay;
             }
             var diff = Time.realtimeSinceStartup - delaytime;
-            // The delay target already includes delay, so this waits about twice delay (e.g. 1 s
-            // gives about 2 s).
-            if (diff <= delay) { return; }
+            if (diff <= 0f) { return; }
         }
 
         StartTimeInit();

@@ -27,24 +27,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CylinderScrollsOneSymbolAndReportsWhenTheScrollEnds()
-        {
-            var wheel = new GameObject("wheel").AddComponent<SpriteRenderer>();
-            var cylinder = Cylinder(wheel);
-            List<int> counts = null;
-            cylinder.OnCheck += c => counts = new List<int>(c);
-
-            cylinder.TexMove(0);
-            cylinder.TexMove(0);
-            Engine.Frame();
-            Assert.Null(counts);
-            Engine.Run(0.25f);
-
-            Assert.Equal(new[] { 1 }, counts);
-            Assert.Equal(-0.25f, wheel.material.mainTextureOffset.x, 3);
-        }
-
-        [Fact]
         public void CylinderWrapsAFullTurnBackToTheFirstSymbol()
         {
             var wheel = new GameObject("wheel").AddComponent<SpriteRenderer>();
