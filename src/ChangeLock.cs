@@ -47,7 +47,7 @@ public class ChangeLock : MonoBehaviour {
 
     public void PointReset() {
         for (int i = 0; i < contents.Count; i++) {
-            contents[i].LocalPosition.SetY(init_ypos);
+            contents[i].LocalPosition = contents[i].LocalPosition.SetY(init_ypos);
         }
     }
 

@@ -42,8 +42,7 @@ public class ClockHandRotation : MonoBehaviour {
         if (IsAnswer || isrotation) return;
         isrotation = true;
         var init_count = pushcounts[1] + addmin;
-        // The test is < 59, so a sum of exactly 59 wraps to -1 rather than staying 59.
-        pushcounts[1] = init_count < 59 ? init_count : init_count - 60 ;
+        pushcounts[1] = init_count < 60 ? init_count : init_count - 60 ;
         mincount += addmin;
         if (SingletonMonoBehaviour<AudioController>.Instance != null) AudioController.Play("btn");
         StartCoroutine(IRote(1, addmin));
@@ -52,7 +51,7 @@ public class ClockHandRotation : MonoBehaviour {
         if (IsAnswer || isrotation) return;
         isrotation = true;
         var init_count = pushcounts[2] + addsecond;
-        pushcounts[2] = init_count < 59 ? init_count : init_count - 60;
+        pushcounts[2] = init_count < 60 ? init_count : init_count - 60;
         if (SingletonMonoBehaviour<AudioController>.Instance != null) AudioController.Play("btn");
         secocount += addsecond;
         StartCoroutine(IRote(2, addsecond));
@@ -75,8 +74,8 @@ public class ClockHandRotation : MonoBehaviour {
         var hourtarget = Quaternion.Euler(0, 0, houreuler.z - (0.5f * addclock));
 
         var mineuler = hands[1].LocalRotation.eulerAngles;
-        // Built from the hour hand's angle, not the minute hand's.
-        var mintarget = Quaternion.Euler(0, 0, houreuler.z - (0.5f * addclock));
+        // The minute hand creeps 0.1 degrees per second added, so 60 seconds move it one minute.
+        var mintarget = Quaternion.Euler(0, 0, mineuler.z - (0.1f * addclock));
 
         // Runs on real time for about 0.1 s, so it is not slowed by timeScale.
         while (diff <= interval) {
@@ -111,7 +110,7 @@ public class ClockHandRotation : MonoBehaviour {
             hands[0].LocalRotation = hourtarget;
         else
         if (index == 2)
-            hands[1].LocalRotation = hourtarget;
+            hands[1].LocalRotation = mintarget;
 
         if (this.OnCheck != null)
             OnCheck(pushcounts);

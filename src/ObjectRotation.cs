@@ -22,8 +22,8 @@ public class ObjectRotation : MonoBehaviour {
     #endregion
 
     /// <summary>
-    /// Each dial's starting step is read from its z angle. For example, with rate 8, 90° / 45 gives
-    /// step 2.
+    /// Each dial's starting step is read from its z angle, turned clockwise as the taps turn it. For
+    /// example, with rate 8, (360 - 270°) / 45 gives step 2.
     /// </summary>
     public void Init(StageExtension.PushedKeyCheck callback) {
         check = callback;
@@ -33,7 +33,7 @@ public class ObjectRotation : MonoBehaviour {
         //初期値の検出
         for (int i = 0; i < roteobjs.Count; i++) {
             // Integer division: rate must divide 360, or the step size gets truncated.
-            int valueper = (int)(roteobjs[i].LocalRotation.eulerAngles.z / (360 / rate)); //360/8=45度
+            int valueper = (int)((360 - roteobjs[i].LocalRotation.eulerAngles.z) / (360 / rate)) % rate; //360/8=45度
             counts.Add(valueper);
         }
     }

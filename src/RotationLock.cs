@@ -52,12 +52,9 @@ public class RotationLock : MonoBehaviour {
 
         IsRotation = true;
 
-        AudioController.Play("lock_btn");
-
         buttons[index].IsColl = false;
         starttimes[index] = Time.realtimeSinceStartup;
 
-        // With an AudioController instance present, the sound plays a second time here.
         if (SingletonMonoBehaviour<AudioController>.Instance != null) {
             AudioController.Play("lock_btn");
         }
