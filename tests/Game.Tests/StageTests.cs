@@ -105,10 +105,63 @@ namespace Game.Tests
             Play(stage, () => lines.Contains(line) && !stage.GetBgObj.IsColl && !stage.GetTextWindow.IsActive);
         }
 
-        /// <summary>The entry a lock passes to the stage's check (the locks are not yet in the build on their own).</summary>
-        static void Enter(object lk, string field, params int[] keys)
+        /// <summary>
+        /// Taps a lock's buttons as the player would: a sequence lock's buttons in the order given, a cycling lock's
+        /// button i keys[i] times; then its OK button.
+        /// </summary>
+        static void Enter(Component lk, params int[] keys)
         {
-            Get<PushedKeyCheck>(lk, field)(new List<int>(keys));
+            if (lk is SpriteLock cycle)
+            {
+                for (int i = 0; i < keys.Length; i++)
+                    for (int n = 0; n < keys[i]; n++) cycle.OnButtonKey(i);
+                cycle.OnOK();
+            }
+            else if (lk is CountLock count)
+            {
+                foreach (var key in keys) count.OnButtonTap(key);
+                count.OnOK();
+            }
+            else
+            {
+                foreach (var key in keys) ((ShelfLock)lk).OnButtonTap(key);
+            }
+        }
+
+        /// <summary>A lock's buttons under it, each with a sprite and a collider.</summary>
+        static List<T> Buttons<T>(Component lk, int count) where T : Component
+        {
+            var buttons = new List<T>();
+            for (int i = 0; i < count; i++)
+            {
+                var button = new GameObject("button" + i);
+                button.transform.SetParent(lk.transform, false);
+                button.AddComponent<SpriteRenderer>();
+                var coll = button.AddComponent<BoxCollider2D>();
+                buttons.Add(coll as T ?? button.AddComponent<T>());
+            }
+            return buttons;
+        }
+
+        /// <summary>A lock's private InputType set to OK: its entry is checked when OK is pressed.</summary>
+        static void OkInput(Component lk)
+        {
+            var type = lk.GetType().GetNestedType("InputType", System.Reflection.BindingFlags.NonPublic);
+            Set(lk, "inputtype", Enum.Parse(type, "OK"));
+        }
+
+        /// <summary>A count lock of five buttons (and an OK button) in a close-up.</summary>
+        static CountLock Count(BaseGameManager stage, string tag, bool isok)
+        {
+            var lk = In<CountLock>(stage, tag);
+            var buttons = new Collider2DList();
+            buttons.AddRange(Buttons<Collider2D>(lk, 5));
+            Set(lk, "buttons", buttons);
+            Set(lk, "normals", new SpriteRenderList());
+            Set(lk, "okbutton", Buttons<Collider2D>(lk, 1)[0]);
+            if (isok) OkInput(lk);
+            lk.gameObject.SetActive(true);
+            return lk;
         }
 
         static ItemBox Slot(BaseGameManager stage, int index)
@@ -131,11 +184,7 @@ namespace Game.Tests
                 breakrod = Obj(stage, "壊れた船", "rod"), flag = Obj(stage, "壊れた船", "flag"),
                 diary = Obj(stage, "洞窟", "diary"), erhustring = Obj(stage, "洞窟の二胡", "string"),
             });
-            var diarylock = In<CountLock>(stage, "日記ロック");
-            Set(diarylock, "buttons", new Collider2DList());
-            Set(diarylock, "normals", new SpriteRenderList());
-            diarylock.gameObject.SetActive(true);
-            Set(stage, "diarylock", diarylock);
+            Set(stage, "diarylock", Count(stage, "日記ロック", false));
             Set(stage, "diarylock_answer", new List<int> { 3, 1, 4 });
             Set(stage, "diarylocks", new SpriteRenderList { new GameObject("shut").AddComponent<SpriteRenderer>(), new GameObject("open").AddComponent<SpriteRenderer>() });
             Set(stage, "blackfade", Fade(stage, "blackfade"));
@@ -153,19 +202,26 @@ namespace Game.Tests
             return cover;
         }
 
-        static SpriteLock Cycle(BaseGameManager stage, string tag)
+        /// <summary>A lock of three buttons that each cycle through four sprites.</summary>
+        static SpriteLock Cycle(BaseGameManager stage, string tag, bool isok)
         {
             var lk = In<SpriteLock>(stage, tag);
-            lk.sprites = new SpriteList();
-            Set(lk, "buttons", new ButtonSpriteList());
+            lk.sprites = new SpriteList { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+            var buttons = new ButtonSpriteList();
+            buttons.AddRange(Buttons<ButtonSprite>(lk, 3));
+            Set(lk, "buttons", buttons);
+            if (isok) OkInput(lk);
             lk.gameObject.SetActive(true);
             return lk;
         }
 
+        /// <summary>A lock of five buttons each greyed once tapped.</summary>
         static ShelfLock Sequence(BaseGameManager stage, string tag)
         {
             var lk = In<ShelfLock>(stage, tag);
-            Set(lk, "buttons", new Collider2DList());
+            var buttons = new Collider2DList();
+            buttons.AddRange(Buttons<Collider2D>(lk, 5));
+            Set(lk, "buttons", buttons);
             lk.gameObject.SetActive(true);
             return lk;
         }
@@ -277,7 +333,7 @@ namespace Game.Tests
             Slot(stage, 1).OnItem();
             Slot(stage, 1).OnItem();
             stage.OnDiary();
-            Enter(Get<CountLock>(stage, "diarylock"), "OnCheck", 3, 1, 4);
+            Enter(Get<CountLock>(stage, "diarylock"), 3, 1, 4);
             Play(stage, () => Clear(stage).IsClearScreen);
 
             Assert.Equal(1, PlayerPrefs.GetInt("stage2_release"));
@@ -302,11 +358,7 @@ namespace Game.Tests
             Set(stage, "up_statue", statue);
             Set(stage, "rope", Obj(stage, "洞窟", "rope").GetComponent<SpriteRenderer>());
             Set(stage, "shipcover", Obj(stage, "洞窟", "shipcover"));
-            var boxlock = In<CountLock>(stage, "洞窟の宝箱ロック");
-            Set(boxlock, "buttons", new Collider2DList());
-            Set(boxlock, "normals", new SpriteRenderList());
-            Set(boxlock, "okbutton", new GameObject("ok").AddComponent<BoxCollider2D>());
-            boxlock.gameObject.SetActive(true);
+            var boxlock = Count(stage, "洞窟の宝箱ロック", true);
             Set(stage, "boxlock", boxlock);
             Set(stage, "boxlock_answer", new List<int> { 2, 0, 1 });
             var boxcover = Obj(stage, "洞窟", "boxcover").gameObject.AddComponent<BoxCollider2D>();
@@ -344,7 +396,7 @@ namespace Game.Tests
 
             stage.stagebehavior.OnBgUpShow("洞窟の宝箱");
             stage.OnBoxCover();
-            Enter(boxlock, "OnCheck", 2, 0, 1);
+            Enter(boxlock, 2, 0, 1);
             PlayTo(stage, "開いた");
             Assert.True(chest.IsOpen && boxlock.IsAnswer);
             Assert.Equal(new[] { "洞窟の宝箱" }, Get<List<string>>(stage, "bguplist"));
@@ -381,7 +433,7 @@ namespace Game.Tests
             Set(shelf, "close", new GameObject("close"));
             Set(shelf, "open", new GameObject("open"));
             shelf.gameObject.SetActive(true);
-            var shelflock = Cycle(stage, "棚のロックアップ");
+            var shelflock = Cycle(stage, "棚のロックアップ", false);
             Set(stage, "bgup", new Stage05.kb
             {
                 bg07_shelflock = shelflock, bg07_shelf = shelf, boxlock = Sequence(stage, "巻物"),
@@ -410,7 +462,7 @@ namespace Game.Tests
             PlayTo(stage, "貝とる");
             stage.OnShelfUpCover();
             Assert.Equal("棚のロックアップ", Get<List<string>>(stage, "bguplist")[2]);
-            Enter(shelflock, "cb", 1, 2, 0);
+            Enter(shelflock, 1, 2, 0);
             PlayTo(stage, "引き出し開ける");
             Assert.True(shelf.IsOpen);
 
@@ -444,7 +496,7 @@ namespace Game.Tests
             var dug = Fade(stage, "dug");
             Set(dug, "coll", dug.gameObject.AddComponent<BoxCollider2D>());
             dug.OnFinish.AddListener(stage.Bg07_SoliTweenFinish);
-            var woodlock = Cycle(stage, "木箱ロック");
+            var woodlock = Cycle(stage, "木箱ロック", true);
             var woodbox = Cover<BoxCover>(stage, "洋風(中)の土");
             var boxlock = Sequence(stage, "中華風(内)の箱のロック");
             Set(stage, "bgup", new Stage06.kl
@@ -455,7 +507,7 @@ namespace Game.Tests
             });
             Set(stage, "itemup", new Stage06.ItemUp { box = Cover<BoxCover>(stage, "つづら") });
             Set(stage, "boxlock_answer", new List<int> { 3, 0, 2 });
-            Set(stage, "woodboxlock_answer", new List<int> { 1, 1 });
+            Set(stage, "woodboxlock_answer", new List<int> { 1, 2, 0 });
             stage.gameObject.SetActive(true);
             Play(stage, () => shake.played.Contains("stop"));
             stage.ShakeAnimaFinish();
@@ -469,13 +521,15 @@ namespace Game.Tests
             Read(stage);
             toolbar.OnUpClose();
             stage.stagebehavior.OnBgUpShow("中華風(内)の箱のロック");
-            Enter(boxlock, "OnCheck", 3, 0, 2);
+            Enter(boxlock, 3, 0, 2);
             Assert.False(boxlock.IsAnswer || stage.GetTextWindow.IsActive);
+            toolbar.OnBgUpClose();
             Slot(stage, 0).OnItem();
+            stage.stagebehavior.OnBgUpShow("中華風(内)の箱のロック");
             stage.OnUseSealTop();
             stage.SealTopTweenFinish();
             PlayTo(stage, "箱に鍵使用");
-            Enter(boxlock, "OnCheck", 3, 0, 2);
+            Enter(boxlock, 3, 0, 2);
             PlayTo(stage, "開いた");
 
             stage.OnGetScop();
@@ -493,7 +547,7 @@ namespace Game.Tests
 
             stage.stagebehavior.OnBgUpShow("洋風(中)の土");
             stage.OnWoodBox();
-            Enter(woodlock, "cb", 1, 1);
+            Enter(woodlock, 1, 2, 0);
             PlayTo(stage, "木箱開ける");
             Assert.True(woodbox.IsOpen);
             stage.OnCharcoal();
@@ -539,7 +593,7 @@ namespace Game.Tests
                 Set(ship, part, drawn);
             }
             ship.gameObject.SetActive(true);
-            var baglock = Cycle(stage, "バッグのロック");
+            var baglock = Cycle(stage, "バッグのロック", false);
             var bag = (BagCover)Cover<BagCover>(stage, "間欠泉のバッグ");
             var plan = new Stage08.lk { ship = ship, baglock = baglock, bag = bag };
             foreach (var part in new[] { "oar", "support", "rope", "wood", "sail" })
@@ -572,7 +626,7 @@ namespace Game.Tests
 
             stage.stagebehavior.OnBgUpShow("間欠泉のバッグ");
             stage.OnBagLock();
-            Enter(baglock, "cb", 2, 2, 1);
+            Enter(baglock, 2, 2, 1);
             PlayTo(stage, "バッグ開ける");
             Assert.True(bag.IsOpen);
             stage.OnGetWoodBase();
@@ -742,9 +796,9 @@ namespace Game.Tests
             stage.OnGetDiary();
             stage.OnDiary();
 
-            Enter(diarylock, "OnCheck", 3, 1);
+            Enter(diarylock, 3, 1);
             Assert.False(stage.GetTextWindow.IsActive);
-            Enter(diarylock, "OnCheck", 3, 1, 5);
+            Enter(diarylock, 5);
             Read(stage);
             Engine.Run(2f);
             Assert.Equal("不正解", lines[lines.Count - 1]);
