@@ -13,8 +13,6 @@ public class CameraFade : MonoBehaviour
 {
     public enum Mode
     {
-        /// <summary>Covers the screen.</summary>
-        In,
         /// <summary>Uncovers the screen.</summary>
         Out,
     }
@@ -79,7 +77,7 @@ public class CameraFade : MonoBehaviour
 
     public static IEnumerator Start(Mode mode, float fadetime)
     {
-        yield return CoroutineCommon.Start(IStart(mode, fadetime));
+        yield return CoroutineCommon.Start(IStart(fadetime));
     }
 
     public static IEnumerator Trans(float fadetime, string scenename)
@@ -114,18 +112,11 @@ public class CameraFade : MonoBehaviour
         yield return CoroutineCommon.Start(ITrans(fadetime, waittime, color, fadeevent));
     }
 
-    private static IEnumerator IStart(Mode mode, float fadetime)
+    private static IEnumerator IStart(float fadetime)
     {
         IsActive = true;
         Color color = (instance != null && instance.cover != null) ? instance.cover.color : Color.black;
-        if (mode == Mode.In)
-        {
-            yield return IFade(color, 0f, 1f, fadetime);
-        }
-        else
-        {
-            yield return IFade(color, 1f, 0f, fadetime);
-        }
+        yield return IFade(color, 1f, 0f, fadetime);
         IsActive = false;
     }
 

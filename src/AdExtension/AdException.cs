@@ -23,18 +23,12 @@ namespace AdExtension {
 
     /// <summary> 表示の失敗 </summary>
     public class AdShowException : AdException {
-        public AdShowException(string message) : base(message) {
-        }
-
         public AdShowException(string message, Exception inner) : base(message, inner) {
         }
     }
 
     /// <summary> 非表示の失敗 </summary>
     public class AdHideException : AdException {
-        public AdHideException(string message) : base(message) {
-        }
-
         public AdHideException(string message, Exception inner) : base(message, inner) {
         }
     }
