@@ -1,5 +1,4 @@
 using System;
-using AdDataExtension;
 using Malee;
 using UnityEngine;
 namespace AdData {
@@ -44,29 +43,10 @@ namespace AdData {
             private string calltag;
             [SerializeField]
             private string spotid;
-            [SerializeField]
-            private BannerPoint point;
-            [SerializeField]
-            private BannerSize size;
 
             public string CallTag {
                 get {
                     return calltag;
-                }
-            }
-            public string SpotID {
-                get {
-                    return spotid;
-                }
-            }
-            public BannerPoint Point {
-                get {
-                    return point;
-                }
-            }
-            public BannerSize Size {
-                get {
-                    return size;
                 }
             }
             /// <summary>

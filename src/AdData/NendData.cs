@@ -1,5 +1,4 @@
 using System;
-using AdDataExtension;
 using Malee;
 using UnityEngine;
 namespace AdData {
@@ -56,34 +55,15 @@ namespace AdData {
         private string apikey;
         [SerializeField]
         private string spotid;
-        [SerializeField]
-        private BannerPoint point;
-        [SerializeField]
-        private BannerSize size;
 
         public string CallTag {
             get {
                 return calltag;
             }
         }
-        public string ApiKey {
-            get {
-                return apikey;
-            }
-        }
         public string SpotID {
             get {
                 return spotid;
-            }
-        }
-        public BannerPoint Point {
-            get {
-                return point;
-            }
-        }
-        public BannerSize Size {
-            get {
-                return size;
             }
         }
         /// <summary>

@@ -1,13 +1,12 @@
 using System;
 using UnityEngine;
 using AdData;
-using AdDataExtension;
 using AdExtension;
 
 namespace Imobile {
     /// <summary>
-    /// One i-mobile spot. The component keeps the spot's IDs, place and shown state for the SDK's
-    /// native view, and hands the SDK's reports on through its events.
+    /// One i-mobile spot: it checks the settings the SDK's native view needs, and hands the SDK's
+    /// reports on through its events.
     /// </summary>
     public class ImobileAdBanner : MonoBehaviour {
         public event Action<string> OnReady;
@@ -16,13 +15,6 @@ namespace Imobile {
         public event Action<string> OnClose;
         public event Action<string> OnFaild;
 
-        public string PublisherID { get; private set; }
-        public string MediaID { get; private set; }
-        public string SpotID { get; private set; }
-        public BannerPoint Point { get; private set; }
-        public BannerSize Size { get; private set; }
-        public bool IsShow { get; private set; }
-
         /// <summary>
         /// Throws when the publisher or media ID is missing; AdManager then drops the spot.
         /// </summary>
@@ -30,19 +22,13 @@ namespace Imobile {
             if (string.IsNullOrEmpty(data.PublisherID) || string.IsNullOrEmpty(data.MediaID)) {
                 throw new AdInitException("imobile");
             }
-            PublisherID = data.PublisherID;
-            MediaID = data.MediaID;
-            SpotID = banner.SpotID;
-            Point = banner.Point;
-            Size = banner.Size;
         }
 
+        //	The spot's view is the SDK's own, native one: nothing in this build draws it.
         public void Show() {
-            IsShow = true;
         }
 
         public void Hide() {
-            IsShow = false;
         }
 
         //	SDK reports, sent to this object by name with the spot's value.

@@ -1,13 +1,11 @@
 using System;
 using UnityEngine;
 using AdData;
-using AdDataExtension;
-using AdExtension;
 
 namespace NendUnityPlugin.AD {
     /// <summary>
-    /// The game's copy of nend's banner component. It keeps the banner's api key, spot ID, place
-    /// and shown state for the SDK's native view, and hands the SDK's reports on through its events.
+    /// The game's copy of nend's banner component. It keeps the banner's data and shown state for
+    /// the SDK's native view, and hands the SDK's reports on through its events.
     /// </summary>
     public class NendAdBanner_Custom : MonoBehaviour {
         public event EventHandler AdLoaded;
@@ -17,18 +15,11 @@ namespace NendUnityPlugin.AD {
 
         private NendBannerData data;
 
-        public string ApiKey { get; private set; }
-        public string SpotID { get; private set; }
-        public BannerPoint Point { get; private set; }
-        public BannerSize Size { get; private set; }
+        public string SpotID { get { return data.SpotID; } }
         public bool IsShow { get; private set; }
 
         public void Init(NendBannerData data) {
             this.data = data;
-            ApiKey = data.ApiKey;
-            SpotID = data.SpotID;
-            Point = data.Point;
-            Size = data.Size;
         }
 
         /// <summary>
@@ -36,7 +27,6 @@ namespace NendUnityPlugin.AD {
         /// </summary>
         public void ReInit() {
             IsShow = false;
-            Init(data);
         }
 
         public void Show() {
