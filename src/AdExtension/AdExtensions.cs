@@ -1,17 +1,12 @@
 using System;
 using System.Globalization;
-using System.Text;
 namespace AdExtension {
     public static class AdExtensions {
         /// <summary>
-        /// Joins the values' texts in order; a null value adds nothing.
+        /// The ad code's name for PublicMethod.StringBuild.
         /// </summary>
         public static string StringBuild(params object[] values) {
-            StringBuilder builder = new StringBuilder();
-            for (int i = 0; i < values.Length; i++) {
-                builder.Append(values[i]);
-            }
-            return builder.ToString();
+            return PublicMethod.StringBuild(values);
         }
 
         /// <summary>
