@@ -5,7 +5,7 @@ namespace UI
     /// <summary>
     /// 下部のツールバー：左右の矢印、戻るボタン、アップ画面を閉じるボタン
     /// </summary>
-    public class UIBottombar : MonoBehaviour
+    public class UIBottombar : GameExtention.BaseObject
     {
         public enum ArrowType
         {
@@ -37,8 +37,7 @@ namespace UI
         }
 
         /// <summary>
-        /// Moved by AnchorHeight: the bar's inner edge sits this far from the screen edge (the
-        /// value is kept when there is none).
+        /// Moved by AnchorHeight: the bar's inner edge sits this far from the screen edge.
         /// </summary>
         [SerializeField]
         private Transform anchor;
@@ -64,26 +63,15 @@ namespace UI
         public ButtonObj UpClose { get { return upclose; } }
         public ButtonObj BgUpClose { get { return bgupclose; } }
 
-        private float anchorheight;
-
         public float AnchorHeight
         {
-            get { return anchorheight; }
             set
             {
-                anchorheight = value;
                 if (anchor != null)
                 {
-                    Vector3 pos = anchor.localPosition;
-                    anchor.localPosition = new Vector3(pos.x, value, pos.z);
+                    anchor.localPosition = anchor.localPosition.SetY(value);
                 }
             }
-        }
-
-        public bool IsActive
-        {
-            get { return gameObject.activeSelf; }
-            set { gameObject.SetActive(value); }
         }
 
         /// <summary>

@@ -5,11 +5,10 @@ namespace UI
     /// <summary>
     /// 上部のツールバー：今いる場所の名前、ホームとステージセレクトのボタン
     /// </summary>
-    public class UITopbar : MonoBehaviour
+    public class UITopbar : GameExtention.BaseObject
     {
         /// <summary>
-        /// Moved by AnchorHeight: the bar's inner edge sits this far from the screen edge (the
-        /// value is kept when there is none).
+        /// Moved by AnchorHeight: the bar's inner edge sits this far from the screen edge.
         /// </summary>
         [SerializeField]
         private Transform anchor;
@@ -26,18 +25,13 @@ namespace UI
         public ButtonObj Home { get { return home; } }
         public ButtonObj Select { get { return select; } }
 
-        private float anchorheight;
-
         public float AnchorHeight
         {
-            get { return anchorheight; }
             set
             {
-                anchorheight = value;
                 if (anchor != null)
                 {
-                    Vector3 pos = anchor.localPosition;
-                    anchor.localPosition = new Vector3(pos.x, value, pos.z);
+                    anchor.localPosition = anchor.localPosition.SetY(value);
                 }
             }
         }
@@ -46,12 +40,6 @@ namespace UI
         {
             get { return bgtaglabel.text; }
             set { bgtaglabel.text = value; }
-        }
-
-        public bool IsActive
-        {
-            get { return gameObject.activeSelf; }
-            set { gameObject.SetActive(value); }
         }
 
         public void Init(string bgname)
