@@ -300,7 +300,7 @@ public class BaseGameManager : MonoBehaviour
     public IEnumerator TextWindowEventShow(string leveltag, string calltag)
     {
         EventLock(true, true);
-        yield return GetTextWindow.IShow(leveltag, calltag);
+        yield return GetTextWindow.OnGameOutShow(leveltag, calltag);
         EventLock(false, true);
     }
 

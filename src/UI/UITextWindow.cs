@@ -67,23 +67,16 @@ namespace UI
         }
 
         /// <summary>
-        /// Yieldable Show: ends once the window is closed.
+        /// ゲーム外（オープニング・エンディング）の文章表示: shows the lines and ends once the window
+        /// is closed. The stages' event lines (BaseGameManager.TextWindowEventShow) wait on it too.
         /// </summary>
-        public IEnumerator IShow(string leveltag, string calltag)
+        public IEnumerator OnGameOutShow(string leveltag, string calltag)
         {
             Show(leveltag, calltag);
             while (IsActive)
             {
                 yield return null;
             }
-        }
-
-        /// <summary>
-        /// ゲーム外（オープニング・エンディング）の文章表示
-        /// </summary>
-        public IEnumerator OnGameOutShow(string leveltag, string calltag)
-        {
-            yield return IShow(leveltag, calltag);
         }
 
         //ウィンドウをタップした時：次の行へ、最後の行なら閉じる
@@ -104,10 +97,7 @@ namespace UI
 
         public void OnClose()
         {
-            if (SingletonMonoBehaviour<AudioController>.Instance != null)
-            {
-                AudioController.Play("btn_close");
-            }
+            AudioController.Play("btn_close");
             OnClose_NoSound();
         }
 
