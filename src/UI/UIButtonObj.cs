@@ -7,24 +7,16 @@ namespace UI
     [System.Serializable]
     public class UIButtonObj : ButtonObj
     {
-        private System.Action onevent;
+        public event System.Action OnEvent;
 
-        public event System.Action OnEvent
+        public UIButtonObj()
         {
-            add
+            // The button's callback raises the event, so EventExecute runs every listener.
+            SetEvent(() =>
             {
-                // The button's callback raises the event, so EventExecute runs every listener.
-                if (onevent == null)
-                {
-                    SetEvent(() =>
-                    {
-                        if (onevent != null)
-                            onevent();
-                    });
-                }
-                onevent += value;
-            }
-            remove { onevent -= value; }
+                if (OnEvent != null)
+                    OnEvent();
+            });
         }
     }
 }
