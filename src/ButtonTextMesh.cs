@@ -7,26 +7,21 @@ public class ButtonTextMesh : MonoBehaviour
 {
     private TextMesh textmesh;
 
+    public string Text
+    {
+        get { return TextMesh.text; }
+        set { TextMesh.text = value; }
+    }
+
     /// <summary>
     /// Looked up on first use, so it works before this button's own Awake.
     /// </summary>
-    public string Text
+    private TextMesh TextMesh
     {
         get
         {
-            if (textmesh == null)
-            {
-                textmesh = GetComponent<TextMesh>();
-            }
-            return textmesh.text;
-        }
-        set
-        {
-            if (textmesh == null)
-            {
-                textmesh = GetComponent<TextMesh>();
-            }
-            textmesh.text = value;
+            if (textmesh == null) textmesh = GetComponent<TextMesh>();
+            return textmesh;
         }
     }
 }

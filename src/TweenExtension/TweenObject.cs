@@ -13,41 +13,31 @@ namespace TweenExtension
 
         public bool IsColl
         {
-            get
-            {
-                if (coll == null)
-                {
-                    coll = GetComponent<Collider2D>();
-                }
-                return coll.enabled;
-            }
-            set
-            {
-                if (coll == null)
-                {
-                    coll = GetComponent<Collider2D>();
-                }
-                coll.enabled = value;
-            }
+            get { return Coll.enabled; }
+            set { Coll.enabled = value; }
         }
 
         public bool IsRender
         {
+            get { return Render.enabled; }
+            set { Render.enabled = value; }
+        }
+
+        private Collider2D Coll
+        {
             get
             {
-                if (render == null)
-                {
-                    render = GetComponent<Renderer>();
-                }
-                return render.enabled;
+                if (coll == null) coll = GetComponent<Collider2D>();
+                return coll;
             }
-            set
+        }
+
+        private Renderer Render
+        {
+            get
             {
-                if (render == null)
-                {
-                    render = GetComponent<Renderer>();
-                }
-                render.enabled = value;
+                if (render == null) render = GetComponent<Renderer>();
+                return render;
             }
         }
 
