@@ -120,7 +120,6 @@ namespace EscapeSystem
         {
             string closetag = GetUpObjTag;
             UpObjActive(closetag, false);
-            UpObjActive(prevtag, false);
             GetUpObjTag = string.Empty;
             prevtag = string.Empty;
 
