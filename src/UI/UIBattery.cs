@@ -13,7 +13,7 @@ namespace UI
         /// <summary>
         /// 0 to 100 percent, or -1 where the device does not report it.
         /// </summary>
-        public int BatteryLevel
+        private int BatteryLevel
         {
             get
             {

@@ -91,14 +91,9 @@ namespace UI
             }
             else
             {
-                OnClose();
+                AudioController.Play("btn_close");
+                OnClose_NoSound();
             }
-        }
-
-        public void OnClose()
-        {
-            AudioController.Play("btn_close");
-            OnClose_NoSound();
         }
 
         public void OnClose_NoSound()
