@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -8,16 +7,6 @@ namespace Game.Tests
     /// <summary>The drag and swipe helpers (jobs §6), driven by the pointer through the runner and the main camera.</summary>
     public class CameraInputTests : SceneTest
     {
-        /// <summary>An orthographic main camera at (x, y, -10): 640 x 960 pixels show 6.67 x 10 world units, 96 pixels a unit.</summary>
-        static Camera MainCamera(float x = 0f, float y = 0f)
-        {
-            var cam = Make<Camera>("Main Camera");
-            cam.tag = "MainCamera";
-            cam.transform.position = new Vector3(x, y, -10f);
-            cam.gameObject.SetActive(true);
-            return cam;
-        }
-
         static T WithBox<T>(T c, Vector2 size) where T : Component
         {
             c.gameObject.AddComponent<BoxCollider2D>().size = size;
@@ -29,11 +18,6 @@ namespace Game.Tests
         {
             Engine.SetPointer(screen, pressed);
             Engine.Frame();
-        }
-
-        static void Near(Vector3 expected, Vector3 actual)
-        {
-            Assert.True(Vector3.Distance(expected, actual) < 1e-3f, "expected " + expected + " but was " + actual);
         }
 
         static UnityEvent Counter(int[] count, int index)
@@ -75,7 +59,7 @@ namespace Game.Tests
             var piece = Make<DragMoveObject>("piece", closeup.transform);
             piece.transform.localPosition = new Vector3(0f, 0f, -0.1f);
             var coll = piece.gameObject.AddComponent<BoxCollider2D>();
-            Set(piece, "objecttype", Enum.Parse(piece.GetType().GetNestedType("ObjectType", System.Reflection.BindingFlags.NonPublic), "PARENT"));
+            SetEnum(piece, "objecttype", "PARENT");
             Set(piece, "viewcamera", cam);
             Set(piece, "self", piece.transform);
             Set(piece, "coll", coll);

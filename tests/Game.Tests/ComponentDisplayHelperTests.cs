@@ -8,6 +8,33 @@ namespace Game.Tests
     /// <summary>The small display helpers (jobs §4.14) and the on/off switch, as a scene wires them.</summary>
     public class ComponentDisplayHelperTests : SceneTest
     {
+        static UILabelCopy LabelCopy(UILabel source, bool runonce)
+        {
+            var copy = Make<UILabelCopy>();
+            Set(copy, "copybase", source);
+            Set(copy, "label", Child<UILabel>(null, "label"));
+            Set(copy, "runonce", runonce);
+            copy.gameObject.SetActive(true);
+            return copy;
+        }
+
+        [Fact]
+        public void LabelCopyFollowsItsSourceAndARunOnceCopyStopsAfterItsFirstCopy()
+        {
+            var source = Child<UILabel>(null, "source");
+            source.text = "Stage 1";
+            var copy = LabelCopy(source, false);
+            var once = LabelCopy(source, true);
+
+            Engine.Frame();
+            Assert.Equal("Stage 1", Get<UILabel>(copy, "label").text);
+            source.text = "Stage 2";
+            Engine.Run(0.1f);
+            Assert.Equal("Stage 2", Get<UILabel>(copy, "label").text);
+            Assert.Equal("Stage 1", Get<UILabel>(once, "label").text);
+            Assert.False(once.enabled);
+        }
+
         [Fact]
         public void AnimationPlayPlaysTheNamedClipOrTheDefaultOne()
         {
@@ -92,7 +119,7 @@ namespace Game.Tests
             Assert.True(obj.activeSelf);
             Assert.True(sprite.enabled);
 
-            Set(sw, "objtype", System.Enum.ToObject(sw.GetType().GetNestedType("Type", System.Reflection.BindingFlags.NonPublic), 1));
+            SetEnum(sw, "objtype", "Sprite");
             sw.OnInActive();
             Assert.False(sprite.enabled);
             sw.OnSwitch();

@@ -5,16 +5,10 @@ namespace Game.Tests
 {
     public class CoverTests : SceneTest
     {
-        static AudioController Audio()
+        /// <summary>A lid (BoxCover, ShelfCover, CylinderCover, BagCover) with its closed object shown and its open one hidden.</summary>
+        internal static T Cover<T>(string name, Transform parent = null) where T : MonoBehaviour
         {
-            var audio = Make<AudioController>();
-            audio.gameObject.SetActive(true);
-            return audio;
-        }
-
-        static T Cover<T>(string name) where T : MonoBehaviour
-        {
-            var cover = Make<T>(name);
+            var cover = Make<T>(name, parent);
             var open = new GameObject("open");
             open.SetActive(false);
             Set(cover, "close", new GameObject("close"));
@@ -24,7 +18,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LockerLidOpensWithItsSoundAndClosesSilently()
+        public void EachCoverChoosesItsSoundByNameAndALockerLidClosesSilently()
         {
             var audio = Audio();
             var box = Cover<BoxCover>("locker01");
@@ -33,23 +27,15 @@ namespace Game.Tests
             box.CoverOpen();
             Assert.True(box.IsOpen);
             Assert.False(close.activeSelf);
-            Assert.Equal(new[] { "locker" }, audio.played);
-
             box.CoverClose(false);
             Assert.False(box.IsOpen);
             Assert.True(close.activeSelf);
-            Assert.Single(audio.played);
-        }
 
-        [Fact]
-        public void EachCoverChoosesItsSoundByName()
-        {
-            var audio = Audio();
             Cover<BoxCover>("box").CoverOpen();
             Cover<ShelfCover>("drawer").CoverOpen();
             Cover<ShelfCover>("drawer2").CoverOpen();
             Cover<CylinderCover>("drawer").CoverClose();
-            Assert.Equal(new[] { "box", "drawer", "box", "box" }, audio.played);
+            Assert.Equal(new[] { "locker", "box", "drawer", "box", "box" }, audio.played);
         }
     }
 }

@@ -23,31 +23,19 @@ namespace Game.Tests
             public UpScreenManager Up { get { return GetUpScreen; } }
         }
 
-        static BgObjGroup Group(BgObjManager bg, string location, string tag)
-        {
-            var group = FrameworkTests.Child<BgObjGroup>(bg, tag);
-            Set(group, "location", location);
-            Set(group, "bgtag", tag);
-            return group;
-        }
-
         static BaseGameManager Started(string[] bgs, string[] bgups, string[] itemups)
         {
-            CameraFade.IsFadeLock = true;
-            var stage = FrameworkTests.Stage<BaseGameManager>(bgs, bgups, itemups);
-            stage.gameObject.SetActive(true);
-            Engine.Run(0.1f);
-            return stage;
+            return FrameworkTests.Begin(FrameworkTests.Stage<BaseGameManager>(bgs, bgups, itemups));
         }
 
         [Fact]
         public void BgObjManagerMovesBetweenLocationsAndOpensACloseUpOverTheView()
         {
             var bg = Make<BgObjManager>();
-            var outside = Group(bg, "外", "外の壁");
-            var desk = Group(bg, "中", "中の机");
-            var shelf = Group(bg, "中", "中の棚");
-            var drawer = Group(bg, "アップ", "引き出し");
+            var outside = FrameworkTests.Group(bg, "外", "外の壁");
+            var desk = FrameworkTests.Group(bg, "中", "中の机");
+            var shelf = FrameworkTests.Group(bg, "中", "中の棚");
+            var drawer = FrameworkTests.Group(bg, "アップ", "引き出し");
             drawer.gameObject.SetActive(false);
             int shown = 0;
             var show = new UnityEvent();
@@ -75,10 +63,10 @@ namespace Game.Tests
         public void BgObjManagerFindsATappableObjectByItsViewAndCleansTheMarkedViews()
         {
             var bg = Make<BgObjManager>();
-            Group(bg, "洞窟", "洞窟");
-            var chest = Group(bg, "アップ", "宝箱");
+            FrameworkTests.Group(bg, "洞窟", "洞窟");
+            var chest = FrameworkTests.Group(bg, "アップ", "宝箱");
             Set(chest, "isautoclean", true);
-            var lid = FrameworkTests.Child<BgObjEvent>(chest, "lid");
+            var lid = Child<BgObjEvent>(chest, "lid");
             Set(lid, "eventtag", "蓋");
             bg.gameObject.SetActive(true);
             bg.StartCoroutine(bg.Init());
@@ -131,13 +119,11 @@ namespace Game.Tests
         [Fact]
         public void AWideItemIsFittedToTheSlotsWidth()
         {
-            CameraFade.IsFadeLock = true;
             var stage = FrameworkTests.Stage<BaseGameManager>(new[] { "洞窟" }, new string[0], new string[0]);
             var items = stage.GetItem;
             Set(items, "itemsize", new Vector2(64f, 64f));
             items.GetComponentInChildren<UIAtlas>(true).spriteList.Add(new UISpriteData { name = "wide", width = 200, height = 100 });
-            stage.gameObject.SetActive(true);
-            Engine.Run(0.1f);
+            FrameworkTests.Begin(stage);
 
             items.ItemGet("wide", "地図", false);
             var sprite = Get<UISprite>(Get<List<ItemBox>>(items, "itemboxes")[0], "item");
@@ -164,8 +150,8 @@ namespace Game.Tests
         public void StageObjectsGetTheStagesManagersWhenTheStageBehaviorStarts()
         {
             var stage = Started(new[] { "洞窟" }, new string[0], new string[0]);
-            var gimmick = FrameworkTests.Child<Gimmick>(stage, "gimmick");
-            var question = FrameworkTests.Child<Question>(gimmick, "question");
+            var gimmick = Child<Gimmick>(stage, "gimmick");
+            var question = Child<Question>(gimmick, "question");
             question.gameObject.SetActive(false);
 
             stage.stagebehavior.Init(stage);
@@ -219,6 +205,7 @@ namespace Game.Tests
             Assert.Equal("hint1_03", HintDataUtility.Data.Hint1[3]);
             Assert.Equal("hint2_08", HintDataUtility.Data.Hint2[8]);
             Assert.Equal("answer_01", HintDataUtility.Data.Answer[1]);
+            Assert.Equal("None", HintDataUtility.Data.Answer[0]);
             Assert.Equal("None", HintDataUtility.Data.Answer[9]);
         }
     }

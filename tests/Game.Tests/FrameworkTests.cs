@@ -31,13 +31,6 @@ namespace Game.Tests
             public void CloseButton() { GetToolBar.OnBgUpClose(); }
         }
 
-        internal static T Child<T>(Component parent, string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
-        }
-
         /// <summary>A bar button: a sprite with a collider.</summary>
         static T Button<T>(T button, Component parent, string name) where T : ButtonObj
         {
@@ -58,8 +51,8 @@ namespace Game.Tests
             stage.stagebehavior = stage.gameObject.AddComponent<StageBehavior>();
 
             var bg = Child<BgObjManager>(stage, "bg");
-            foreach (var tag in bgs) { var g = Child<BgObjGroup>(bg, tag); Set(g, "location", tag); Set(g, "bgtag", tag); }
-            foreach (var tag in bgups) { var g = Child<BgObjGroup>(bg, tag); Set(g, "location", "アップ"); Set(g, "bgtag", tag); g.gameObject.SetActive(false); }
+            foreach (var tag in bgs) Group(bg, tag, tag);
+            foreach (var tag in bgups) Group(bg, "アップ", tag).gameObject.SetActive(false);
             Set(stage, "bgobjmanager", bg);
 
             var up = Child<UpScreenManager>(stage, "up");
@@ -101,12 +94,7 @@ namespace Game.Tests
             Set(ui, "toolbar", toolbar);
             Set(stage, "uimanager", ui);
 
-            var text = Child<UITextWindow>(ui, "text");
-            Set(text, "body", new GameObject("body"));
-            Set(text, "namelabel", Child<UILabel>(text, "name"));
-            Set(text, "textlabel", Child<UILabel>(text, "line"));
-            Set(text, "face", Child<UI2DSprite>(text, "face"));
-            Set(stage, "textwindow", text);
+            Set(stage, "textwindow", TextWindow(ui));
 
             var clear = Child<UIStageClear>(ui, "clear");
             Set(clear, "panel", new GameObject("panel"));
@@ -121,16 +109,45 @@ namespace Game.Tests
             return stage;
         }
 
-        static RigStage Started(string[] bgs, string[] bgups, string[] itemups)
+        /// <summary>A background (or, under the location "アップ", a close-up) of the stage.</summary>
+        internal static BgObjGroup Group(BgObjManager bg, string location, string tag)
+        {
+            var group = Child<BgObjGroup>(bg, tag);
+            Set(group, "location", location);
+            Set(group, "bgtag", tag);
+            return group;
+        }
+
+        /// <summary>The text window: its body, the name and line labels and the face.</summary>
+        internal static UITextWindow TextWindow(Component parent)
+        {
+            var text = Child<UITextWindow>(parent, "text");
+            Set(text, "body", new GameObject("body"));
+            Set(text, "namelabel", Child<UILabel>(text, "name"));
+            Set(text, "textlabel", Child<UILabel>(text, "line"));
+            Set(text, "face", Child<UI2DSprite>(text, "face"));
+            return text;
+        }
+
+        /// <summary>Starts the stage as after a scene change (the fade handed off) and waits until it runs.</summary>
+        internal static T Begin<T>(T stage) where T : BaseGameManager
         {
             CameraFade.IsFadeLock = true;
-            var stage = Stage<RigStage>(bgs, bgups, itemups);
             stage.gameObject.SetActive(true);
-            Assert.True(Engine.RunUntil(() => stage.started, 600));
+            Assert.True(Engine.RunUntil(() => !CameraFade.IsFadeLock, 600));
+            Engine.Frame();
+            Assert.Empty(Engine.Errors);
             return stage;
         }
 
-        static bool Shown(BaseGameManager stage, string bgtag)
+        static RigStage Started(string[] bgs, string[] bgups, string[] itemups)
+        {
+            var stage = Begin(Stage<RigStage>(bgs, bgups, itemups));
+            Assert.True(stage.started);
+            return stage;
+        }
+
+        internal static bool Shown(BaseGameManager stage, string bgtag)
         {
             return stage.GetBgObj.GetBg("アップ", bgtag).activeSelf;
         }
@@ -213,9 +230,7 @@ namespace Game.Tests
             Set(data, "leveldatas", new List<TextDataAsset.LevelData> { level });
             Set(data, "texturedatas", new List<TextDataAsset.TextureData> { chara });
             Set(stage.GetTextWindow, "textdata", data);
-            CameraFade.IsFadeLock = true;
-            stage.gameObject.SetActive(true);
-            Engine.RunUntil(() => stage.started, 600);
+            Begin(stage);
 
             var window = stage.GetTextWindow;
             var routine = stage.StartCoroutine(stage.TextWindowEventShow_Common("開始"));
@@ -236,23 +251,6 @@ namespace Game.Tests
 
             // A block the data lacks leaves the window shut and does not hold the caller.
             stage.TextWindowShow("共通", "ない");
-            Assert.False(window.IsActive);
-        }
-
-        [Fact]
-        public void TheShippedTextDataHoldsTheOpeningLines()
-        {
-            var window = Make<UITextWindow>();
-            Set(window, "body", new GameObject("body"));
-            Set(window, "namelabel", Child<UILabel>(window, "name"));
-            Set(window, "textlabel", Child<UILabel>(window, "line"));
-            Set(window, "face", Child<UI2DSprite>(window, "face"));
-            window.gameObject.SetActive(true);
-            window.Init();
-
-            window.Show("op", "op7");
-            Assert.Equal("op7", Get<UILabel>(window, "textlabel").text);
-            window.OnTap();
             Assert.False(window.IsActive);
         }
 
@@ -325,10 +323,7 @@ namespace Game.Tests
         [Fact]
         public void ATapRunsTheObjectsEventUnlessTheStageIsLocked()
         {
-            var cam = Make<Camera>("Main Camera");
-            cam.tag = "MainCamera";
-            cam.transform.position = new Vector3(0f, 0f, -10f);
-            cam.gameObject.SetActive(true);
+            var cam = MainCamera();
             var bg = Make<BgObjManager>();
             var obj = Child<BgObjEvent>(bg, "rod");
             obj.gameObject.AddComponent<BoxCollider2D>();

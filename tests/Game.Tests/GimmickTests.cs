@@ -62,11 +62,6 @@ namespace Game.Tests
             Assert.Equal(0f, Z(b.transform));
         }
 
-        static float Z(Transform t)
-        {
-            return (float)Math.Round(t.localEulerAngles.z) % 360f;
-        }
-
         [Fact]
         public void SpriteGroupAppliesItsAnimatedAlphaToTheGroupAndTellsItsListeners()
         {
@@ -90,26 +85,16 @@ namespace Game.Tests
         /// <summary>A started stage scene (FrameworkTests' rig) whose EventLock the gimmicks call.</summary>
         static BaseGameManager Stage()
         {
-            CameraFade.IsFadeLock = true;
-            var stage = FrameworkTests.Stage<BaseGameManager>(new[] { "部屋" }, new string[0], new string[0]);
-            stage.gameObject.SetActive(true);
-            Engine.Run(0.1f);
-            return stage;
+            return FrameworkTests.Begin(FrameworkTests.Stage<BaseGameManager>(new[] { "部屋" }, new string[0], new string[0]));
         }
 
-        static BgObjEvent Handle(string name)
-        {
-            var handle = new GameObject(name).AddComponent<BgObjEvent>();
-            handle.gameObject.AddComponent<BoxCollider2D>();
-            return handle;
-        }
 
         [Fact]
         public void ClockRotationTurnsAHandOneHourWithTheStageLockedMeanwhile()
         {
             var stage = Stage();
-            var handles = new StageExtension.BgObjEventList { Handle("clock0"), Handle("clock1") };
-            var buttons = new StageExtension.BgObjEventList { Handle("button0"), Handle("button1") };
+            var handles = new StageExtension.BgObjEventList { LockTests.Button<BgObjEvent>("clock0"), LockTests.Button<BgObjEvent>("clock1") };
+            var buttons = new StageExtension.BgObjEventList { LockTests.Button<BgObjEvent>("button0"), LockTests.Button<BgObjEvent>("button1") };
             var clock = Make<ClockRotation>();
             Set(clock, "handles", handles);
             Set(clock, "buttons", buttons);
@@ -135,12 +120,8 @@ namespace Game.Tests
         public void ObjectRangeHitDropsADraggedPieceIntoTheSlotUnderItAndResetTweensItBack()
         {
             var stage = Stage();
-            var cam = Make<Camera>("up camera");
-            cam.transform.position = new Vector3(0f, 0f, -10f);
-            cam.gameObject.SetActive(true);
-            var input = Make<InputEventTrigger>();
-            Set(input, "upcamera", cam);
-            input.gameObject.SetActive(true);
+            var cam = SceneCamera("up camera");
+            TapPoints("upcamera", cam);
 
             var hit = Make<ObjectRangeHit>();
             var area = new GameObject("area").AddComponent<SpriteRenderer>();
@@ -173,7 +154,7 @@ namespace Game.Tests
             Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(9f, 1f, 0f)), true);
             Engine.Frame();
             hit.UpDate();
-            Assert.True(Vector3.Distance(new Vector3(3f, 1f, 0f), dragged.position) < 1e-3f);
+            Near(new Vector3(3f, 1f, 0f), dragged.position);
             Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(2.2f, 1.1f, 0f)), true);
             Engine.Frame();
             hit.UpDate();
@@ -186,7 +167,7 @@ namespace Game.Tests
             Assert.True(stage.GetBgObj.IsColl);
             Engine.Run(0.6f);
             Assert.Same(pieces, dragged.parent);
-            Assert.True(Vector3.Distance(new Vector3(0f, -1f, 0f), dragged.localPosition) < 1e-3f);
+            Near(new Vector3(0f, -1f, 0f), dragged.localPosition);
             Assert.False(stage.GetBgObj.IsColl);
             hit.OnOK();
             Assert.Equal(new[] { -1, -1 }, reported);
@@ -198,13 +179,8 @@ namespace Game.Tests
             // The flick window is read from the frame time when the component is made, so the scene has run a frame.
             Engine.Frame();
             var stage = Stage();
-            var cam = Make<Camera>("bg camera");
-            cam.transform.position = new Vector3(0f, 0f, -10f);
-            cam.gameObject.SetActive(true);
-            var input = Make<InputEventTrigger>();
-            Set(input, "bgcamera", cam);
-            input.gameObject.SetActive(true);
-            Set(stage, "inputevent", input);
+            var cam = SceneCamera("bg camera");
+            Set(stage, "inputevent", TapPoints("bgcamera", cam));
             var flick = Make<FlickTest>();
             var moved = new GameObject("moved").transform;
             Set(flick, "test", moved);
@@ -217,27 +193,7 @@ namespace Game.Tests
             flick.OnRelease();
             Engine.Run(1.2f);
 
-            Assert.True(Vector3.Distance(new Vector3(-2f, 0f, 0f), moved.position) < 1e-3f);
-        }
-
-        [Fact]
-        public void SpriteGroupTweenAlphaWaitsItsDelayOnceBeforeFading()
-        {
-            var fade = Make<SpriteGroupTweenAlpha>();
-            var sprite = new GameObject("sprite").AddComponent<SpriteRenderer>();
-            Set(fade, "_from", 1f);
-            Set(fade, "_to", 0f);
-            Set(fade, "tween_groups", new List<SpriteRenderer> { sprite });
-            fade.delay = 0.5f;
-            fade.OnFinish = new UnityEvent();
-            fade.enabled = false;
-            fade.gameObject.SetActive(true);
-
-            fade.Play();
-            Engine.Run(0.4f);
-            Assert.Equal(1f, sprite.color.a);
-            Engine.Run(0.6f);
-            Assert.InRange(sprite.color.a, 0.3f, 0.7f);
+            Near(new Vector3(-2f, 0f, 0f), moved.position);
         }
     }
 }

@@ -19,44 +19,6 @@ namespace Game.Tests
     /// <summary>The jobs of the files that the game's helpers bring into the build.</summary>
     public class HelperJobTests : SceneTest
     {
-        static AudioController Audio()
-        {
-            var audio = Make<AudioController>();
-            audio.gameObject.SetActive(true);
-            return audio;
-        }
-
-        static void FillList<T>(object target, string field, params T[] items)
-        {
-            var list = (ReorderableArray<T>)Activator.CreateInstance(target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
-            foreach (var item in items) list.Add(item);
-            Set(target, field, list);
-        }
-
-        [Fact]
-        public void CylinderScrollsOneSymbolAndReportsTheCountsWhenTheScrollEnds()
-        {
-            Audio();
-            var cylinder = Make<Cylinder>();
-            var render = new GameObject("drum").AddComponent<SpriteRenderer>();
-            render.material.mainTexture = new Texture { width = 400 };
-            Set(cylinder, "renders", new List<Renderer> { render });
-            Set(cylinder, "contents", 4);
-            Set(cylinder, "interval", 0.5f);
-            Set(cylinder, "looptype", Enum.Parse(typeof(Cylinder).GetNestedType("LoopType", BindingFlags.NonPublic), "RighttoLeft"));
-            cylinder.gameObject.SetActive(true);
-            List<int> counts = null;
-            cylinder.OnCheck += c => counts = new List<int>(c);
-
-            cylinder.TexMove(0);
-            cylinder.TexMove(0);
-            Engine.Run(0.3f);
-            Assert.Null(counts);
-            Engine.Run(0.3f);
-            Assert.Equal(new List<int> { 1 }, counts);
-            Assert.Equal(-0.25f, render.material.mainTextureOffset.x, 3);
-        }
-
         [Fact]
         public void DeviceObjActiveKeepsTheObjectOnlyForAndroid()
         {
@@ -73,12 +35,8 @@ namespace Game.Tests
         [Fact]
         public void DragRotationCountsATurnOnceThePointerHasPassedEveryCheckpoint()
         {
-            var cam = Make<Camera>("up camera");
-            cam.transform.position = new Vector3(0f, 0f, -10f);
-            cam.gameObject.SetActive(true);
-            var input = Make<InputEventTrigger>();
-            Set(input, "upcamera", cam);
-            input.gameObject.SetActive(true);
+            var cam = SceneCamera("up camera");
+            TapPoints("upcamera", cam);
 
             var drag = Make<DragRotation>();
             var checkpoint = new GameObject("checkpoint").AddComponent<BoxCollider2D>();
@@ -120,22 +78,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HintTextDLReadsTheStagesHintsFromTheServer()
-        {
-            GameServer.Start();
-            var hints = Make<HintTextDL>();
-            Set(hints, "splittags", new List<string> { "\n" });
-            hints.gameObject.SetActive(true);
-            var done = false;
-            hints.StartCoroutine(Load(hints.Init(5, "hint"), () => done = true));
-            Assert.True(Engine.RunUntil(() => done));
-            Assert.Equal("hint_05", hints.GetData("hint"));
-            Assert.Equal("answer_05", hints.GetData("answer"));
-            Assert.Equal("None", hints.GetData("hint2"));
-        }
-
-        [Fact]
-        public void HintTextDLKeepsWhatItHasWhenAFileIsMissing()
+        public void HintTextDLReadsTheStagesHintsFromTheServerAndKeepsThemWhenAFileIsMissing()
         {
             GameServer.Start();
             var hints = Make<HintTextDL>();
@@ -145,6 +88,8 @@ namespace Game.Tests
             hints.StartCoroutine(Load(hints.Init(5, "hint", "missing"), () => done = true));
             Assert.True(Engine.RunUntil(() => done));
             Assert.Equal("hint_05", hints.GetData("hint"));
+            Assert.Equal("answer_05", hints.GetData("answer"));
+            Assert.Equal("None", hints.GetData("hint2"));
             Assert.Empty(Engine.Errors);
         }
 
@@ -214,14 +159,16 @@ namespace Game.Tests
             Assert.Equal(new[] { "2", "2,0", "1" }, reports);
         }
 
+        /// <summary>The stages' fades (the coin, the soil, the flood) take the path without a delay.</summary>
         [Fact]
-        public void SpriteGroupTweenAlphaFadesTheGroupAndFinishesOnce()
+        public void SpriteGroupTweenAlphaWaitsItsDelayThenFadesTheGroupAndFinishesOnce()
         {
             var tween = Make<SpriteGroupTweenAlpha>();
             var sprite = new GameObject("sprite").AddComponent<SpriteRenderer>();
             Set(tween, "_from", 1f);
             Set(tween, "_to", 0f);
             Set(tween, "tween_groups", new List<SpriteRenderer> { sprite });
+            tween.delay = 0.5f;
             var finished = 0;
             tween.OnFinish = new UnityEvent();
             tween.OnFinish.AddListener(() => finished++);
@@ -229,7 +176,9 @@ namespace Game.Tests
             tween.gameObject.SetActive(true);
 
             tween.Play();
-            Engine.Run(0.5f);
+            Engine.Run(0.4f);
+            Assert.Equal(1f, sprite.color.a);
+            Engine.Run(0.6f);
             Assert.InRange(sprite.color.a, 0.4f, 0.6f);
             Engine.Run(0.6f);
             Assert.Equal(0f, sprite.color.a);
@@ -244,31 +193,25 @@ namespace Game.Tests
             Audio();
             var lockobj = Make<ToggleLock>();
             var buttons = new ToggleButton[2];
+            var normals = new GameObject[2];
             for (int i = 0; i < 2; i++)
             {
                 buttons[i] = Make<ToggleButton>("switch" + i);
-                Set(buttons[i], "normal", new GameObject("normal"));
+                Set(buttons[i], "normal", normals[i] = new GameObject("normal"));
                 Set(buttons[i], "push", new GameObject("push"));
                 buttons[i].gameObject.SetActive(true);
             }
-            FillList(lockobj, "buttons", buttons);
+            Fill(lockobj, "buttons", buttons);
             lockobj.gameObject.SetActive(true);
             List<int> keys = null;
             lockobj.OnCheck += k => keys = new List<int>(k);
             lockobj.OnButtonTap(1);
             Assert.Equal(new List<int> { 0, 1 }, keys);
+            Assert.False(normals[1].activeSelf);
+            Assert.True(normals[0].activeSelf);
             lockobj.OnButtonTap(1);
             Assert.Equal(new List<int> { 0, 0 }, keys);
-        }
-
-        static UGUISoundVolume Volume()
-        {
-            var volume = Make<UGUISoundVolume>();
-            Set(volume, "self", volume.gameObject.AddComponent<Canvas>());
-            foreach (var slider in new[] { "global", "bgm", "se" })
-                Set(volume, slider, new GameObject(slider).AddComponent<Slider>());
-            volume.gameObject.SetActive(true);
-            return volume;
+            Assert.True(normals[1].activeSelf);
         }
 
         [Fact]
@@ -276,7 +219,7 @@ namespace Game.Tests
         {
             Audio();
             PlayerPrefs.SetFloat("bgm_volume", 0.5f);
-            var volume = Volume();
+            var volume = ScreenTests.Volume();
             Assert.Same(volume, Singleton<UGUISoundVolume>.Instance);
             Assert.Equal(0.5f, AudioController.GetCategoryVolume("BGM"));
             Assert.Equal(1f, AudioController.GetCategoryVolume("StageSE"));
@@ -290,7 +233,7 @@ namespace Game.Tests
             Assert.False(Get<Canvas>(volume, "self").enabled);
 
             // The panel kept from an earlier scene stays; the next scene's copy goes.
-            var copy = Volume();
+            var copy = ScreenTests.Volume();
             Engine.Frame();
             Assert.True(copy == null);
             Assert.Same(volume, Singleton<UGUISoundVolume>.Instance);
@@ -301,59 +244,13 @@ namespace Game.Tests
         {
             Audio();
             var contents = Make<UGUIVolumeContents>();
-            Set(contents, "soundtype", Enum.Parse(typeof(UGUIVolumeContents).GetNestedType("SoundType", BindingFlags.NonPublic), "BGM"));
+            SetEnum(contents, "soundtype", "BGM");
             Set(contents, "volume", new GameObject("slider").AddComponent<Slider>());
             contents.gameObject.SetActive(true);
             contents.Volume = 0.3f;
             contents.OnChanged();
             Assert.Equal(0.3f, AudioController.GetCategoryVolume("BGM"), 3);
             Assert.Equal(0.3f, PlayerPrefs.GetFloat("bgm_volume"), 3);
-        }
-
-        [Fact]
-        public void ButtonObjRunsItsEventAndHidesWithItsCollider()
-        {
-            var sprite = new GameObject("button").AddComponent<UI2DSprite>();
-            var coll = sprite.gameObject.AddComponent<BoxCollider2D>();
-            var button = new ButtonObj();
-            Set(button, "button", sprite);
-            var taps = 0;
-            button.SetEvent(() => taps++);
-            button.EventExecute();
-            Assert.Equal(1, taps);
-
-            button.SetActive(false, false);
-            Assert.False(button.IsActive);
-            Assert.False(coll.enabled);
-            button.SetActive(true, true);
-            Assert.True(button.IsActive);
-            Assert.True(coll.enabled);
-            Assert.Equal(Color.white, button.color);
-            button.IsActive = false;
-            Assert.False(sprite.gameObject.activeSelf);
-        }
-
-        [Fact]
-        public void StageLevelButtonTintsAndShowsItsPartsByReleaseState()
-        {
-            var level = Make<UIStageLevelUGUI>();
-            var tint = Make<uGUIChildColor>();
-            var image = new GameObject("image").AddComponent<Image>();
-            Set(tint, "childs", new List<Image> { image });
-            tint.gameObject.SetActive(true);
-            var release = new GameObject("release");
-            Set(level, "button", tint);
-            Set(level, "release", release);
-            Set(level, "clear", new GameObject("clear"));
-            Set(level, "pre_color", Color.gray);
-            level.gameObject.SetActive(true);
-
-            level.IsRelease = false;
-            Assert.Equal(Color.gray, image.color);
-            Assert.False(release.activeSelf);
-            level.IsRelease = true;
-            Assert.Equal(Color.white, image.color);
-            Assert.True(release.activeSelf);
         }
 
         [Fact]

@@ -53,15 +53,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SessionFlagsAreGoneAfterAllDelete()
-        {
-            Session.SetBool("st5_butterfly_event", true);
-            Assert.True(Session.GetBool("st5_butterfly_event"));
-            Session.AllDelete();
-            Assert.False(Session.GetBool("st5_butterfly_event"));
-        }
-
-        [Fact]
         public void SceneMergeReadsTheStageNumberOfTheActiveScene()
         {
             SceneManager.LoadScene("Stage05");

@@ -12,34 +12,14 @@ namespace Game.Tests
     {
         static readonly Color Red = new Color(1f, 0f, 0f), Green = new Color(0f, 1f, 0f), Blue = new Color(0f, 0f, 1f);
 
-        /// <summary>Sets a serialized field of a private enum type by the value's name, as the inspector would.</summary>
-        static void SetEnum(object target, string field, string value)
-        {
-            var f = target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
-            f.SetValue(target, Enum.Parse(f.FieldType, value));
-        }
-
         /// <summary>An active object with a sprite, a box collider and a T, as a lock button in a scene.</summary>
-        static T Button<T>(string name, Transform parent = null) where T : Component
+        internal static T Button<T>(string name, Transform parent = null) where T : Component
         {
             var go = new GameObject(name);
             if (parent != null) go.transform.SetParent(parent, false);
             go.AddComponent<SpriteRenderer>();
             go.AddComponent<BoxCollider2D>();
             return go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
-
-        static AudioController Audio()
-        {
-            var audio = Make<AudioController>();
-            audio.gameObject.SetActive(true);
-            return audio;
-        }
-
-        /// <summary>The z angle in whole degrees, 0 to 359.</summary>
-        static float Z(Transform t)
-        {
-            return (float)Math.Round(t.localEulerAngles.z) % 360f;
         }
 
         static Sprite Sprite(string name)
@@ -531,16 +511,8 @@ namespace Game.Tests
 
             Assert.Single(reported);
             Assert.Equal(new[] { 2, 1, 0 }, reported[0]);
-        }
 
-        [Fact]
-        public void ChangeLockPointResetPutsALiftedContentBackDown()
-        {
-            var contents = Contents(Sprite("a"), Sprite("b"));
-            var changelock = Make<ChangeLock>();
-            Set(changelock, "contents", contents);
-            changelock.gameObject.SetActive(true);
-
+            // PointReset puts a lifted content back down.
             changelock.OnContents(1);
             changelock.PointReset();
             Assert.Equal(0f, contents[1].LocalPosition.y, 3);
@@ -611,30 +583,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ClockHandRotationTurnsTheMinuteHandAndCreepsTheHourHand()
-        {
-            var clock = Clock(out var hands);
-            List<int> reported = null;
-            clock.OnCheck += counts => reported = new List<int>(counts);
-
-            clock.OnMinuteTap(10);
-            clock.OnHourTap();
-            Engine.Run(0.2f);
-
-            Assert.Equal(new[] { 0, 10, 0 }, reported);
-            Assert.Equal(300f, Z(hands[1].transform));
-            Assert.Equal(355f, Z(hands[0].transform));
-        }
-
-        [Fact]
-        public void ClockHandRotationCountsUpTo59AndCarriesAFullHour()
+        public void ClockHandRotationTurnsTheMinuteHandAndCreepsTheHourHandCountsUpTo59AndCarriesAFullHour()
         {
             var clock = Clock(out var hands);
             List<int> reported = null;
             clock.OnCheck += counts => reported = new List<int>(counts);
 
             clock.OnMinuteTap(50);
+            // A tap while a hand turns is ignored.
+            clock.OnHourTap();
             Engine.Run(0.2f);
+            Assert.Equal(new[] { 0, 50, 0 }, reported);
+            Assert.Equal(60f, Z(hands[1].transform));
+            Assert.Equal(335f, Z(hands[0].transform));
             clock.OnMinuteTap(9);
             Engine.Run(0.2f);
             Assert.Equal(new[] { 0, 59, 0 }, reported);
@@ -651,25 +612,36 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CylinderWrapsAFullTurnBackToTheFirstSymbol()
+        public void CylinderScrollsOneSymbolAndReportsTheCountsWhenTheScrollEndsAndWrapsAFullTurnBackToTheFirstSymbol()
         {
+            Audio();
             var wheel = new GameObject("wheel").AddComponent<SpriteRenderer>();
             wheel.material.mainTexture = new Texture { width = 400 };
             var cylinder = Make<Cylinder>();
             SetEnum(cylinder, "looptype", "RighttoLeft");
             Set(cylinder, "contents", 4);
-            Set(cylinder, "interval", 0.2f);
+            Set(cylinder, "interval", 0.5f);
             Set(cylinder, "renders", new List<Renderer> { wheel });
             cylinder.gameObject.SetActive(true);
-            for (int i = 0; i < 4; i++)
+            List<int> counts = null;
+            cylinder.OnCheck += c => counts = new List<int>(c);
+
+            cylinder.TexMove(0);
+            cylinder.TexMove(0);
+            Engine.Run(0.3f);
+            Assert.Null(counts);
+            Engine.Run(0.3f);
+            Assert.Equal(new List<int> { 1 }, counts);
+            Assert.Equal(-0.25f, wheel.material.mainTextureOffset.x, 3);
+            for (int i = 0; i < 3; i++)
             {
                 cylinder.TexMove(0);
-                Engine.Run(0.25f);
+                Engine.Run(0.6f);
             }
             Assert.Equal(0f, wheel.material.mainTextureOffset.x, 3);
 
             cylinder.TexMove(0);
-            Engine.Run(0.25f);
+            Engine.Run(0.6f);
             Assert.Equal(-0.25f, wheel.material.mainTextureOffset.x, 3);
         }
     }

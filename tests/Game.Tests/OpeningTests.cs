@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -11,24 +10,12 @@ namespace Game.Tests
         [Fact]
         public void OpeningNarratesOp1ToOp7ThenLoadsStage01()
         {
-            SceneManager.LoadScene("Opening");
-            var audio = new GameObject("AudioController").AddComponent<AudioController>();
-            new GameObject("CameraFade").AddComponent<CameraFade>();
-            var textwindow = Make<UITextWindow>();
-            var body = new GameObject("Body");
-            var text = new GameObject("Text").AddComponent<UILabel>();
-            Set(textwindow, "body", body);
-            Set(textwindow, "namelabel", new GameObject("Name").AddComponent<UILabel>());
-            Set(textwindow, "textlabel", text);
-            Set(textwindow, "face", new GameObject("Face").AddComponent<UI2DSprite>());
-            var toolbar = Make<UIToolBar>();
-            Set(toolbar, "topbar", new GameObject("Topbar").AddComponent<UITopbar>());
-            Set(toolbar, "bottombar", new GameObject("Bottombar").AddComponent<UIBottombar>());
+            var audio = StageTests.Load("Opening");
+            var textwindow = FrameworkTests.TextWindow(null);
+            var text = Get<UILabel>(textwindow, "textlabel");
             var opening = Make<Opening>();
-            Set(opening, "toolbar", toolbar);
+            Set(opening, "toolbar", StageTests.Bars());
             Set(opening, "textwindow", textwindow);
-            textwindow.gameObject.SetActive(true);
-            toolbar.gameObject.SetActive(true);
             opening.gameObject.SetActive(true);
 
             var shown = new List<string>();

@@ -33,22 +33,6 @@ namespace Game.Tests
         }
 
 
-        static AudioController Audio()
-        {
-            var audio = Make<AudioController>();
-            audio.gameObject.SetActive(true);
-            return audio;
-        }
-
-        static T Child<T>(Component parent, string name) where T : Component { return FrameworkTests.Child<T>(parent, name); }
-
-        static void Fill<T>(object target, string field, params T[] items)
-        {
-            var list = (ReorderableArray<T>)Activator.CreateInstance(target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).FieldType);
-            foreach (var item in items) list.Add(item);
-            Set(target, field, list);
-        }
-
         /// <summary>Calls a handler the engine or NGUI would call (an animation event, a drag message).</summary>
         static void Send(object target, string method, params object[] args)
         {
@@ -60,17 +44,7 @@ namespace Game.Tests
             return FrameworkTests.Stage<BaseGameManager>(bgs, bgups, itemups);
         }
 
-        /// <summary>Starts the stage as after a scene change (the fade handed off) and waits until it runs.</summary>
-        static void Begin(BaseGameManager stage)
-        {
-            CameraFade.IsFadeLock = true;
-            stage.gameObject.SetActive(true);
-            Assert.True(Engine.RunUntil(() => !CameraFade.IsFadeLock, 600));
-            Engine.Frame();
-            Assert.Empty(Engine.Errors);
-        }
-
-        static bool Shown(BaseGameManager stage, string bgtag) { return stage.GetBgObj.GetBg("アップ", bgtag).activeSelf; }
+        static void Begin(BaseGameManager stage) { FrameworkTests.Begin(stage); }
 
         static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
@@ -91,14 +65,14 @@ namespace Game.Tests
             return menu;
         }
 
-        static UGUISoundVolume Volume()
+        /// <summary>The sound volume panel: its canvas and the three sliders.</summary>
+        internal static UGUISoundVolume Volume()
         {
             var volume = Make<UGUISoundVolume>();
             Set(volume, "self", volume.gameObject.AddComponent<Canvas>());
             foreach (var slider in new[] { "global", "bgm", "se" })
                 Set(volume, slider, new GameObject(slider).AddComponent<Slider>());
             volume.gameObject.SetActive(true);
-            Get<Canvas>(volume, "self").enabled = false;
             return volume;
         }
 
@@ -153,6 +127,7 @@ namespace Game.Tests
             var menu = Menu(stage);
             Begin(stage);
             var volume = Volume();
+            Get<Canvas>(volume, "self").enabled = false;
 
             menu.OnMenu();
             menu.OnSV();
@@ -270,10 +245,17 @@ namespace Game.Tests
             PlayerPrefs.SetInt("stage2_release", 1);
             var select = Make<UIStageSelectUGUI>();
             var buttons = new List<UIStageLevelUGUI>();
+            var images = new List<Image>();
             for (int i = 0; i < 3; i++)
             {
                 var button = Make<UIStageLevelUGUI>("stage" + (i + 1));
+                var tint = Child<uGUIChildColor>(button, "button");
+                images.Add(Child<Image>(tint, "image"));
+                Set(tint, "childs", new List<Image> { images[i] });
+                Set(button, "button", tint);
+                Set(button, "release", Child<Transform>(button, "release").gameObject);
                 Set(button, "clear", new GameObject("clear"));
+                Set(button, "pre_color", Color.gray);
                 button.gameObject.SetActive(true);
                 buttons.Add(button);
             }
@@ -281,6 +263,8 @@ namespace Game.Tests
             select.gameObject.SetActive(true);
             Assert.True(Engine.RunUntil(() => !CameraFade.IsActive && Time.time > 0.6f, 300));
             Assert.True(buttons[0].IsRelease && buttons[1].IsRelease && !buttons[2].IsRelease);
+            Assert.Equal(new[] { Color.white, Color.white, Color.gray }, images.Select(image => image.color));
+            Assert.Equal(new[] { true, true, false }, buttons.Select(b => Get<GameObject>(b, "release").activeSelf));
 
             AdInterstitial.IsExclusion = true;
             buttons[2].OnLevel();
@@ -370,7 +354,7 @@ namespace Game.Tests
             slider.duration = 0.2f;
             var tint = Child<NGUIChildColor>(button, "tint");
             var track = Child<UI2DSprite>(tint, "track");
-            Set(tint, "childs", new List<UI2DSprite> { track });
+            Set(tint, "childs", new List<UI2DSprite> { track, null });
             Set(button, "sliderbutton", slider);
             Set(button, "charaswitch", tint);
             Begin(stage);
@@ -411,7 +395,7 @@ namespace Game.Tests
             ship.IsActive = true;
             Assert.False(itembox.activeSelf);
             ship.OnIcon();
-            Assert.True(Shown(stage, "イカダ設計図"));
+            Assert.True(FrameworkTests.Shown(stage, "イカダ設計図"));
         }
 
         [Fact]
@@ -420,13 +404,7 @@ namespace Game.Tests
             SceneManager.LoadScene("Stage01");
             var audio = Audio();
             var stage = Stage(new[] { "洞窟" }, none, new[] { "口寄せ(忍具)" });
-            var cameras = Child<CameraController>(stage, "cameras");
-            var bgcam = Child<BgCamera>(cameras, "bgcamera");
-            bgcam.gameObject.AddComponent<Camera>();
-            bgcam.gameObject.AddComponent<tk2dCamera>();
-            Set(cameras, "stage_cam", bgcam);
-            Set(cameras, "sub_cam", Child<UpCamera>(cameras, "upcamera"));
-            Set(stage, "cameracontroller", cameras);
+            StageTests.Cameras(stage);
 
             var ningu = Child<UINingu>(stage.GetUIManager, "ningu");
             Set(ningu, "body", ningu.gameObject.AddComponent<UIWidget>());

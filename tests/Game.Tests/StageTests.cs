@@ -34,33 +34,49 @@ namespace Game.Tests
         static T Scene<T>(string scene, string[] bgs, string[] bgups, string[] itemups, params string[] sprites) where T : BaseGameManager
         {
             GameServer.Start();
-            SceneManager.LoadScene(scene);
-            new GameObject("AudioController").AddComponent<AudioController>();
-            new GameObject("CameraFade").AddComponent<CameraFade>();
+            Load(scene);
             var stage = FrameworkTests.Stage<T>(bgs, bgups, itemups, sprites);
             Get<GameObject>(stage.GetTextWindow, "body").SetActive(false);
             foreach (var hidden in new[] { "panel", "clearfade", "clearobj" }) Get<GameObject>(Clear(stage), hidden).SetActive(false);
             return stage;
         }
 
+        /// <summary>A scene by its name, with the audio and the fade every scene reaches.</summary>
+        internal static AudioController Load(string scene)
+        {
+            SceneManager.LoadScene(scene);
+            new GameObject("CameraFade").AddComponent<CameraFade>();
+            return Audio();
+        }
+
+        /// <summary>The tool bar of a scene outside the stages (the opening, the ending), which only sets its bars' heights.</summary>
+        internal static UIToolBar Bars()
+        {
+            var toolbar = Make<UIToolBar>();
+            Set(toolbar, "topbar", new GameObject("top").AddComponent<UITopbar>());
+            Set(toolbar, "bottombar", new GameObject("bottom").AddComponent<UIBottombar>());
+            toolbar.gameObject.SetActive(true);
+            return toolbar;
+        }
+
         /// <summary>A tappable object with a sprite, placed on a background or close-up.</summary>
         static BgObjEvent Obj(BaseGameManager stage, string bgtag, string name)
         {
-            var obj = FrameworkTests.Child<BgObjEvent>(stage.GetBgObj.transform.Find(bgtag), name);
+            var obj = Child<BgObjEvent>(stage.GetBgObj.transform.Find(bgtag), name);
             obj.gameObject.AddComponent<SpriteRenderer>();
             return obj;
+        }
+
+        /// <summary>Inside the item close-up of the tag (or, with no such close-up, the background).</summary>
+        static Transform Place(BaseGameManager stage, string tag)
+        {
+            return stage.GetUpScreen.transform.Find(tag) ?? stage.GetBgObj.transform.Find(tag);
         }
 
         /// <summary>An inactive component placed inside an item close-up (or, with no such close-up, on a background).</summary>
         static T In<T>(BaseGameManager stage, string tag) where T : Component
         {
-            var parent = stage.GetUpScreen.transform.Find(tag) ?? stage.GetBgObj.transform.Find(tag);
-            return Make<T>(tag, parent);
-        }
-
-        static bool Shown(BaseGameManager stage, string bgtag)
-        {
-            return stage.GetBgObj.GetBg("アップ", bgtag).activeSelf;
+            return Make<T>(tag, Place(stage, tag));
         }
 
         static SpriteGroupTweenAlpha Fade(BaseGameManager stage, string name)
@@ -132,22 +148,8 @@ namespace Game.Tests
         static List<T> Buttons<T>(Component lk, int count) where T : Component
         {
             var buttons = new List<T>();
-            for (int i = 0; i < count; i++)
-            {
-                var button = new GameObject("button" + i);
-                button.transform.SetParent(lk.transform, false);
-                button.AddComponent<SpriteRenderer>();
-                var coll = button.AddComponent<BoxCollider2D>();
-                buttons.Add(coll as T ?? button.AddComponent<T>());
-            }
+            for (int i = 0; i < count; i++) buttons.Add(LockTests.Button<T>("button" + i, lk.transform));
             return buttons;
-        }
-
-        /// <summary>A lock's private InputType set to OK: its entry is checked when OK is pressed.</summary>
-        static void OkInput(Component lk)
-        {
-            var type = lk.GetType().GetNestedType("InputType", System.Reflection.BindingFlags.NonPublic);
-            Set(lk, "inputtype", Enum.Parse(type, "OK"));
         }
 
         /// <summary>A count lock of five buttons (and an OK button) in a close-up.</summary>
@@ -158,8 +160,9 @@ namespace Game.Tests
             buttons.AddRange(Buttons<Collider2D>(lk, 5));
             Set(lk, "buttons", buttons);
             Set(lk, "normals", new SpriteRenderList());
-            Set(lk, "okbutton", Buttons<Collider2D>(lk, 1)[0]);
-            if (isok) OkInput(lk);
+            Set(lk, "okbutton", LockTests.Button<Collider2D>("ok", lk.transform));
+            // With InputType OK the entry is checked when OK is pressed.
+            if (isok) SetEnum(lk, "inputtype", "OK");
             lk.gameObject.SetActive(true);
             return lk;
         }
@@ -193,13 +196,9 @@ namespace Game.Tests
             return stage;
         }
 
-        static BoxCover Cover<T>(BaseGameManager stage, string tag) where T : BoxCover
+        static T Cover<T>(BaseGameManager stage, string tag) where T : MonoBehaviour
         {
-            var cover = In<T>(stage, tag);
-            Set(cover, "close", new GameObject("close"));
-            Set(cover, "open", new GameObject("open"));
-            cover.gameObject.SetActive(true);
-            return cover;
+            return CoverTests.Cover<T>(tag, Place(stage, tag));
         }
 
         /// <summary>A lock of three buttons that each cycle through four sprites.</summary>
@@ -210,7 +209,7 @@ namespace Game.Tests
             var buttons = new ButtonSpriteList();
             buttons.AddRange(Buttons<ButtonSprite>(lk, 3));
             Set(lk, "buttons", buttons);
-            if (isok) OkInput(lk);
+            if (isok) SetEnum(lk, "inputtype", "OK");
             lk.gameObject.SetActive(true);
             return lk;
         }
@@ -227,16 +226,16 @@ namespace Game.Tests
         }
 
         /// <summary>The background and close-up cameras, and the UI camera the item slots are seen through.</summary>
-        static void Cameras(BaseGameManager stage)
+        internal static void Cameras(BaseGameManager stage)
         {
-            var cameras = FrameworkTests.Child<GameExtention.CameraController>(stage, "cameras");
-            var bgcam = FrameworkTests.Child<BgCamera>(cameras, "bgcamera");
+            var cameras = Child<GameExtention.CameraController>(stage, "cameras");
+            var bgcam = Child<BgCamera>(cameras, "bgcamera");
             bgcam.gameObject.AddComponent<Camera>();
             bgcam.gameObject.AddComponent<tk2dCamera>();
             Set(cameras, "stage_cam", bgcam);
-            Set(cameras, "sub_cam", FrameworkTests.Child<UpCamera>(cameras, "upcamera"));
+            Set(cameras, "sub_cam", Child<UpCamera>(cameras, "upcamera"));
             Set(stage, "cameracontroller", cameras);
-            var uicam = FrameworkTests.Child<UICamera>(stage.GetUIManager, "uicamera");
+            var uicam = Child<UICamera>(stage.GetUIManager, "uicamera");
             uicam.gameObject.AddComponent<Camera>();
             Set(stage.GetUIManager, "uicamera", uicam);
         }
@@ -429,10 +428,7 @@ namespace Game.Tests
             });
             var butterfly = new GameObject("butterfly").AddComponent<Animator>();
             Set(stage, "bg", new Stage05.Bg { butterfly = butterfly });
-            var shelf = Make<ShelfCover>("shelf", stage.GetBgObj.transform.Find("洋風(中)の棚"));
-            Set(shelf, "close", new GameObject("close"));
-            Set(shelf, "open", new GameObject("open"));
-            shelf.gameObject.SetActive(true);
+            var shelf = Cover<ShelfCover>(stage, "洋風(中)の棚");
             var shelflock = Cycle(stage, "棚のロックアップ", false);
             Set(stage, "bgup", new Stage05.kb
             {
@@ -594,7 +590,7 @@ namespace Game.Tests
             }
             ship.gameObject.SetActive(true);
             var baglock = Cycle(stage, "バッグのロック", false);
-            var bag = (BagCover)Cover<BagCover>(stage, "間欠泉のバッグ");
+            var bag = Cover<BagCover>(stage, "間欠泉のバッグ");
             var plan = new Stage08.lk { ship = ship, baglock = baglock, bag = bag };
             foreach (var part in new[] { "oar", "support", "rope", "wood", "sail" })
             {
@@ -612,7 +608,7 @@ namespace Game.Tests
 
             stage.OnGetOar();
             PlayTo(stage, "オールゲット");
-            Assert.True(Shown(stage, "イカダ設計図") && plan.oar.IsActive == false);
+            Assert.True(FrameworkTests.Shown(stage, "イカダ設計図") && plan.oar.IsActive == false);
             stage.GetUIManager.ToolBar.Bottombar.OnBack();
             Play(stage, () => photo2.GetComponent<Animator>().played.Contains("down"));
             Assert.Equal("和風(中)", stage.GetBgObj.GetBgTag);
@@ -647,31 +643,11 @@ namespace Game.Tests
             Assert.Equal(new[] { "イカダ完成", "間欠泉前", "間欠泉後" }, lines.GetRange(lines.Count - 3, 3));
         }
 
-        /// <summary>The audio and the fade of an end scene, and a text window over its own hidden body.</summary>
-        static UITextWindow EndScene(string scene)
-        {
-            SceneManager.LoadScene(scene);
-            new GameObject("AudioController").AddComponent<AudioController>();
-            new GameObject("CameraFade").AddComponent<CameraFade>();
-            var window = Make<UITextWindow>();
-            var body = new GameObject("body");
-            body.SetActive(false);
-            Set(window, "body", body);
-            Set(window, "namelabel", FrameworkTests.Child<UILabel>(window, "name"));
-            Set(window, "textlabel", FrameworkTests.Child<UILabel>(window, "line"));
-            Set(window, "face", FrameworkTests.Child<UI2DSprite>(window, "face"));
-            window.gameObject.SetActive(true);
-            return window;
-        }
-
         [Fact]
         public void TheEndingNarratesOverItsFlashesThenItsMenuReviewsAndGoesHomeOnce()
         {
-            var window = EndScene("ED");
-            var toolbar = Make<UIToolBar>();
-            Set(toolbar, "topbar", new GameObject("top").AddComponent<UITopbar>());
-            Set(toolbar, "bottombar", new GameObject("bottom").AddComponent<UIBottombar>());
-            toolbar.gameObject.SetActive(true);
+            Load("ED");
+            var window = FrameworkTests.TextWindow(null);
             var ending = Make<Ending>();
             var gui = new GameObject("gui").AddComponent<Animator>();
             gui.gameObject.SetActive(false);
@@ -681,7 +657,7 @@ namespace Game.Tests
             var shake = new GameObject("shake").AddComponent<Animator>();
             shake.enabled = false;
             var effect = new GameObject("effectcamera");
-            Set(ending, "toolbar", toolbar);
+            Set(ending, "toolbar", Bars());
             Set(ending, "textwindow", window);
             Set(ending, "gui", gui);
             Set(ending, "effectcamera", effect);
@@ -711,7 +687,7 @@ namespace Game.Tests
         [Fact]
         public void TheCreditsRollOnTheirAnimationEventsThenTheMenuReviewsAndGoesToTheSelect()
         {
-            EndScene("Result");
+            Load("Result");
             var result = Make<Result>();
             var bg = new GameObject("bg").AddComponent<Animator>();
             var credit = new GameObject("credit").AddComponent<Animator>();

@@ -6,11 +6,6 @@ namespace Game.Tests
     /// <summary>The stage scenes' editor tool that captures camera poses.</summary>
     public class StageToolTests : SceneTest
     {
-        static void Near(Vector3 expected, Vector3 actual)
-        {
-            Assert.True(Vector3.Distance(expected, actual) < 1e-2f, "expected " + expected + " but was " + actual);
-        }
-
         [Fact]
         public void CameraOptionCapturesTheCamerasPoseAndFovAsTheNextPointUnderItsParent()
         {
@@ -27,8 +22,8 @@ namespace Game.Tests
 
             option.SetParams(points, cam);
             Assert.Same(points, option.transform.parent);
-            Near(cam.transform.position, option.transform.position);
-            Near(new Vector3(0f, 0f, 30f), option.transform.localRotation.eulerAngles);
+            Near(cam.transform.position, option.transform.position, 1e-2f);
+            Near(new Vector3(0f, 0f, 30f), option.transform.localRotation.eulerAngles, 1e-2f);
             Assert.Equal(40f, option.FOV);
             Assert.Equal("02", option.name);
         }

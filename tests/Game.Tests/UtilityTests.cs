@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using EscapeSystem;
 using StageExtension;
 using UnityEngine;
@@ -42,36 +40,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ObjBaseReadsAndSetsTheBodysOwnActiveFlag()
-        {
-            var parent = new GameObject("parent");
-            var obj = new ObjBase { body = new GameObject("body") };
-            obj.body.transform.SetParent(parent.transform);
-            parent.SetActive(false);
-            Assert.True(obj.IsActive);
-            obj.IsActive = false;
-            Assert.False(obj.body.activeSelf);
-        }
-
-        [Fact]
-        public void HintObjectCountsFromOneAndAnswersNoneOutside()
-        {
-            var hint = new HintData.HintObject();
-            hint.text.AddRange(new[] { "first", "second" });
-            Assert.Equal("first", hint[1]);
-            Assert.Equal("second", hint[2]);
-            Assert.Equal("None", hint[0]);
-            Assert.Equal("None", hint[3]);
-        }
-
-        [Fact]
         public void CardShowsItsFrontOnEnableAndItsButtonsAreReversed()
         {
             var card = Make<FrontAndBack>();
             GameObject front = new GameObject("front"), back = new GameObject("back");
             Set(card, "front", front);
             Set(card, "back", back);
-            Set(card, "enabletype", Enum.Parse(card.GetType().GetNestedType("Enable", System.Reflection.BindingFlags.NonPublic), "ON"));
+            SetEnum(card, "enabletype", "ON");
             card.gameObject.SetActive(true);
             Assert.True(card.IsFront);
             Assert.True(front.activeSelf);
@@ -81,44 +56,6 @@ namespace Game.Tests
             Assert.True(back.activeSelf);
             card.OnBack();
             Assert.True(front.activeSelf);
-        }
-
-        [Fact]
-        public void ToggleButtonShowsExactlyOneOfItsStates()
-        {
-            var toggle = Make<ToggleButton>();
-            GameObject normal = new GameObject("normal"), push = new GameObject("push");
-            Set(toggle, "normal", normal);
-            Set(toggle, "push", push);
-            toggle.gameObject.SetActive(true);
-            toggle.OnChange();
-            Assert.True(toggle.IsPush);
-            Assert.False(normal.activeSelf);
-            toggle.OnChange();
-            Assert.False(toggle.IsPush);
-            Assert.True(normal.activeSelf);
-        }
-
-        class Waiter : MonoBehaviour
-        {
-            public bool done;
-            IEnumerator Start()
-            {
-                yield return Inner();
-                yield return new WaitForSeconds(1f);
-                done = true;
-            }
-            IEnumerator Inner() { yield return null; }
-        }
-
-        [Fact]
-        public void CoroutineResumesAfterItsNestedRoutineAndASecondOfFrames()
-        {
-            var waiter = new GameObject("waiter").AddComponent<Waiter>();
-            Engine.Run(0.9f);
-            Assert.False(waiter.done);
-            Engine.Run(0.2f);
-            Assert.True(waiter.done);
         }
     }
 }
