@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using AdExtension;
 using GameServerStub;
 using GoogleMobileAds.Api;
@@ -36,7 +34,12 @@ namespace Game.Tests
             Advertisement.Shown.Clear();
             UnityAdsUtility.Release();
             AdInterstitial.IsExclusion = false;
-            // A fresh install: no cached settings file, none loaded.
+            NoSettings();
+        }
+
+        /// <summary>A fresh install: no cached settings file, none loaded.</summary>
+        internal static void NoSettings()
+        {
             foreach (var file in Directory.GetFiles(Application.temporaryCachePath, "*.json")) File.Delete(file);
             foreach (var f in typeof(AdDataUtility).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
                 if (f.FieldType.Namespace == "AdData") f.SetValue(null, null);
@@ -61,15 +64,7 @@ namespace Game.Tests
         static string Cached(string name) { return Path.Combine(Application.temporaryCachePath, name + ".json"); }
 
         /// <summary>Puts a settings file in the cache as a finished download leaves it (the server's, or the text given).</summary>
-        static void Cache(string name, string json = null) { File.WriteAllText(Cached(name), json ?? File.ReadAllText(Served(name + ".json"))); }
-
-        /// <summary>Runs frames until the condition holds, giving the server's answers time to come.</summary>
-        static void Until(Func<bool> done)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < 20) { Engine.Frame(); Thread.Sleep(1); }
-            Assert.True(done());
-        }
+        internal static void Cache(string name, string json = null) { File.WriteAllText(Cached(name), json ?? File.ReadAllText(Served(name + ".json"))); }
 
         static T Scene<T>() where T : Component
         {
@@ -89,7 +84,7 @@ namespace Game.Tests
             bool done = false;
             IEnumerator Run() { yield return AdDataUtility.IDataDeserialize(); done = true; }
             host.StartCoroutine(Run());
-            Until(() => done);
+            Assert.True(Until(() => done));
             var names = File.ReadAllText(Served("jsoncheck.php")).Split(',');
             Assert.Equal(9, names.Length);
             foreach (var name in names) Assert.Equal(File.ReadAllText(Served(name + ".json")), File.ReadAllText(Cached(name)));
@@ -98,22 +93,31 @@ namespace Game.Tests
             var written = names.Select(n => File.GetLastWriteTimeUtc(Cached(n))).ToList();
             done = false;
             host.StartCoroutine(Run());
-            Until(() => done);
+            Assert.True(Until(() => done));
             Assert.Equal(written, names.Select(n => File.GetLastWriteTimeUtc(Cached(n))).ToList());
             Assert.Equal("_frame_bottom", AdDataUtility.ZucksData.BottomBanners[0].ID);
         }
 
         [Fact]
-        public void BottomBannerShowsThroughTheNetworkTheSettingsName()
+        public void BottomBannerShowsThroughTheNetworkTheSettingsNameAndReportsLoadsFailuresAndTapsThroughOnBannerEvent()
         {
             Config("bottom_bannermode", "zucks");
             Cache("zucks");
             var ad = Scene<GameAd>();
             Assert.Same(ad, Singleton<AdManager>.Instance);
+            var events = new List<string>();
+            ad.OnBannerEvent += (asp, state) => events.Add(asp + " " + state);
             ad.BannerShow("下段バナー");
             var show = Assert.Single(Java("showBanner"));
             Assert.Equal(new object[] { "_frame_bottom", (int)PositionX.CENTER, (int)PositionY.BOTTOM }, show.args.Take(3));
             Assert.Equal(AdBannerType.Zucks, AdManager.BottomType);
+
+            ((AndroidJavaProxy)show.args[3]).Invoke("onTapAd", new object[0]);
+            ad.BannerHide();
+            ZucksJava.FailToLoad = true;
+            ad.BannerShow("下段バナー");
+            Assert.Equal(new[] { "zucks LOAD_COMPLETE", "zucks CLICK", "zucks FAILD" }, events);
+            Assert.True(AdInterstitial.IsExclusion);
         }
 
         [Fact]
@@ -148,7 +152,7 @@ namespace Game.Tests
             var ad = Scene<AdManager>();
             ad.RectangleShow("レクタングル");
             var view = View(ad, "WebViewRectan1");
-            Until(() => view.Page != null);
+            Assert.True(Until(() => view.Page != null));
             Assert.EndsWith("/whale/webview/rectangle.html", view.Url);
             Assert.True(view.IsVisible);
             Assert.Equal(new[] { 170, 355, 170, 355 }, view.Margins);
@@ -209,22 +213,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BannersReportLoadsFailuresAndTapsThroughOnBannerEvent()
-        {
-            Cache("zucks");
-            var ad = Scene<AdManager>();
-            var events = new List<string>();
-            ad.OnBannerEvent += (asp, state) => events.Add(asp + " " + state);
-            ad.BannerShow("下段バナー");
-            ((AndroidJavaProxy)Java("showBanner")[0].args[3]).Invoke("onTapAd", new object[0]);
-            ad.BannerHide();
-            ZucksJava.FailToLoad = true;
-            ad.BannerShow("下段バナー");
-            Assert.Equal(new[] { "zucks LOAD_COMPLETE", "zucks CLICK", "zucks FAILD" }, events);
-            Assert.True(AdInterstitial.IsExclusion);
-        }
-
-        [Fact]
         public void WebViewHouseBannerLoadsItsPageAndATapOpensTheAddressOutside()
         {
             Config("top_bannermode", "webview");
@@ -238,7 +226,7 @@ namespace Game.Tests
             Engine.Frame();
             ad.BannerShow("上段バナー");
             var view = View(ad, "WebViewTopBanner0");
-            Until(() => events.Count > 0);
+            Assert.True(Until(() => events.Count > 0));
             Assert.Contains("<div id=\"banner\">", view.Page);
             Assert.Equal(new[] { 160, 0, 160, 910 }, view.Margins);
             view.CallFromJS("https://store.example/app");
@@ -314,7 +302,7 @@ namespace Game.Tests
             Assert.Equal(new[] { 200, 300, 200, 300 }, view.Margins);
             pack.Show();
             Assert.False(pack.IsShow);
-            Until(() => view.Page != null);
+            Assert.True(Until(() => view.Page != null));
             pack.Show();
             Assert.True(pack.IsShow && view.IsVisible);
             Assert.Contains("actpackage", view.Page);
@@ -334,7 +322,7 @@ namespace Game.Tests
             crew.Init(data);
             crew.Show();
             Assert.False(crew.IsShow);
-            Until(() => loaded);
+            Assert.True(Until(() => loaded));
             crew.Show();
             var view = crew.GetComponent<WebViewObject>();
             Assert.True(crew.IsShow && view.IsVisible);

@@ -5,7 +5,6 @@ using System.Reflection;
 using EscapeSystem;
 using GameExtention;
 using GameServerStub;
-using Malee;
 using TMPro;
 using UI;
 using UnityEngine;

@@ -1,15 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using EscapeSystem;
-using GameExtention;
 using GameServerStub;
-using Malee;
 using UI;
 using UI.StageSelect;
 using UnityEngine;
@@ -48,13 +43,6 @@ namespace Game.Tests
 
         static string Scene { get { return SceneManager.GetActiveScene().name; } }
 
-        /// <summary>Runs frames until done, giving the server stand-in's answers time to come.</summary>
-        static void Until(Func<bool> done, float seconds = 20f)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.Elapsed.TotalSeconds < seconds) { Engine.Frame(); Thread.Sleep(1); }
-        }
-
         static UIMenu Menu(BaseGameManager stage)
         {
             var menu = Child<UIMenu>(stage.GetUIManager, "menu");
@@ -81,11 +69,9 @@ namespace Game.Tests
         {
             // The ad settings as downloaded: zucks banners, a web-view rectangle.
             GameServer.Start();
-            foreach (var name in new[] { "zucks", "webview" })
-            {
-                File.Copy(Path.Combine(AppContext.BaseDirectory, "Server", "www", "whale", "json", name + ".json"), Path.Combine(Application.temporaryCachePath, name + ".json"), true);
-                typeof(AdDataUtility).GetField(name + "data", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            }
+            AdTests.NoSettings();
+            AdTests.Cache("zucks");
+            AdTests.Cache("webview");
             Audio();
             var ad = Make<AdManager>();
             ad.gameObject.SetActive(true);
