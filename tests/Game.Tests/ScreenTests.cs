@@ -27,7 +27,6 @@ namespace Game.Tests
             Assert.Empty(errors);
         }
 
-
         /// <summary>Calls a handler the engine or NGUI would call (an animation event, a drag message).</summary>
         static void Send(object target, string method, params object[] args)
         {
@@ -340,6 +339,7 @@ namespace Game.Tests
             slider.duration = 0.2f;
             var tint = Child<NGUIChildColor>(button, "tint");
             var track = Child<UI2DSprite>(tint, "track");
+            // The tint skips an empty entry (a sprite taken out of the scene).
             Set(tint, "childs", new List<UI2DSprite> { track, null });
             Set(button, "sliderbutton", slider);
             Set(button, "charaswitch", tint);
