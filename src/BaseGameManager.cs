@@ -315,8 +315,8 @@ public class BaseGameManager : MonoBehaviour
     }
     #endregion
 
-    #region 移動ボタン
-    //背景ごとの戻る・左・右の行き先（StageBehaviorのボタンはここを見て移動する）
+    #region 移動ボタンの表示
+    //背景ごとの戻る・左・右の行き先（StageBehaviorの移動と同じ）
     private static readonly Dictionary<string, string> backmoves = new Dictionary<string, string>
     {
         { "壊れた船", "洞窟" }, { "洞窟", "壊れた船" }, { "中華風(中)", "中華風(外)" }, { "洋風(中)", "洋風(外)" },
@@ -331,51 +331,28 @@ public class BaseGameManager : MonoBehaviour
         { "滝", "中華風(外)" },
     };
 
-    /// <summary>
-    /// Where the back button leads from bgtag; null where it leads nowhere.
-    /// </summary>
-    public string GetBackMove(string bgtag)
-    {
-        return GetMove(backmoves, bgtag);
-    }
-
-    public string GetLeftMove(string bgtag)
-    {
-        return GetMove(leftmoves, bgtag);
-    }
-
-    public string GetRightMove(string bgtag)
-    {
-        return GetMove(rightmoves, bgtag);
-    }
-
     public virtual bool IsBackHide(string bgtag)
     {
-        return !IsStageBg(GetBackMove(bgtag));
+        return !IsMoveTo(backmoves, bgtag);
     }
 
     public virtual bool IsLeftArrowHide(string bgtag)
     {
-        return !IsStageBg(GetLeftMove(bgtag));
+        return !IsMoveTo(leftmoves, bgtag);
     }
 
     public virtual bool IsRightArrowHide(string bgtag)
     {
-        return !IsStageBg(GetRightMove(bgtag));
-    }
-
-    private static string GetMove(Dictionary<string, string> moves, string bgtag)
-    {
-        string movetag;
-        return bgtag != null && moves.TryGetValue(bgtag, out movetag) ? movetag : null;
+        return !IsMoveTo(rightmoves, bgtag);
     }
 
     /// <summary>
     /// A button is shown only where it leads to a background this stage has.
     /// </summary>
-    private bool IsStageBg(string bgtag)
+    private bool IsMoveTo(Dictionary<string, string> moves, string bgtag)
     {
-        return bgtag != null && GetBgObj.GetBg(bgtag, bgtag) != null;
+        string movetag;
+        return bgtag != null && moves.TryGetValue(bgtag, out movetag) && GetBgObj.GetBg(movetag, movetag) != null;
     }
     #endregion
 }

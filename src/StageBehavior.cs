@@ -116,25 +116,42 @@ public class StageBehavior : MonoBehaviour
     private void OnLeft(string bgtag)
     {
         // Only these backgrounds have a left destination; a press anywhere else does nothing.
-        string movetag = manager.GetLeftMove(bgtag);
-        if (movetag != null)
-            BgMove(movetag, movetag);
+        if (bgtag == "中華風(外)")
+            OnBg03Move();
+        else if (bgtag == "洋風(外)")
+            OnBg08Move();
     }
     //右ボタン押した時
     private void OnRight(string bgtag)
     {
-        string movetag = manager.GetRightMove(bgtag);
-        if (movetag != null)
-            BgMove(movetag, movetag);
+        if (bgtag == "滝")
+            OnBg04Move();
     }
     //戻るボタン押した時
     private void MoveBgBack()
     {
-        // Maps each inner or dead-end background to its parent (BaseGameManager's table); tags not
-        // listed there make the back button do nothing.
-        string movetag = manager.GetBackMove(GetBg.GetBgTag);
-        if (movetag != null)
-            BgMove(movetag, movetag);
+        // Maps each inner or dead-end background to its parent; tags not listed here make the back
+        // button do nothing.
+        if (GetBg.GetBgTag == "壊れた船")
+            OnBg02Move();
+
+        else if (GetBg.GetBgTag == "洞窟")
+            OnBg01Move();
+
+        else if (GetBg.GetBgTag == "中華風(中)")
+            OnBg04Move();
+
+        else if (GetBg.GetBgTag == "洋風(中)")
+            OnBg06Move();
+
+        else if (GetBg.GetBgTag == "和風(外)")
+            OnBg06Move();
+
+        else if (GetBg.GetBgTag == "和風(中)")
+            OnBg08Move();
+
+        else if (GetBg.GetBgTag == "間欠泉")
+            OnBg09Move();
     }
 
     /// <summary>
