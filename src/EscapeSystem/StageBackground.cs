@@ -8,7 +8,7 @@ namespace EscapeSystem
     /// 主に背景の有効化や必要な非同期処理を実行する
     /// </summary>
     [AddComponentMenu("EscapeSystem/Other/StageBackground")]
-    public class StageBackground : GameExtention.BaseObject
+    public class StageBackground : MonoBehaviour
     {
 
         /// <summary>
@@ -16,5 +16,51 @@ namespace EscapeSystem
         /// </summary>
         [HideInInspector]
         public bool parentcheck = false;
+
+        GameObject _cachegameobject = null;
+        Transform _cachetransform = null;
+
+        /// <summary>
+        /// このオブジェクトのGameOjbect
+        /// </summary>
+        public GameObject CacheGameObject
+        {
+            get
+            {
+                // Unity's == treats a destroyed object as null, so the cache is looked up again in
+                // that case.
+                if (this._cachegameobject == null)
+                {
+                    this._cachegameobject = base.gameObject;
+                }
+                return this._cachegameobject;
+            }
+        }
+
+        /// <summary>
+        /// このオブジェクトのTransform
+        /// </summary>
+        public Transform CacheTransform
+        {
+            get
+            {
+                if (this._cachetransform == null)
+                {
+                    this._cachetransform = base.transform;
+                }
+                return this._cachetransform;
+            }
+        }
+
+        /// <summary>
+        /// このオブジェクトの名前
+        /// </summary>
+        public string Name
+        {
+            get
+            {
+                return CacheTransform.name;
+            }
+        }
     }
 }

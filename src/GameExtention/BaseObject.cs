@@ -18,8 +18,6 @@ namespace GameExtention
         {
             get
             {
-                // Unity's == treats a destroyed object as null, so the cache is looked up again in
-                // that case.
                 if (this._cachegameobject == null)
                 {
                     this._cachegameobject = base.gameObject;
