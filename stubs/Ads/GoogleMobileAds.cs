@@ -6,13 +6,8 @@ namespace GoogleMobileAds.Api
 {
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize MediumRectangle = new AdSize(300, 250);
-
-        public AdSize(int width, int height) { Width = width; Height = height; }
-
-        public int Width { get; private set; }
-        public int Height { get; private set; }
+        public static readonly AdSize Banner = new AdSize();
+        public static readonly AdSize MediumRectangle = new AdSize();
     }
 
     public enum AdPosition { Top, Bottom, Center }
@@ -30,11 +25,6 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
-
     public class BannerView
     {
         /// <summary>The setting a test sets: true makes every request fail with no fill.</summary>
@@ -43,22 +33,21 @@ namespace GoogleMobileAds.Api
         public static readonly List<BannerView> Views = new List<BannerView>();
 
         public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdClosed;
+        /// <summary>Raised as the player comes back from an opened ad; no run comes back, so nothing raises it.</summary>
+        public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
             AdUnitId = adUnitId;
-            Size = size;
             Position = position;
             IsVisible = true;
             Views.Add(this);
         }
 
         public string AdUnitId { get; private set; }
-        public AdSize Size { get; private set; }
         public AdPosition Position { get; private set; }
         public AdRequest Request { get; private set; }
         public bool IsLoaded { get; private set; }
@@ -71,7 +60,7 @@ namespace GoogleMobileAds.Api
             Request = request;
             IsLoaded = !FailToLoad;
             if (IsLoaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+            else OnAdFailedToLoad?.Invoke(this, EventArgs.Empty);
         }
 
         public void Show() { IsVisible = true; }
@@ -84,8 +73,5 @@ namespace GoogleMobileAds.Api
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdLeavingApplication?.Invoke(this, EventArgs.Empty);
         }
-
-        /// <summary>The player comes back from the ad (the host's to call).</summary>
-        public void Return() { OnAdClosed?.Invoke(this, EventArgs.Empty); }
     }
 }

@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A sound that was started: a sound effect plays for its clip's length, music until it is stopped.</summary>
+/// <summary>A sound that was started: a sound effect plays for its clip's length (1 s: no clip is loaded), music until it is stopped.</summary>
 public class AudioObject
 {
     internal string audioID;
@@ -10,7 +10,7 @@ public class AudioObject
     internal bool stopped;
     internal float startTime;
 
-    public float clipLength { get; internal set; }
+    public float clipLength { get { return 1f; } }
     public float volume { get; set; } = 1f;
 
     internal bool playing { get { return !stopped && (isMusic || Time.time < startTime + clipLength); } }
@@ -22,9 +22,6 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
     /// <summary>Every audio ID started, sounds and music, in order, for the host to read.</summary>
     public readonly List<string> played = new List<string>();
 
-    /// <summary>The length given to every clip, in seconds (the host may change it).</summary>
-    public float clipLength = 1f;
-
     readonly List<AudioObject> objects = new List<AudioObject>();
     readonly Dictionary<string, float> categoryVolumes = new Dictionary<string, float>();
     float globalVolume = 1f;
@@ -34,7 +31,7 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
     AudioObject Begin(string audioID, bool isMusic)
     {
         played.Add(audioID);
-        var o = new AudioObject { audioID = audioID, isMusic = isMusic, startTime = Time.time, clipLength = clipLength };
+        var o = new AudioObject { audioID = audioID, isMusic = isMusic, startTime = Time.time };
         objects.RemoveAll(x => !x.playing);
         objects.Add(o);
         return o;

@@ -1,9 +1,5 @@
-// Stand-in for Editor Console Pro's ConsoleProDebug: holds the last value of each watched name.
-using System.Collections.Generic;
-
+// Stand-in for Editor Console Pro's ConsoleProDebug: Watch shows a value in the editor's console window, which a run does not have, so it does nothing.
 public static class ConsoleProDebug
 {
-    public static readonly Dictionary<string, string> watches = new Dictionary<string, string>();
-
-    public static void Watch(string name, string value) { watches[name] = value; }
+    public static void Watch(string name, string value) { }
 }

@@ -20,11 +20,7 @@ public static class NGUITools
         go.name = prefab.name + "(Clone)";
         foreach (var pair in map)
             if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
-        if (parent != null)
-        {
-            go.transform.SetParent(parent.transform, false);
-            go.layer = parent.layer;
-        }
+        if (parent != null) go.transform.SetParent(parent.transform, false);
         go.SetActive(prefab.activeSelf);
         return go;
     }
@@ -34,7 +30,6 @@ public static class NGUITools
         var go = new GameObject(source.name);
         go.SetActive(false);
         go.tag = source.tag;
-        go.layer = source.layer;
         map[source] = go;
         map[source.transform] = go.transform;
         go.transform.localPosition = source.transform.localPosition;

@@ -1,15 +1,10 @@
-// Stand-in for NGUI's UIGrid and UIScrollView: the grid lays its children out in cells; the scroll view holds nothing.
+// Stand-in for NGUI's UIGrid and UIScrollView: the grid lays its active children out in a row of cells; the scroll view holds nothing.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public int maxPerLine = 0;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public bool hideInactive = true;
+    /// <summary>A cell's width (a scene's setting that no caller sets).</summary>
+    const float CellWidth = 200f;
 
     public void AddChild(Transform t)
     {
@@ -17,18 +12,14 @@ public class UIGrid : MonoBehaviour
         Reposition();
     }
 
-    /// <summary>Puts the children in cells, in their order, starting a new line after maxPerLine (0: one line).</summary>
+    /// <summary>Puts the active children in cells, in their order, one row from the grid's origin.</summary>
     public void Reposition()
     {
-        int x = 0, y = 0;
+        int x = 0;
         foreach (Transform t in transform)
         {
-            if (hideInactive && !t.gameObject.activeSelf) continue;
-            float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
-            if (++x >= maxPerLine && maxPerLine > 0) { x = 0; y++; }
+            if (!t.gameObject.activeSelf) continue;
+            t.localPosition = new Vector3(CellWidth * x++, 0f, t.localPosition.z);
         }
     }
 }

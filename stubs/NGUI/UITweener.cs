@@ -79,11 +79,10 @@ public class TweenPosition : UITweener
     }
 }
 
-/// <summary>Turns its object's local rotation between two sets of Euler angles.</summary>
+/// <summary>Turns its object's local rotation from none to a set of Euler angles.</summary>
 public class TweenRotation : UITweener
 {
-    public Vector3 from;
     public Vector3 to;
 
-    protected override void OnUpdate(float factor) { transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, factor)); }
+    protected override void OnUpdate(float factor) { transform.localRotation = Quaternion.Euler(to * factor); }
 }

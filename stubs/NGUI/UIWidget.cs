@@ -51,8 +51,6 @@ public class UIWidget : MonoBehaviour
         }
     }
 
-    public virtual void MakePixelPerfect() { }
-
     public void UpdateAnchors() { }
 }
 
@@ -75,7 +73,7 @@ public class UISprite : UIBasicSprite
     public string spriteName { get; set; }
 
     /// <summary>Takes the size of the sprite in the atlas, as NGUI does.</summary>
-    public override void MakePixelPerfect()
+    public void MakePixelPerfect()
     {
         var sprite = atlas != null ? atlas.GetSprite(spriteName) : null;
         if (sprite == null) return;

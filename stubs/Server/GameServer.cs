@@ -1,6 +1,4 @@
-// Stand-in for the game's web server: a small HTTP server on 127.0.0.1 that answers GET with the files of the folder
-// Server/www beside the program (a URL path names the file of the same relative path, a .php one too, since the server's
-// answers are stored files; 404 when there is none) and keeps each POST in Posted. Start sets GAME_SERVER to its address.
+// Stand-in for the game's web server: an HTTP server on 127.0.0.1 that answers GET with the stored file of the same path under Server/www beside the program (404 if none) and keeps each POST in Posted; Start sets GAME_SERVER to its address.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +14,6 @@ namespace GameServerStub
         public sealed class Post
         {
             public string Path;
-            public string Query;
             public string Body;
         }
 
@@ -69,7 +66,7 @@ namespace GameServerStub
             {
                 using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
                 {
-                    lock (Posted) Posted.Add(new Post { Path = path, Query = request.Url.Query.TrimStart('?'), Body = reader.ReadToEnd() });
+                    lock (Posted) Posted.Add(new Post { Path = path, Body = reader.ReadToEnd() });
                 }
                 body = Encoding.UTF8.GetBytes("OK");
             }

@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine's Java bridge: AndroidJavaObject records each call (Engine.JavaCalls), and an
-// AndroidJavaProxy's Invoke calls its C# method of that name, as the Java side does through the proxy. A library's stand-in
-// may give the Java side of a class (Engine.JavaClasses), which then answers each call made on its objects.
+// Stand-in for the Unity engine's Java bridge: AndroidJavaObject records each call (Engine.JavaCalls) and hands it to the Java side a library's stand-in gives (Engine.JavaClasses); AndroidJavaProxy.Invoke runs the C# method of that name.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -14,12 +12,12 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args)
         {
             this.className = className;
-            Engine.JavaCalls.Add(new Engine.JavaCall { className = className, methodName = "<init>", args = args });
+            Engine.JavaCalls.Add(new Engine.JavaCall { methodName = "<init>", args = args });
         }
 
         public void Call(string methodName, params object[] args)
         {
-            Engine.JavaCalls.Add(new Engine.JavaCall { className = className, methodName = methodName, args = args });
+            Engine.JavaCalls.Add(new Engine.JavaCall { methodName = methodName, args = args });
             Action<AndroidJavaObject, string, object[]> java;
             if (Engine.JavaClasses.TryGetValue(className, out java)) java(this, methodName, args);
         }
@@ -27,9 +25,7 @@ namespace UnityEngine
 
     public class AndroidJavaProxy
     {
-        public readonly string javaInterfaceName;
-
-        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
 
         /// <summary>Called as the Java side calls the interface: runs the public method of that name.</summary>
         public virtual AndroidJavaObject Invoke(string methodName, object[] args)
@@ -43,7 +39,6 @@ namespace UnityEngine
     {
         public sealed class JavaCall
         {
-            public string className;
             public string methodName;
             public object[] args;
         }
@@ -52,6 +47,6 @@ namespace UnityEngine
         public static readonly List<JavaCall> JavaCalls = new List<JavaCall>();
 
         /// <summary>The Java side of a class by its name: called with the object, method and arguments of each call.</summary>
-        public static readonly Dictionary<string, Action<AndroidJavaObject, string, object[]>> JavaClasses = new Dictionary<string, Action<AndroidJavaObject, string, object[]>>();
+        internal static readonly Dictionary<string, Action<AndroidJavaObject, string, object[]>> JavaClasses = new Dictionary<string, Action<AndroidJavaObject, string, object[]>>();
     }
 }

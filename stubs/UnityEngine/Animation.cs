@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's Animator, Animation and ParticleSystem: they remember what was played or stopped;
-// no clip runs (animation events are the host's to call).
+// Stand-in for the Unity engine's Animator, Animation and ParticleSystem: the first two remember what was played; no clip or particle runs (animation events are the host's to call).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,12 +7,10 @@ namespace UnityEngine
     {
         /// <summary>The states played, in order.</summary>
         public readonly List<string> played = new List<string>();
-        /// <summary>The layer weights set, by layer index.</summary>
-        public readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
         public void Play(string stateName) { played.Add(stateName); }
         public void Play(string stateName, int layer) { played.Add(stateName); }
-        public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
+        public void SetLayerWeight(int layerIndex, float weight) { }
     }
 
     public class Animation : Behaviour
@@ -27,10 +24,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; } = true;
-
-        public void Play(bool withChildren) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) { isPlaying = false; }
+        public void Play(bool withChildren) { }
+        public void Stop() { }
+        public void Stop(bool withChildren) { }
     }
 }

@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine's Application: persistentDataPath and temporaryCachePath are real folders in the machine's
-// temporary folder, streamingAssetsPath is StreamingAssets beside the program, OpenURL is recorded (Engine.OpenedURLs),
-// and the system language is what the host sets (Engine.SetLanguage; Japanese at start).
+// Stand-in for the Unity engine's Application: real data and cache folders in the machine's temporary folder, StreamingAssets beside the program, OpenURL recorded (Engine.OpenedURLs), and the language the host sets (Engine.SetLanguage; Japanese at start).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,13 +7,8 @@ namespace UnityEngine
 {
     public enum SystemLanguage
     {
-        Chinese = 6,
         English = 10,
-        Japanese = 22,
-        Korean = 23,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
+        Japanese = 22
     }
 
     public static class Application

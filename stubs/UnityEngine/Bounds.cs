@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine's Bounds (axis-aligned box: center/extents/size settable, min/max derived).
+// Stand-in for the Unity engine's Bounds (an axis-aligned box made from its centre and size; size, min and max derived).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -16,15 +15,8 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-        public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-        public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
+        public Vector3 size { get { return m_Extents * 2f; } }
         public Vector3 min { get { return m_Center - m_Extents; } }
         public Vector3 max { get { return m_Center + m_Extents; } }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
-        }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's Camera and Ray: an orthographic view from the camera's transform, orthographicSize
-// and the Screen size, giving the screen/viewport/world conversions; Camera.main is the enabled camera tagged MainCamera.
+// Stand-in for the Unity engine's Camera and Ray: an orthographic view from the camera's transform and the Screen size, giving the screen/viewport/world conversions; Camera.main is the enabled camera tagged MainCamera.
 using System.Linq;
 
 namespace UnityEngine
@@ -12,14 +11,15 @@ namespace UnityEngine
             this.direction = direction.normalized;
         }
 
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
     }
 
     public class Camera : Behaviour
     {
-        /// <summary>Half the view's height in world units.</summary>
-        public float orthographicSize { get; set; } = 5f;
+        /// <summary>Half the view's height in world units (Unity's default; no caller sets another).</summary>
+        const float OrthographicSize = 5f;
+
         public float fieldOfView { get; set; } = 60f;
 
         /// <summary>The first enabled camera on an active object tagged MainCamera, or null.</summary>
@@ -27,24 +27,24 @@ namespace UnityEngine
         {
             get
             {
-                return Engine.objects.Where(go => !go.destroyed && go.activeInHierarchy && go.tag == "MainCamera")
+                return Engine.objects.Where(go => go.activeInHierarchy && go.tag == "MainCamera")
                     .Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
             }
         }
 
-        float HalfWidth { get { return orthographicSize * Screen.width / Screen.height; } }
+        float HalfWidth { get { return OrthographicSize * Screen.width / Screen.height; } }
 
         /// <summary>Viewport (0..1 across the view, z = distance in front of the camera) to world.</summary>
         public Vector3 ViewportToWorldPoint(Vector3 p)
         {
-            var local = new Vector3((p.x - 0.5f) * 2f * HalfWidth, (p.y - 0.5f) * 2f * orthographicSize, p.z);
+            var local = new Vector3((p.x - 0.5f) * 2f * HalfWidth, (p.y - 0.5f) * 2f * OrthographicSize, p.z);
             return transform.position + transform.rotation * local;
         }
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            return new Vector3(local.x / (2f * HalfWidth) + 0.5f, local.y / (2f * orthographicSize) + 0.5f, local.z);
+            return new Vector3(local.x / (2f * HalfWidth) + 0.5f, local.y / (2f * OrthographicSize) + 0.5f, local.z);
         }
 
         /// <summary>Screen pixels (z = distance in front of the camera) to world.</summary>

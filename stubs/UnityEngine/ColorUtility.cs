@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's ColorUtility: TryParseHtmlString reads #RGB, #RGBA, #RRGGBB, #RRGGBBAA and the colour
-// names Unity accepts, case-insensitively.
+// Stand-in for the Unity engine's ColorUtility: TryParseHtmlString reads #RGB, #RGBA, #RRGGBB, #RRGGBBAA and the colour names Unity accepts, case-insensitively.
 using System.Collections.Generic;
 using System.Globalization;
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: the link to the game object, component look-ups, enabled, coroutines.
 using System.Collections;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -8,7 +9,7 @@ namespace UnityEngine
         GameObject m_gameObject;
         internal bool awoken, started;
 
-        internal virtual void Attach(GameObject go) { m_gameObject = go; }
+        internal void Attach(GameObject go) { m_gameObject = go; }
 
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject.transform; } }
@@ -16,9 +17,18 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var c = t.GetComponent<T>();
+                if (c != null) return c;
+            }
+            return default(T);
+        }
     }
 
     public class Behaviour : Component
@@ -35,8 +45,6 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) Engine.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

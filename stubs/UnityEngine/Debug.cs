@@ -15,6 +15,5 @@ namespace UnityEngine
 
         public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
         public static void LogWarningFormat(string format, params object[] args) { Write("Warning: ", string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { Write("Error: ", string.Format(format, args)); }
     }
 }

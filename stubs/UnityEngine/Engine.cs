@@ -1,5 +1,4 @@
-// The host's side of the engine stand-in, the one API that Unity does not have: the host (a test or the example)
-// calls Boot once, then Frame or RunUntil, as Unity's player loop would run the scene's behaviours.
+// Stand-in for Unity's player loop, the host's side of the engine and the one API Unity does not have: the host (a test or the example) calls Boot once, then Frame, Run or RunUntil.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,9 +90,9 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Live()
         {
-            return objects.ToArray().Where(go => !go.destroyed && go.activeInHierarchy)
-                .SelectMany(go => go.components.OfType<MonoBehaviour>().ToArray())
-                .Where(b => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy).ToArray();
+            return objects.Where(go => go.activeInHierarchy)
+                .SelectMany(go => go.components.OfType<MonoBehaviour>())
+                .Where(b => b.enabled).ToArray();
         }
 
         static void StartBehaviour(MonoBehaviour b)

@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine's Input and its mouse messages: the host sets the pointer (Engine.SetPointer), and each
-// frame, before Update, the runner sends OnMouseDown/OnMouseDrag/OnMouseUp/OnMouseExit to the object whose 2D collider
-// is under the pointer seen through the main camera, as Unity does.
+// Stand-in for the Unity engine's Input and its mouse messages: the host sets the pointer (Engine.SetPointer); each frame, before Update, OnMouseDown/Drag/Up/Exit go to the object whose 2D collider is under it through the main camera.
 using System.Linq;
 
 namespace UnityEngine

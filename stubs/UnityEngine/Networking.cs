@@ -1,8 +1,4 @@
-// Stand-in for the Unity engine's web requests (UnityWebRequest, DownloadHandler, WWW, WWWForm): real HTTP through HttpClient, each
-// request sent to the server named by the environment variable GAME_SERVER with its path and query kept, so no run calls
-// an address that the code names (WWW reads a local file path from disk, as Unity does). The request runs on its own
-// thread; a look at isDone waits for its answer (up to 10 s of real time), so a request takes one frame of game time
-// however busy the machine is, and a coroutine that yields it waits.
+// Stand-in for the Unity engine's web requests (UnityWebRequest, DownloadHandler, WWW, WWWForm): real HTTP to the server named by GAME_SERVER, the URL's path and query kept, so no run calls an address the code names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +8,10 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
+    /// <summary>
+    /// Each request runs on its own thread; a look at isDone waits for its answer (up to 10 s of real time), so a request
+    /// takes one frame of game time however busy the machine is. (WWW reads a local file path from disk, as Unity does.)
+    /// </summary>
     internal static class Web
     {
         static readonly HttpClient client = new HttpClient();
@@ -53,7 +53,6 @@ namespace UnityEngine.Networking
     {
         internal byte[] data;
 
-        public byte[] bytes { get { return data; } }
         public string text { get { return data == null ? null : Encoding.UTF8.GetString(data); } }
     }
 
@@ -61,7 +60,6 @@ namespace UnityEngine.Networking
     {
         readonly string url;
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-        WebOperation operation;
         byte[] form;
 
         UnityWebRequest(string url) { this.url = url; }
@@ -76,16 +74,11 @@ namespace UnityEngine.Networking
         /// <summary>True only when the request could not be made (no connection); an HTTP error status is not one.</summary>
         public bool isError { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return operation != null && operation.isDone; } }
 
         public void SetRequestHeader(string name, string value) { headers[name] = value; }
 
         /// <summary>Starts the request; the operation is done when the answer has come or the request failed.</summary>
-        public AsyncOperation Send()
-        {
-            operation = new WebOperation { task = Task.Run(Run) };
-            return operation;
-        }
+        public AsyncOperation Send() { return new WebOperation { task = Task.Run(Run) }; }
 
         async Task Run()
         {

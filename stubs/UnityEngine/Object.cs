@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's Object: a name, and equal to null once destroyed, as Unity's objects are.
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8 }
+    public enum HideFlags { HideInHierarchy = 1, HideInInspector = 2, NotEditable = 8 }
 
     public class Object
     {
@@ -28,13 +28,11 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (var go in Engine.objects)
-                if (!go.destroyed && go.activeInHierarchy)
+                if (go.activeInHierarchy)
                     foreach (var c in go.components)
-                        if (c is T found && !c.destroyed) return found;
+                        if (c is T found) return found;
             return null;
         }
-
-        public override string ToString() { return name; }
 
         public static implicit operator bool(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 

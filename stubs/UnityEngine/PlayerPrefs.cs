@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's PlayerPrefs: a real key/value store kept in a file under Application.persistentDataPath.
-// DeleteAll empties it, as a test does to start afresh.
+// Stand-in for the Unity engine's PlayerPrefs: a real key/value store kept in a file under Application.persistentDataPath (DeleteAll empties it, as a test does to start afresh).
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -41,7 +40,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value); }
-        public static void DeleteKey(string key) { Store.Remove(key); Save(); }
         public static void DeleteAll() { Store.Clear(); Save(); }
 
         public static void Save()

@@ -1,14 +1,11 @@
 // Stand-in for the Unity engine's Quaternion (real maths; only the members the game's scripts and the Transform stand-in call).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
-        public const float kEpsilon = 1e-6f;
-
         public float x;
         public float y;
         public float z;
@@ -61,7 +58,6 @@ namespace UnityEngine
                 double r = 180.0 / Math.PI;
                 return new Vector3(Wrap(ex * r), Wrap(ey * r), Wrap(ez * r));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(double deg)
@@ -70,14 +66,6 @@ namespace UnityEngine
             if (deg < 0) deg += 360.0;
             float f = (float)deg;
             return f >= 360f || f == 0f ? 0f : f; // also turns -0 into 0
-        }
-
-        public static Quaternion AngleAxis(float angle, Vector3 axis)
-        {
-            Vector3 n = axis.normalized;
-            double h = angle * Math.PI / 360.0;
-            float s = (float)Math.Sin(h);
-            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(h));
         }
 
         /// <summary>Rotation whose z axis points along forward and whose y axis is as close to upwards as possible.</summary>
@@ -96,8 +84,6 @@ namespace UnityEngine
             Vector3 u = Vector3.Cross(f, r);
             return FromMatrix(r.x, u.x, f.x, r.y, u.y, f.y, r.z, u.z, f.z);
         }
-
-        public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
         static Quaternion FromMatrix(double m00, double m01, double m02, double m10, double m11, double m12, double m20, double m21, double m22)
         {
@@ -138,11 +124,9 @@ namespace UnityEngine
         public static Quaternion Normalize(Quaternion q)
         {
             float mag = (float)Math.Sqrt(Dot(q, q));
-            if (mag < Mathf.Epsilon) return identity;
+            if (mag == 0f) return identity;
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
-
-        public Quaternion normalized { get { return Normalize(this); } }
 
         /// <summary>Component-wise interpolation along the shorter way round, t clamped to [0, 1], result normalised (as Unity).</summary>
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
@@ -173,19 +157,6 @@ namespace UnityEngine
                 v.x + q.w * tx + (q.y * tz - q.z * ty),
                 v.y + q.w * ty + (q.z * tx - q.x * tz),
                 v.z + q.w * tz + (q.x * ty - q.y * tx));
-        }
-
-        /// <summary>As Unity: equal when the dot product exceeds 1 - 1e-6 (so q and -q are not equal).</summary>
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 1f - kEpsilon; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-        public bool Equals(Quaternion other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w); }
-        public override bool Equals(object other) { return other is Quaternion q && Equals(q); }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
         }
     }
 }

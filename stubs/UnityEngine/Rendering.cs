@@ -1,13 +1,11 @@
-// Stand-in for the Unity engine's rendering holders: Renderer, SpriteRenderer, Sprite, Material, Texture and TextMesh
-// keep the values set on them; nothing is drawn.
+// Stand-in for the Unity engine's rendering holders: Renderer, SpriteRenderer, Sprite, Material, Texture and TextMesh keep the values set on them; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; set; }
     }
 
     public class Sprite : Object
@@ -20,9 +18,8 @@ namespace UnityEngine
 
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+        public Vector2 mainTextureOffset { get { return offsets.TryGetValue("_MainTex", out var v) ? v : Vector2.zero; } }
 
-        public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out var v) ? v : Vector2.zero; }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
     }
 

@@ -1,8 +1,4 @@
-// Stand-in for Unity's UI (uGUI) components: Canvas, CanvasGroup, Image, Slider and ScrollRect keep the values set on
-// them (a Slider's value stays within 0..1 and calls onValueChanged when it changes); nothing is drawn.
-using System;
-using UnityEngine.Events;
-
+// Stand-in for Unity's UI (uGUI) components: Canvas, CanvasGroup, Image, Slider and ScrollRect keep the values set on them (a Slider's value stays within 0..1); nothing is drawn.
 namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
@@ -33,24 +29,9 @@ namespace UnityEngine.UI
 
     public class Slider : UIBehaviour
     {
-        [Serializable]
-        public class SliderEvent : UnityEvent<float> { }
-
         float m_value;
 
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-
-        public float value
-        {
-            get { return m_value; }
-            set
-            {
-                var v = Mathf.Clamp01(value);
-                if (v == m_value) return;
-                m_value = v;
-                onValueChanged.Invoke(v);
-            }
-        }
+        public float value { get { return m_value; } set { m_value = Mathf.Clamp01(value); } }
     }
 
     public class ScrollRect : UIBehaviour
