@@ -25,8 +25,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             if (Ready) Shown.Add(placementId);
-            var callback = options == null ? null : options.resultCallback;
-            if (callback != null) callback(Ready ? Result : ShowResult.Failed);
+            options?.resultCallback?.Invoke(Ready ? Result : ShowResult.Failed);
         }
     }
 }

@@ -3,7 +3,8 @@ using System;
 
 namespace ZucksAdNetwork
 {
-    public enum PositionX { LEFT, CENTER, RIGHT }
+    /// <summary>The value is what the Java side is sent; the game only ever centres its banners.</summary>
+    public enum PositionX { CENTER = 1 }
 
     public enum PositionY { TOP, MIDDLE, BOTTOM }
 

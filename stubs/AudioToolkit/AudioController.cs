@@ -66,14 +66,15 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
 
     public static bool StopMusic(float fadeOut)
     {
-        if (Instance == null || Instance.music == null || !Instance.music.playing) return false;
-        Instance.music.stopped = true;
+        var current = GetCurrentMusic();
+        if (current == null) return false;
+        current.stopped = true;
         return true;
     }
 
     public static bool PauseMusic(float fadeOut)
     {
-        if (Instance == null || GetCurrentMusic() == null) return false;
+        if (GetCurrentMusic() == null) return false;
         Instance.musicPaused = true;
         return true;
     }

@@ -65,7 +65,7 @@ public static class NGUITools
     /// <summary>The fields Unity keeps: public or [SerializeField] ones in the game's types; all of the stand-ins' own state.</summary>
     static bool Serialized(FieldInfo f)
     {
-        if (typeof(Delegate).IsAssignableFrom(f.FieldType) || (f.Attributes & FieldAttributes.NotSerialized) != 0) return false;
+        if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
         if (f.DeclaringType.Assembly == typeof(NGUITools).Assembly) return true;
         return !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
     }
@@ -105,7 +105,7 @@ public static class NGUITools
             copy = list;
             return true;
         }
-        if ((vt.Attributes & TypeAttributes.Serializable) != 0 && (vt.Namespace == null || !vt.Namespace.StartsWith("System")))
+        if (vt.IsDefined(typeof(SerializableAttribute), false) && (vt.Namespace == null || !vt.Namespace.StartsWith("System")))
         {
             copy = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(vt, true) : RuntimeHelpers.GetUninitializedObject(vt);

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.Events: UnityEvent and UnityEvent<T0> keep a real list of listeners.
-// Persistent (scene-wired) listeners are the ones the host adds with Engine.AddPersistentListener; Invoke calls both kinds.
+// Stand-in for the Unity engine's UnityEngine.Events: UnityEvent and UnityEvent<T0> keep real listener lists, the scene-wired ones (Engine.AddPersistentListener) and the added ones, and Invoke calls both.
 using System;
 using System.Collections.Generic;
 

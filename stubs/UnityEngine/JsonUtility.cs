@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine's JsonUtility, handing on to Newtonsoft.Json with Unity's serialization rules: the fields
-// (not properties) that are public or [SerializeField], inherited private ones included, whose type Unity serializes
-// (primitives, strings, enums, engine types and objects, [Serializable] classes and structs, arrays and List<T> of those).
+// Stand-in for the Unity engine's JsonUtility, handing on to Newtonsoft.Json with Unity's serialization rules (the public or [SerializeField] fields whose type Unity serializes).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +20,10 @@ namespace UnityEngine
         public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
         public static void FromJsonOverwrite(string json, object objectToOverwrite) { JsonConvert.PopulateObject(json, objectToOverwrite, settings); }
 
+        /// <summary>
+        /// The fields (not properties) that are public or [SerializeField], inherited private ones included, whose type Unity
+        /// serializes: primitives, strings, enums, engine types and objects, [Serializable] classes and structs, arrays and List&lt;T&gt; of those.
+        /// </summary>
         sealed class FieldResolver : DefaultContractResolver
         {
             static bool IsList(Type t) { return t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's Resources: Load<T> reads Resources/<path>.json beside the program into a new T through
-// JsonUtility and sends it OnEnable, as Unity does when an asset loads; the same asset is returned until Engine.Reset.
+// Stand-in for the Unity engine's Resources: Load<T> reads Resources/<path>.json beside the program into a new T (JsonUtility) and sends it OnEnable, as Unity does; the same asset comes back until Engine.Reset.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's SceneManager: it records the active scene and destroys the old scene's objects
-// but those kept with DontDestroyOnLoad. It loads no content: the host creates a scene's objects.
+// Stand-in for the Unity engine's SceneManager: it records the active scene and destroys the old scene's objects but those kept with DontDestroyOnLoad; it loads no content (the host creates a scene's objects).
 using System.Linq;
 
 namespace UnityEngine.SceneManagement
@@ -18,7 +17,7 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             foreach (var go in Engine.objects.ToArray())
-                if (!go.transform.root.gameObject.keep && go.transform.parent == null) Engine.DestroyNow(go);
+                if (go.transform.parent == null && !go.keep) Engine.DestroyNow(go);
             activeName = sceneName;
             Time.levelLoad = Time.time;
         }
