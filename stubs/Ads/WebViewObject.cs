@@ -21,7 +21,7 @@ public class WebViewObject : MonoBehaviour
     /// <summary>Left, top, right and bottom margins in pixels.</summary>
     public int[] Margins { get; private set; }
 
-    public void Init(Callback cb = null, bool transparent = false, string ua = "", Callback err = null, Callback ld = null, bool enableWKWebView = false)
+    public void Init(Callback cb, bool transparent, string ua, Callback err, Callback ld, bool enableWKWebView)
     {
         onJS = cb;
         onError = err;

@@ -15,11 +15,13 @@ namespace UnityEngine
     {
         static string dataPath, cachePath;
 
+        /// <summary>The folder of that name in the machine's temporary folder, one for each program folder, so that programs run at once from two checkouts keep apart.</summary>
         static string Folder(ref string path, string name)
         {
             if (path == null)
             {
-                path = Path.Combine(Path.GetTempPath(), name);
+                var program = AppContext.BaseDirectory.Trim(Path.DirectorySeparatorChar).Replace(Path.DirectorySeparatorChar, '_');
+                path = Path.Combine(Path.GetTempPath(), name, program);
                 Directory.CreateDirectory(path);
             }
             return path;

@@ -61,7 +61,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.frameCount++;
-            foreach (var b in Live()) if (!b.started) { b.started = true; StartBehaviour(b); }
+            foreach (var b in Live()) if (!b.started) { b.started = true; Send(b, "Start"); }
             Call(() => BeforeUpdate?.Invoke());
             foreach (var b in Live()) Send(b, "Update");
             foreach (var c in coroutines.ToArray()) Step(c);
@@ -95,16 +95,7 @@ namespace UnityEngine
                 .Where(b => b.enabled).ToArray();
         }
 
-        static void StartBehaviour(MonoBehaviour b)
-        {
-            var m = Find(b.GetType(), "Start");
-            if (m == null) return;
-            object r = null;
-            Call(() => r = m.Invoke(b, null));
-            if (r is IEnumerator e) StartCoroutine(b, e);
-        }
-
-        internal static MethodInfo Find(Type type, string name)
+        static MethodInfo Find(Type type, string name)
         {
             if (messages.TryGetValue((type, name), out var found)) return found;
             for (var t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
@@ -112,7 +103,7 @@ namespace UnityEngine
             return messages[(type, name)] = found;
         }
 
-        /// <summary>Sends a message (Awake, OnEnable, OnMouseDown, ...) to a component or asset that has it.</summary>
+        /// <summary>Sends a message (Awake, Start, OnEnable, OnMouseDown, ...) to a component or asset that has it; a coroutine message starts as one.</summary>
         internal static void Send(Object c, string message)
         {
             var m = Find(c.GetType(), message);
@@ -136,8 +127,11 @@ namespace UnityEngine
         internal static void Activate(Component c)
         {
             if (!c.awoken) { c.awoken = true; Send(c, "Awake"); }
-            if (!(c is Behaviour b) || b.enabled) Send(c, "OnEnable");
+            if (Enabled(c)) Send(c, "OnEnable");
         }
+
+        /// <summary>A component that is not a Behaviour counts as enabled.</summary>
+        static bool Enabled(Component c) { return !(c is Behaviour b) || b.enabled; }
 
         internal static void ActiveChanged(GameObject go, bool active)
         {
@@ -146,7 +140,7 @@ namespace UnityEngine
                 if (active) Activate(c);
                 else
                 {
-                    if (!(c is Behaviour b) || b.enabled) Send(c, "OnDisable");
+                    if (Enabled(c)) Send(c, "OnDisable");
                     coroutines.RemoveAll(r => r.owner == c);
                 }
             }
@@ -236,7 +230,7 @@ namespace UnityEngine
 
         static void DestroyComponent(Component c)
         {
-            if (c.gameObject.activeInHierarchy && c.awoken && (!(c is Behaviour b) || b.enabled)) Send(c, "OnDisable");
+            if (c.gameObject.activeInHierarchy && c.awoken && Enabled(c)) Send(c, "OnDisable");
             if (c.awoken) Send(c, "OnDestroy");
             c.destroyed = true;
             coroutines.RemoveAll(r => r.owner == c);
