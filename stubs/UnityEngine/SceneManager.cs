@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's SceneManager: it records the active scene and destroys the old scene's objects but those kept with DontDestroyOnLoad; it loads no content (the host creates a scene's objects).
-using System.Linq;
-
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
