@@ -22,7 +22,9 @@ namespace UI
         /// <summary>
         /// Runs Init once on the tool bar and every UI part under this object, inactive ones
         /// included, then points the home and stage-select buttons of the tool bar and the menu
-        /// at their scenes. The tool bar goes first: it sets the background name that others read.
+        /// at their scenes, and the menu's mail, tutorial and volume-panel close at the clear
+        /// screen's mail, the tutorial and OptionHide. The tool bar goes first: it sets the
+        /// background name that others read.
         /// </summary>
         public void Init(BaseGameManager _manager)
         {
@@ -42,6 +44,22 @@ namespace UI
             {
                 menu.SetHomeEvent(() => SceneChange("Home"));
                 menu.SetSelectEvent(() => SceneChange("Select"));
+
+                UIStageClear clear = GetComponentInChildren<UIStageClear>(true);
+                if (clear != null)
+                    menu.SetMailEvent(clear.OnMail);
+
+                UITutorial tutorial = GetComponentInChildren<UITutorial>(true);
+                if (tutorial != null)
+                    menu.OnTutorial += tutorial.Show;
+
+                // The volume panel outlives its scene: the earlier scene's menu is let go first.
+                UGUISoundVolume volume = Singleton<UGUISoundVolume>.Instance;
+                if (volume != null)
+                {
+                    volume.EventInit();
+                    volume.OnHide += menu.OptionHide;
+                }
             }
         }
 

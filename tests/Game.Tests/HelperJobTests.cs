@@ -252,18 +252,27 @@ namespace Game.Tests
             Assert.Equal(0.3f, PlayerPrefs.GetFloat("bgm_volume"), 3);
         }
 
+        /// <summary>The tutorial panel: its canvas, scroll view and text, hidden.</summary>
+        internal static UITutorial Tutorial(Transform parent = null)
+        {
+            var tutorial = Make<UITutorial>(null, parent);
+            var text = new GameObject("text");
+            text.SetActive(false);
+            Set(tutorial, "body", tutorial.gameObject.AddComponent<Canvas>());
+            Set(tutorial, "scroll", new GameObject("scroll").AddComponent<ScrollRect>());
+            Set(tutorial, "text", text);
+            Get<Canvas>(tutorial, "body").enabled = false;
+            tutorial.gameObject.SetActive(true);
+            return tutorial;
+        }
+
         [Fact]
         public void TutorialShowsItsTextOnlyTheFirstTime()
         {
             Audio();
-            var tutorial = Make<UITutorial>();
-            var text = new GameObject("text");
-            text.SetActive(false);
-            var scroll = new GameObject("scroll").AddComponent<ScrollRect>();
-            Set(tutorial, "body", tutorial.gameObject.AddComponent<Canvas>());
-            Set(tutorial, "scroll", scroll);
-            Set(tutorial, "text", text);
-            tutorial.gameObject.SetActive(true);
+            var tutorial = Tutorial();
+            var text = Get<GameObject>(tutorial, "text");
+            var scroll = Get<ScrollRect>(tutorial, "scroll");
             var closed = 0;
             tutorial.OnCloseEvent += () => closed++;
 

@@ -74,6 +74,7 @@ namespace Game.Tests
             Audio();
             var ad = Make<AdManager>();
             ad.gameObject.SetActive(true);
+            var volume = Volume();
             var stage = Stage(new[] { "洞窟" }, none, none);
             var menu = Menu(stage);
             Begin(stage);
@@ -88,6 +89,14 @@ namespace Game.Tests
             Until(() => rectangle.IsVisible, 10f);
             Assert.True(menu.IsActive && stage.GetBgObj.IsColl && rectangle.IsVisible);
             Assert.False(AudioController.IsPlaying("stage") || banner.IsShow);
+
+            // The volume panel hides the rectangle; its close, joined by the stage's start, brings it back.
+            menu.OnSV();
+            Assert.True(menu.IsColl);
+            Assert.False(rectangle.IsVisible);
+            volume.Hide();
+            Assert.True(rectangle.IsVisible);
+            Assert.False(menu.IsColl);
 
             var backs = 0;
             menu.SetBackEvent(() => backs++);
@@ -108,11 +117,11 @@ namespace Game.Tests
         public void TheMenusSoundButtonOpensTheVolumePanelWhichStoresTheThreeSlidersOnClose()
         {
             Audio();
+            var volume = Volume();
+            Get<Canvas>(volume, "self").enabled = false;
             var stage = Stage(new[] { "洞窟" }, none, none);
             var menu = Menu(stage);
             Begin(stage);
-            var volume = Volume();
-            Get<Canvas>(volume, "self").enabled = false;
 
             menu.OnMenu();
             menu.OnSV();
@@ -126,10 +135,21 @@ namespace Game.Tests
             Assert.Equal(0.2f, AudioController.GetGlobalVolume());
             Assert.Equal(0.4f, AudioController.GetCategoryVolume("BGM"));
 
-            volume.OnHide += menu.OptionHide;
             volume.Hide();
             Assert.False(Get<Canvas>(volume, "self").enabled || menu.IsColl);
             Assert.Equal(new[] { 0.2f, 0.4f, 0.6f }, new[] { "global_volume", "bgm_volume", "se_volume" }.Select(k => PlayerPrefs.GetFloat(k)));
+
+            // The panel outlives the scene: the next stage's menu takes its close over, the first one's is let go.
+            var first = Get<Collider2D>(menu, "coll");
+            SceneManager.LoadScene("Stage02");
+            var next = Stage(new[] { "洞窟" }, none, none);
+            var nextmenu = Menu(next);
+            Begin(next);
+            nextmenu.OnSV();
+            first.enabled = true;
+            volume.Hide();
+            Assert.False(nextmenu.IsColl);
+            Assert.True(first.enabled);
         }
 
         static IEnumerator Nothing() { yield break; }
@@ -175,15 +195,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMailButtonKeepsTheInterstitialBackAndWritesToSupport()
+        public void TheMenusMailButtonSendsTheClearScreensBugReportKeepingTheInterstitialBack()
         {
-            var clear = Make<UIStageClear>();
-            clear.gameObject.SetActive(true);
+            var stage = Stage(new[] { "洞窟" }, none, none);
+            var menu = Menu(stage);
+            Begin(stage);
             AdInterstitial.IsExclusion = false;
-            clear.OnMail();
+            menu.OnMenu();
+            menu.OnMail();
             Assert.True(AdInterstitial.IsExclusion);
             Assert.StartsWith("mailto:support@studio.example?subject=android%201.0.1", Assert.Single(Engine.OpenedURLs));
             AdInterstitial.IsExclusion = false;
+        }
+
+        [Fact]
+        public void TheMenusTutorialButtonOpensTheStagesTutorial()
+        {
+            Audio();
+            var stage = Stage(new[] { "洞窟" }, none, none);
+            var menu = Menu(stage);
+            var tutorial = HelperJobTests.Tutorial(stage.GetUIManager.transform);
+            Begin(stage);
+            menu.OnMenu();
+            menu.OnTutorialButton();
+            Assert.True(Get<Canvas>(tutorial, "body").enabled);
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
         }
 
         static UIStageLevel Level(Transform grid)
