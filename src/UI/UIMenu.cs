@@ -36,6 +36,9 @@ namespace UI
         [UnityEngine.SerializeField]
         private Button button;
 
+        [UnityEngine.SerializeField]
+        private EscapeSystem.HintTextDL hinttext;           //ヒント・答えのダウンロード
+
         private  int        stageid = 1;                     //現在ステージ
         private  BaseGameManager manager;                    //ゲーム全体の管理クラス
 
@@ -80,6 +83,9 @@ namespace UI
             stageid     = SceneMerge.GetActiveSceneID();
             hinttag     = PublicMethod.StringBuild("hint");
             answertag   = PublicMethod.StringBuild("answer");
+
+            if (hinttext != null)
+                hinttext.Init(stageid, HintDataUtility.Data.Hint1.Path);
         }
 
         //メニューボタンを押したときのリアクション
@@ -237,6 +243,43 @@ namespace UI
                 button.mail.EventExecute();
         }
         
+        //ヒントボタンを押したときのリアクション
+        public void OnHint()
+        {
+            if(CameraFade.IsActive)
+                return;
+
+            MenuSound("btn");
+            MenuClose_NoSE();
+            HintShow(hinttag, HintDataUtility.Data.Hint1);
+        }
+
+        //答えボタンを押したときのリアクション
+        public void OnAnswer()
+        {
+            if(CameraFade.IsActive)
+                return;
+
+            MenuSound("btn");
+            MenuClose_NoSE();
+            IsAnswewr = true;
+            HintShow(answertag, HintDataUtility.Data.Answer);
+        }
+
+        /// <summary>
+        /// Shows the stage's downloaded line in the text window; while the download lacks it
+        /// ("None"), the bundled one of the hint data.
+        /// </summary>
+        private void HintShow(string tag, HintData.HintObject hint)
+        {
+            string text = hinttext != null ? hinttext.GetData(tag) : "None";
+            if (text == "None")
+                text = hint[stageid];
+
+            manager.GetTextWindow.Show(text);
+            istextwindow = true;
+        }
+
         public void SetBackEvent(EventDelegate.Callback callback)
         {
             if(button.back != null)
@@ -349,7 +392,7 @@ namespace UI
         }
 
         /// <summary>
-        /// This is set to false in Init and is never set to true in this class.
+        /// This is set to false in Init and to true when the answer is shown.
         /// </summary>
         public bool IsAnswewr   { get;private set; }
     }

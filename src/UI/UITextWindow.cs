@@ -60,7 +60,20 @@ namespace UI
                 return;
             }
 
-            lines = data.dataobjs;
+            Show(data.dataobjs);
+        }
+
+        /// <summary>
+        /// Shows one plain line, with no name or face (the menu's hint and answer).
+        /// </summary>
+        public void Show(string text)
+        {
+            Show(new List<TextDataAsset.DataObj> { new TextDataAsset.DataObj { text = text } });
+        }
+
+        private void Show(List<TextDataAsset.DataObj> _lines)
+        {
+            lines = _lines;
             lineindex = 0;
             IsActive = true;
             LineShow();

@@ -222,6 +222,64 @@ namespace Game.Tests
             Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
         }
 
+        /// <summary>A stage of the scene given whose menu holds the hint download (split on lines), started and downloaded.</summary>
+        static UIMenu HintMenu(string scene)
+        {
+            GameServer.Start();
+            SceneManager.LoadScene(scene);
+            var stage = Stage(new[] { "洞窟" }, none, none);
+            var menu = Menu(stage);
+            var hints = Child<HintTextDL>(menu, "hints");
+            Set(hints, "splittags", new List<string> { "\n" });
+            Set(menu, "hinttext", hints);
+            Begin(stage);
+            Assert.True(Until(() => Get<Dictionary<string, string>>(hints, "datas").Count > 0));
+            menu.OnMenu();
+            return menu;
+        }
+
+        /// <summary>The line the stage's text window shows.</summary>
+        static string TextLine(UIMenu menu)
+        {
+            var window = menu.GetComponentInParent<BaseGameManager>().GetTextWindow;
+            Assert.True(window.IsActive);
+            return Get<UILabel>(window, "textlabel").text;
+        }
+
+        [Fact]
+        public void TheMenusHintButtonShowsTheStagesDownloadedHintAndClosesTheMenu()
+        {
+            var menu = HintMenu("Stage05");
+            menu.OnHint();
+            Assert.Equal("hint_05", TextLine(menu));
+            Assert.False(menu.IsActive || menu.IsAnswewr);
+        }
+
+        [Fact]
+        public void TheMenusAnswerButtonShowsTheStagesDownloadedAnswer()
+        {
+            var menu = HintMenu("Stage02");
+            menu.OnAnswer();
+            Assert.Equal("answer_02", TextLine(menu));
+            Assert.True(menu.IsAnswewr);
+            Assert.False(menu.IsActive);
+        }
+
+        [Fact]
+        public void AStageTheDownloadLacksShowsTheBundledHint()
+        {
+            var file = System.IO.Path.Combine(AppContext.BaseDirectory, "Server", "www", "whale", "hint", "hint.txt");
+            var shipped = System.IO.File.ReadAllText(file);
+            System.IO.File.WriteAllText(file, "//stage 1 only\nhint_01＝hint_01");
+            try
+            {
+                var menu = HintMenu("Stage06");
+                menu.OnHint();
+                Assert.Equal("hint1_06", TextLine(menu));
+            }
+            finally { System.IO.File.WriteAllText(file, shipped); }
+        }
+
         static UIStageLevel Level(Transform grid)
         {
             var level = Make<UIStageLevel>("level", grid);
