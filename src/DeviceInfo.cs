@@ -4,11 +4,11 @@
 public static class DeviceInfo
 {
     /// <summary>
-    /// Web-view pixels per layout pixel. The Android web view takes its margins in screen pixels,
-    /// the unit the layouts are worked out in, so the ratio is 1.
+    /// Web-view pixels per layout pixel: the display's density against the 160-dpi baseline, as
+    /// the ad and panel sizes are in density-independent pixels and the margins in screen pixels.
     /// </summary>
     public static float WebDpiRatio
     {
-        get { return 1f; }
+        get { return UnityEngine.Screen.dpi / 160f; }
     }
 }

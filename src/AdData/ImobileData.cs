@@ -49,6 +49,11 @@ namespace AdData {
                     return calltag;
                 }
             }
+            public string SpotID {
+                get {
+                    return spotid;
+                }
+            }
             /// <summary>
             /// i-mobile spot IDs are numeric.
             /// </summary>

@@ -5,8 +5,8 @@ using AdExtension;
 
 namespace Imobile {
     /// <summary>
-    /// One i-mobile spot: it checks the settings the SDK's native view needs, and hands the SDK's
-    /// reports on through its events.
+    /// One i-mobile spot: it checks the settings the SDK's native view needs, keeps the spot's data
+    /// and shown state for that view, and hands the SDK's reports on through its events.
     /// </summary>
     public class ImobileAdBanner : MonoBehaviour {
         public event Action<string> OnReady;
@@ -15,6 +15,11 @@ namespace Imobile {
         public event Action<string> OnClose;
         public event Action<string> OnFaild;
 
+        private ImobileData.BannerData banner;
+
+        public string SpotID { get { return banner.SpotID; } }
+        public bool IsShow { get; private set; }
+
         /// <summary>
         /// Throws when the publisher or media ID is missing; AdManager then drops the spot.
         /// </summary>
@@ -22,13 +27,16 @@ namespace Imobile {
             if (string.IsNullOrEmpty(data.PublisherID) || string.IsNullOrEmpty(data.MediaID)) {
                 throw new AdInitException("imobile");
             }
+            this.banner = banner;
         }
 
         //	The spot's view is the SDK's own, native one: nothing in this build draws it.
         public void Show() {
+            IsShow = true;
         }
 
         public void Hide() {
+            IsShow = false;
         }
 
         //	SDK reports, sent to this object by name with the spot's value.

@@ -213,8 +213,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WebViewHouseBannerLoadsItsPageAndATapOpensTheAddressOutside()
+        public void ImobileSpotsShowAndHideWithTheirSpotData()
         {
+            Config("top_bannermode", "imobile");
+            Config("rectanglemode", "imobile");
+            Cache("imobile");
+            var ad = Scene<AdManager>();
+            ad.BannerShow("上段バナー");
+            ad.RectangleShow("レクタングル");
+            var spots = ad.GetComponentsInChildren<Imobile.ImobileAdBanner>();
+            Assert.Equal(new[] { "300001", "300002", "300003", "300004", "300005" }, spots.Select(b => b.SpotID));
+            Assert.Equal(new[] { true, false, false, true, false }, spots.Select(b => b.IsShow));
+            ad.BannerHide();
+            ad.RectangleHide();
+            Assert.DoesNotContain(true, spots.Select(b => b.IsShow));
+        }
+
+        [Fact]
+        public void WebViewHouseBannerIsSizedByTheScreensDensityLoadsItsPageAndATapOpensTheAddressOutside()
+        {
+            Engine.SetScreen(1080, 1920, 480f);
             Config("top_bannermode", "webview");
             Config("rectanglemode", "zucks");
             Cache("webview");
@@ -228,7 +246,7 @@ namespace Game.Tests
             var view = View(ad, "WebViewTopBanner0");
             Assert.True(Until(() => events.Count > 0));
             Assert.Contains("<div id=\"banner\">", view.Page);
-            Assert.Equal(new[] { 160, 0, 160, 910 }, view.Margins);
+            Assert.Equal(new[] { 60, 0, 60, 1770 }, view.Margins);
             view.CallFromJS("https://store.example/app");
             Assert.Equal(new[] { "https://store.example/app" }, Engine.OpenedURLs);
             Assert.Equal(new[] { "webview LOAD_COMPLETE", "webview CLICK" }, events);
