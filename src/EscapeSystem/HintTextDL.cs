@@ -116,12 +116,12 @@ namespace EscapeSystem
         protected virtual void DataDeserialize(string dldata)
         {
             //文字数制限に引っかかるからデータを分割して行く
-            string[] strs = dldata.Split(splittags.ToArray(), System.StringSplitOptions.None);
+            string[] strs = dldata.Split(splittags.ToArray(), System.StringSplitOptions.RemoveEmptyEntries);
             //" 中にstrがあったらいらない "
             for (int i = 0; i < strs.Length; i++)
             {
                 //最初に////ってあるのはいらないから
-                if (strs[i][0] == '/' && strs[i][1] == '/')
+                if (strs[i].StartsWith("//"))
                 {
                     continue;
                 }
@@ -167,12 +167,12 @@ namespace EscapeSystem
         void Lanlalor_DataDeserialize(string dldata)
         {
             //文字数制限に引っかかるからデータを分割して行く
-            string[] strs = dldata.Split(splittags.ToArray(), System.StringSplitOptions.None);
+            string[] strs = dldata.Split(splittags.ToArray(), System.StringSplitOptions.RemoveEmptyEntries);
             //" 中にstrがあったらいらない "
             for (int i = 0; i < strs.Length; i++)
             {
                 //最初に////ってあるのはいらないから
-                if (strs[i][0] == '/' && strs[i][1] == '/')
+                if (strs[i].StartsWith("//"))
                 {
                     continue;
                 }

@@ -92,6 +92,18 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
+        [Fact]
+        public void HintTextDLReadsEveryEntryPastBlankAndShortLinesAndATrailingNewline()
+        {
+            var hints = Make<HintTextDL>();
+            Set(hints, "splittags", new List<string> { "\n" });
+            hints.gameObject.SetActive(true);
+            hints.Init(5);
+            Get<HintTextDL.DeserializeProcess>(hints, "Deserialize")("/\nhint_05＝hint\n\nanswer_05＝answer\n");
+            Assert.Equal("hint", hints.GetData("hint"));
+            Assert.Equal("answer", hints.GetData("answer"));
+        }
+
         static IEnumerator Load(Coroutine load, Action done)
         {
             yield return load;
