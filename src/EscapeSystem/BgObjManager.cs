@@ -382,8 +382,7 @@ namespace EscapeSystem
             //スペアのを対処
             bggroups.RemoveAll(bggroup => bggroup == null);
 
-            // With an empty locationkey, isactive starts false and the tag check can never make it
-            // true, so every group is hidden and nowobj stays on the old, now hidden object.
+            // An empty locationkey matches every location, so only the tag decides.
             for (int i = 0; i < bggroups.Count; i++)
             {
                 if (bggroups[i] == null)
@@ -392,7 +391,7 @@ namespace EscapeSystem
                     continue;
                 }
 
-                bool isactive = false;
+                bool isactive = true;
 
                 if (!string.IsNullOrEmpty(locationkey))
                 {
@@ -438,10 +437,9 @@ namespace EscapeSystem
                 {
                     //背景オブジェクトの有効化
                     bggroups[i].CacheGameObject.SetActive(isview);
-                    // The show tag and NowBgUp are updated on hide as well as on show; Hide clears
-                    // NowBgUp before this runs, so it ends up pointing at the hidden group.
+                    // The show tag is updated on hide as well as on show; NowBgUp only on show.
                     GetBgShowTag = bggroups[i].Tag;
-                    NowBgUp = bggroups[i];
+                    NowBgUp = isview ? bggroups[i] : null;
 
                     if (isevent)
                     {
@@ -565,13 +563,13 @@ namespace EscapeSystem
                 }
             }
 
-            // Only the first call picks bggroups[id]; once nowobj is set, later calls just hide
-            // everything without showing anything.
+            // Only the first call picks bggroups[id]; once nowobj is set (Init sets it), later
+            // calls show that object again.
             if (nowobj == null)
             {
                 nowobj = bggroups[id].CacheGameObject;
-                nowobj.SetActive(true);
             }
+            nowobj.SetActive(true);
         }
 
         /// <summary>

@@ -60,6 +60,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BgObjManagerShowsAViewByItsTagAloneAndForgetsAHiddenCloseUp()
+        {
+            var bg = Make<BgObjManager>();
+            var outside = FrameworkTests.Group(bg, "外", "外の壁");
+            var desk = FrameworkTests.Group(bg, "中", "中の机");
+            var drawer = FrameworkTests.Group(bg, "アップ", "引き出し");
+            drawer.gameObject.SetActive(false);
+            bg.gameObject.SetActive(true);
+            bg.StartCoroutine(bg.Init());
+
+            bg.FirstEventGroupActive(0);
+            Assert.True(outside.gameObject.activeSelf);
+
+            bg.ActiveStage("中の机");
+            Assert.True(desk.gameObject.activeSelf && !outside.gameObject.activeSelf);
+            Assert.Equal("中", bg.GetLocationName);
+            Assert.Equal(1, bg.NowStageID());
+
+            bg.Show("引き出し");
+            Assert.Same(drawer, bg.NowBgUp);
+            bg.Hide("引き出し");
+            Assert.Null(bg.NowBgUp);
+        }
+
+        [Fact]
         public void BgObjManagerFindsATappableObjectByItsViewAndCleansTheMarkedViews()
         {
             var bg = Make<BgObjManager>();
