@@ -619,9 +619,8 @@ namespace EscapeSystem
                         }
                         else
                         {
-                            // A null entry in the event list stops the whole search with null and
-                            // skips the warning.
-                            return null;
+                            // A null entry in the event list is skipped.
+                            continue;
                         }
                     }
                 }
