@@ -165,13 +165,12 @@ public class SpriteGroupTweenAlpha : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets isstarted rather than clearing it, so the start time is not reset and a replay finishes
-    /// at once.
+    /// Clears isstarted, so the next Play waits its delay and fades from the start again.
     /// </summary>
     public void ResetParam()
     {
         isdelay = false;
-        isstarted = true;
+        isstarted = false;
     }
 
     /// <summary>

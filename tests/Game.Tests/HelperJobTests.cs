@@ -172,7 +172,7 @@ namespace Game.Tests
 
         /// <summary>The stages' fades (the coin, the soil, the flood) take the path without a delay.</summary>
         [Fact]
-        public void SpriteGroupTweenAlphaWaitsItsDelayThenFadesTheGroupAndFinishesOnce()
+        public void SpriteGroupTweenAlphaWaitsItsDelayThenFadesTheGroupAndFinishesOnceAndAgainAfterAReset()
         {
             var tween = Make<SpriteGroupTweenAlpha>();
             var sprite = new GameObject("sprite").AddComponent<SpriteRenderer>();
@@ -196,6 +196,13 @@ namespace Game.Tests
             Assert.Equal(1, finished);
             Assert.False(tween.IsPlaying);
             Assert.True(tween.IsFinished);
+
+            tween.ResetParam();
+            tween.Play();
+            Engine.Run(1f);
+            Assert.InRange(sprite.color.a, 0.4f, 0.6f);
+            Engine.Run(0.6f);
+            Assert.Equal(2, finished);
         }
 
         [Fact]
