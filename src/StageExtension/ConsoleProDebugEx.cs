@@ -5,13 +5,13 @@ namespace StageExtension
 	public static class ConsoleProDebugEx
 	{
 		/// <summary>
-		/// The watch label is always "invalue", the captured parameter's name, whatever the caller
-		/// passed; a null value throws on ToString.
+		/// The watch label is the name of the member that the caller's lambda reads, as in
+		/// Watch(() =&gt; count); a null value is shown as empty text.
 		/// </summary>
-		public static void Watch(object invalue)
+		public static void Watch<T>(Expression<System.Func<T>> invalue)
 
 		{
-			ConsoleProDebug.Watch (PropertyGet.GetPropertyName (() => invalue), invalue.ToString ());
+			ConsoleProDebug.Watch (PropertyGet.GetPropertyName (invalue), System.Convert.ToString (invalue.Compile () ()));
 		}
 	}
 }

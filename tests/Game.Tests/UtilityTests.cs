@@ -40,6 +40,13 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WatchTakesTheWatchedMemberAndANullValue()
+        {
+            string label = null;
+            Assert.Null(Record.Exception(() => ConsoleProDebugEx.Watch(() => label)));
+        }
+
+        [Fact]
         public void CardShowsItsFrontOnEnableAndItsButtonsAreReversed()
         {
             var card = Make<FrontAndBack>();
