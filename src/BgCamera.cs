@@ -112,7 +112,7 @@ public class BgCamera : BaseCamera
         }
         if (this.IsUpEffect)
         {
-            this.IsUpEffect = false;
+            this.IsUpEffectObj = false;
         }
     }
 
