@@ -555,8 +555,8 @@ namespace EscapeSystem
             //EscapeBookの表示の邪魔を消しておく
             foreach (BgObjGroup gs in bggroups)
             {
-                // Every group is switched off first, so only the object chosen below, or none, is
-                // left visible.
+                // Every group is switched off first, so only the object chosen below is left
+                // visible.
                 if (gs.CacheGameObject.activeSelf)
                 {
                     gs.CacheGameObject.SetActive(false);
