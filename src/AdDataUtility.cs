@@ -382,9 +382,9 @@ public class AdDataUtility {
             if (!error) {
                 string data = www.text;
 
-                // Splitting on newline only keeps a trailing empty entry and any carriage returns;
-                // empty names are skipped when downloading but still produce a ".json" cache path.
-                string[] filenames = data.Split('\n');
+                // Splitting on both line-end characters and dropping empty entries keeps CRLF
+                // endings and a trailing newline from adding names that never have a cache file.
+                string[] filenames = data.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < filenames.Length; i++) {
                     result.Add(filenames[i]);
                 }

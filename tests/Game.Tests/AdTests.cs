@@ -99,6 +99,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABundledFileListWithWindowsLineEndsIsCachedAndASecondRunDownloadsNothing()
+        {
+            var list = Path.Combine(Application.streamingAssetsPath, "json_files.data");
+            var shipped = new[] { File.ReadAllText(list), File.ReadAllText(Served("jsoncheck.php")) };
+            File.WriteAllText(list, "nend\r\nzucks\r\n");
+            File.WriteAllText(Served("jsoncheck.php"), "");
+            try
+            {
+                var host = Scene<AdHost>();
+                bool done = false;
+                IEnumerator Run() { yield return AdDataUtility.IDataDeserialize(); done = true; }
+                host.StartCoroutine(Run());
+                Assert.True(Until(() => done));
+                Assert.Equal(File.ReadAllText(Served("zucks.json")), File.ReadAllText(Cached("zucks")));
+                var written = File.GetLastWriteTimeUtc(Cached("nend"));
+                done = false;
+                host.StartCoroutine(Run());
+                Assert.True(Until(() => done));
+                Assert.Equal(written, File.GetLastWriteTimeUtc(Cached("nend")));
+            }
+            finally
+            {
+                File.WriteAllText(list, shipped[0]);
+                File.WriteAllText(Served("jsoncheck.php"), shipped[1]);
+            }
+        }
+
+        [Fact]
         public void BottomBannerShowsThroughTheNetworkTheSettingsNameAndReportsLoadsFailuresAndTapsThroughOnBannerEvent()
         {
             Config("bottom_bannermode", "zucks");
