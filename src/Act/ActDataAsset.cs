@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using Act.Extensions;
 
 namespace Act
@@ -349,9 +350,8 @@ namespace Act
         private object ConvertFloat(string value)
         {
             float val = 0f;
-            // Culture-dependent: where the decimal separator is a comma, "1.5" may not parse and
-            // gives 0.
-            float.TryParse(value,out val);
+            // Read with the invariant culture, so "1.5" is one and a half on every device.
+            float.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val);
             return val;
         }
         private object ConvertString(string value)

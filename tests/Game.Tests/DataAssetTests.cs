@@ -36,6 +36,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ActDataAssetReadsAPointDecimalOnADeviceThatWritesCommaDecimals()
+        {
+            var data = Asset<ActDataAsset>("{'datas':[{'key':'tool_top','value':'1.5'}]}");
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal(1.5f, data.Convert<float>("tool_top")); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        }
+
+        [Fact]
         public void TextDataAssetGivesABlockOfALevelWithItsKnownLinesInChinese()
         {
             var text = Asset<TextDataAsset>("{'leveldatas':[{'leveltag':'op','textdatas':[" +
