@@ -976,8 +976,8 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.transform.SetParent(transform);
 		banner.transform.localPosition = new Vector3(0f, 0f, 0f);
 		banner.OnReady += ImobileBannerLoad;
-		banner.OnShow += ImobileBannerClicked;
-		banner.OnClick += ImobileBannerBacked;
+		banner.OnShow += ImobileBannerBacked;
+		banner.OnClick += ImobileBannerClicked;
 		banner.OnClose += ImobileBannerClose;
 		banner.OnFaild += ImobileBannerFaild;
 		return banner;

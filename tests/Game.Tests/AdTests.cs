@@ -241,17 +241,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ImobileSpotsShowAndHideWithTheirSpotData()
+        public void ImobileSpotsShowAndHideWithTheirSpotDataAndOnlyATapReportsAClick()
         {
             Config("top_bannermode", "imobile");
             Config("rectanglemode", "imobile");
             Cache("imobile");
             var ad = Scene<AdManager>();
+            var events = new List<string>();
+            ad.OnBannerEvent += (asp, state) => events.Add(asp + " " + state);
             ad.BannerShow("上段バナー");
             ad.RectangleShow("レクタングル");
             var spots = ad.GetComponentsInChildren<Imobile.ImobileAdBanner>();
             Assert.Equal(new[] { "300001", "300002", "300003", "300004", "300005" }, spots.Select(b => b.SpotID));
             Assert.Equal(new[] { true, false, false, true, false }, spots.Select(b => b.IsShow));
+            spots[0].SpotDidShow("300001");
+            Assert.False(AdInterstitial.IsExclusion);
+            spots[0].SpotDidClick("300001");
+            Assert.True(AdInterstitial.IsExclusion);
+            Assert.Equal(new[] { "imobile BACKED", "imobile CLICK" }, events);
             ad.BannerHide();
             ad.RectangleHide();
             Assert.DoesNotContain(true, spots.Select(b => b.IsShow));
