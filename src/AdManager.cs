@@ -204,9 +204,10 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 	/// </summary>
 	private AdExtension.AdBannerType BannerInitErr(AdExtension.AdBannerPoint point, AdExtension.AdException ex)
 	{
-		// Gets the network name back from the message, e.g. "imobile Init Exception" becomes
-		// "imobile". This only works while every thrower keeps the "<name> Init Exception" form.
-		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
+		// Gets the network name back from the message, e.g. "imobile Init Exception" or "imobile
+		// Show Exception" becomes "imobile". This only works while every thrower keeps the
+		// "<name> Init/Show/Hide Exception" form.
+		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace("Show Exception", string.Empty).Replace("Hide Exception", string.Empty).Replace(" ", string.Empty);
 		SubBannerDelete(aspname);
 		LogWarning("AdInitException Banner ASP Name: " + aspname);
 		AdExtension.AdBannerType newbanner = SubBannerInit(point);
@@ -329,7 +330,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 
 	private AdExtension.AdBannerType RectangleInitErr(AdExtension.AdException ex)
 	{
-		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
+		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace("Show Exception", string.Empty).Replace("Hide Exception", string.Empty).Replace(" ", string.Empty);
 		SubRectangleDelete(aspname);
 		LogWarning("AdInitException Rectan ASP Name: " + aspname);
 		AdExtension.AdBannerType newrectan = SubRectangleInit();
@@ -469,8 +470,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			TopBannerShow(calltag);
 		}
 		catch (AdExtension.AdShowException ex) {
+			AdExtension.AdBannerType failed = TopType;
 			TopType = BannerInitErr(AdExtension.AdBannerPoint.TOP, ex);
-			TopBannerShow(calltag);
+			if (TopType != failed) TopBannerShow(calltag);
 		}
 	}
 
@@ -486,8 +488,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			BottomBannerShow(calltag);
 		}
 		catch (AdExtension.AdShowException ex) {
+			AdExtension.AdBannerType failed = BottomType;
 			BottomType = BannerInitErr(AdExtension.AdBannerPoint.BOTTOM, ex);
-			BottomBannerShow(calltag);
+			if (BottomType != failed) BottomBannerShow(calltag);
 		}
 	}
 
@@ -503,8 +506,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			UpBottomBannerShow(calltag);
 		}
 		catch (AdExtension.AdShowException ex) {
+			AdExtension.AdBannerType failed = UpBottomType;
 			UpBottomType = BannerInitErr(AdExtension.AdBannerPoint.UP_BOTTOM, ex);
-			UpBottomBannerShow(calltag);
+			if (UpBottomType != failed) UpBottomBannerShow(calltag);
 		}
 	}
 
