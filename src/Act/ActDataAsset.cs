@@ -51,9 +51,8 @@ namespace Act
         /// <remarks>キーが存在しない場合はdefaultvalueを返します</remarks>
         public static T Get<T>(string key, T defaultvalue)
         {
-            // A key present only for another device passes HasKey but yields default(T) from
-            // Convert, not defaultvalue.
-            if (HasKey(key))
+            // A key present only for another device has no entry here, so it gives defaultvalue.
+            if (data.GetData(key) != null)
             {
                 return data.Convert<T>(key);
             }
@@ -314,7 +313,7 @@ namespace Act
         /// The first entry with this key for Android or for all devices wins, so list order decides
         /// between the two.
         /// </summary>
-        private Data GetData(string key)
+        internal Data GetData(string key)
         {
             for (int i = 0; i < datas.Count; i++)
             {
