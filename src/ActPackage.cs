@@ -185,9 +185,8 @@ public class ActPackage : MonoBehaviour
 
         try
         {
-            // SetMargins takes left, top, right, bottom, so bottom_space is passed as the top
-            // margin and top_space as the bottom.
-            webviewobj.SetMargins(left_space, bottom_space, right_space, top_space);
+            // SetMargins takes left, top, right, bottom.
+            webviewobj.SetMargins(left_space, top_space, right_space, bottom_space);
         }
         catch (Exception e)
         {
