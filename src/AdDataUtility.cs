@@ -231,8 +231,8 @@ public class AdDataUtility {
         // Downloads only when the server reports a higher version than the stored one; a failed
         // check leaves the version at its last value and skips the download.
         if (adcode_version > PlayerPrefs.GetInt("adcode_version", 0)) {
-            // The version is stored before downloading, so a download that fails partway is not
-            // retried until the server version rises again.
+            // The version is stored before downloading; a download that fails on the network
+            // resets it, so the next run fetches the files again.
             PlayerPrefs.SetInt("adcode_version", adcode_version);
             yield return IJsonDataDl(jsonnames);
         }
@@ -425,6 +425,7 @@ public class AdDataUtility {
                     yield return request.Send();
                     try {
                         if (request.isError) {
+                            PlayerPrefs.SetInt("adcode_version", 0);
                             string contens = url + "\n" + request.responseCode + " :" + request.error;
                             Debug.LogWarning(contens);
                         } else {
