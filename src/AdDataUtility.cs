@@ -420,7 +420,7 @@ public class AdDataUtility {
                 using (UnityWebRequest request = UnityWebRequest.Get(url)) {
                     request.redirectLimit = 10;
                     request.SetRequestHeader("Content-Type", "application/json");
-                    request.SetRequestHeader("Accepted", "application/json");
+                    request.SetRequestHeader("Accept", "application/json");
 
                     yield return request.Send();
                     try {
