@@ -1465,6 +1465,10 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			AdExtension.AdDebug.Log("None Data Error!");
 			throw new AdExtension.AdInitException(AdExtension.AdExtensions.StringBuild(aspname, " Init Exception"));
 		}
+		// This subscribes on every lazy creation, before the load, so a view stored before a later
+		// entry fails is still destroyed. Repeated handlers are harmless because
+		// GoogleBannerDestroy clears the dictionaries, so later runs find them empty.
+		this.OnAdsDestroy += GoogleAdsDestroy;
 		if (point == AdExtension.AdBannerPoint.TOP) {
 			GoogleBannerLoad(aspname, calltag, data.TopBanners, google_tbs);
 		}
@@ -1477,9 +1481,6 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		else if (point == AdExtension.AdBannerPoint.NONE) {
 			GoogleBannerLoad(aspname, calltag, data.Rectangles, google_rects);
 		}
-		// This subscribes on every lazy creation. Repeated handlers are harmless because
-		// GoogleBannerDestroy clears the dictionaries, so later runs find them empty.
-		this.OnAdsDestroy += GoogleAdsDestroy;
 	}
 
 	private void GoogleBannerLoad(string aspname, string calltag, AdData.GoogleAdsData.BannerList datas, Dictionary<string, BannerView> addlist)
