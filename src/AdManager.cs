@@ -1495,9 +1495,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 				InitAvailabilityErrLog(AdExtension.AdExtensions.ToTitleCase(aspname));
 				throw new AdExtension.AdInitException(aspname);
 			}
-			// Only the entry whose CallTag equals the requested tag is built. Other entries are
-			// left for their own first show.
-			if (banner.CallTag != calltag)
+			// Only the entry whose CallTag equals the requested tag is built, and only while no
+			// view holds that tag. Other entries are left for their own first show.
+			if (banner.CallTag != calltag || addlist.ContainsKey(calltag))
 				continue;
 			AdExtension.AdDebug.LogFormat("{0}: {1}", calltag, banner.UnitID);
 			BannerView view = new BannerView(banner.UnitID, banner.Size, banner.Point);
@@ -1519,8 +1519,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			}
 			try {
 				view.LoadAd(builder.Build());
-				// A repeated call tag keeps the first view. A later view for the same tag is
-				// loaded but never stored.
+				// A repeated call tag keeps the first view; later entries for it are skipped above.
 				if (!addlist.ContainsKey(banner.CallTag))
 					addlist.Add(banner.CallTag, view);
 			}
