@@ -231,8 +231,8 @@ public class AdDataUtility {
         // Downloads only when the server reports a higher version than the stored one; a failed
         // check leaves the version at its last value and skips the download.
         if (adcode_version > PlayerPrefs.GetInt("adcode_version", 0)) {
-            // The version is stored before downloading, so a download that fails partway is not
-            // retried until the server version rises again.
+            // The version is stored before downloading; a download that fails on the network
+            // resets it, so the next run fetches the files again.
             PlayerPrefs.SetInt("adcode_version", adcode_version);
             yield return IJsonDataDl(jsonnames);
         }
@@ -382,9 +382,9 @@ public class AdDataUtility {
             if (!error) {
                 string data = www.text;
 
-                // Splitting on newline only keeps a trailing empty entry and any carriage returns;
-                // empty names are skipped when downloading but still produce a ".json" cache path.
-                string[] filenames = data.Split('\n');
+                // Splitting on both line-end characters and dropping empty entries keeps CRLF
+                // endings and a trailing newline from adding names that never have a cache file.
+                string[] filenames = data.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < filenames.Length; i++) {
                     result.Add(filenames[i]);
                 }
@@ -420,11 +420,12 @@ public class AdDataUtility {
                 using (UnityWebRequest request = UnityWebRequest.Get(url)) {
                     request.redirectLimit = 10;
                     request.SetRequestHeader("Content-Type", "application/json");
-                    request.SetRequestHeader("Accepted", "application/json");
+                    request.SetRequestHeader("Accept", "application/json");
 
                     yield return request.Send();
                     try {
                         if (request.isError) {
+                            PlayerPrefs.SetInt("adcode_version", 0);
                             string contens = url + "\n" + request.responseCode + " :" + request.error;
                             Debug.LogWarning(contens);
                         } else {

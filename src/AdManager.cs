@@ -204,9 +204,10 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 	/// </summary>
 	private AdExtension.AdBannerType BannerInitErr(AdExtension.AdBannerPoint point, AdExtension.AdException ex)
 	{
-		// Gets the network name back from the message, e.g. "imobile Init Exception" becomes
-		// "imobile". This only works while every thrower keeps the "<name> Init Exception" form.
-		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
+		// Gets the network name back from the message, e.g. "imobile Init Exception" or "imobile
+		// Show Exception" becomes "imobile". This only works while every thrower keeps the
+		// "<name> Init/Show/Hide Exception" form.
+		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace("Show Exception", string.Empty).Replace("Hide Exception", string.Empty).Replace(" ", string.Empty);
 		SubBannerDelete(aspname);
 		LogWarning("AdInitException Banner ASP Name: " + aspname);
 		AdExtension.AdBannerType newbanner = SubBannerInit(point);
@@ -329,7 +330,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 
 	private AdExtension.AdBannerType RectangleInitErr(AdExtension.AdException ex)
 	{
-		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace(" ", string.Empty);
+		string aspname = ex.Message.Replace("Init Exception", string.Empty).Replace("Show Exception", string.Empty).Replace("Hide Exception", string.Empty).Replace(" ", string.Empty);
 		SubRectangleDelete(aspname);
 		LogWarning("AdInitException Rectan ASP Name: " + aspname);
 		AdExtension.AdBannerType newrectan = SubRectangleInit();
@@ -469,8 +470,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			TopBannerShow(calltag);
 		}
 		catch (AdExtension.AdShowException ex) {
+			AdExtension.AdBannerType failed = TopType;
 			TopType = BannerInitErr(AdExtension.AdBannerPoint.TOP, ex);
-			TopBannerShow(calltag);
+			if (TopType != failed) TopBannerShow(calltag);
 		}
 	}
 
@@ -486,8 +488,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			BottomBannerShow(calltag);
 		}
 		catch (AdExtension.AdShowException ex) {
+			AdExtension.AdBannerType failed = BottomType;
 			BottomType = BannerInitErr(AdExtension.AdBannerPoint.BOTTOM, ex);
-			BottomBannerShow(calltag);
+			if (BottomType != failed) BottomBannerShow(calltag);
 		}
 	}
 
@@ -503,8 +506,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			UpBottomBannerShow(calltag);
 		}
 		catch (AdExtension.AdShowException ex) {
+			AdExtension.AdBannerType failed = UpBottomType;
 			UpBottomType = BannerInitErr(AdExtension.AdBannerPoint.UP_BOTTOM, ex);
-			UpBottomBannerShow(calltag);
+			if (UpBottomType != failed) UpBottomBannerShow(calltag);
 		}
 	}
 
@@ -976,8 +980,8 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.transform.SetParent(transform);
 		banner.transform.localPosition = new Vector3(0f, 0f, 0f);
 		banner.OnReady += ImobileBannerLoad;
-		banner.OnShow += ImobileBannerClicked;
-		banner.OnClick += ImobileBannerBacked;
+		banner.OnShow += ImobileBannerBacked;
+		banner.OnClick += ImobileBannerClicked;
 		banner.OnClose += ImobileBannerClose;
 		banner.OnFaild += ImobileBannerFaild;
 		return banner;
@@ -1461,6 +1465,10 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			AdExtension.AdDebug.Log("None Data Error!");
 			throw new AdExtension.AdInitException(AdExtension.AdExtensions.StringBuild(aspname, " Init Exception"));
 		}
+		// This subscribes on every lazy creation, before the load, so a view stored before a later
+		// entry fails is still destroyed. Repeated handlers are harmless because
+		// GoogleBannerDestroy clears the dictionaries, so later runs find them empty.
+		this.OnAdsDestroy += GoogleAdsDestroy;
 		if (point == AdExtension.AdBannerPoint.TOP) {
 			GoogleBannerLoad(aspname, calltag, data.TopBanners, google_tbs);
 		}
@@ -1473,9 +1481,6 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		else if (point == AdExtension.AdBannerPoint.NONE) {
 			GoogleBannerLoad(aspname, calltag, data.Rectangles, google_rects);
 		}
-		// This subscribes on every lazy creation. Repeated handlers are harmless because
-		// GoogleBannerDestroy clears the dictionaries, so later runs find them empty.
-		this.OnAdsDestroy += GoogleAdsDestroy;
 	}
 
 	private void GoogleBannerLoad(string aspname, string calltag, AdData.GoogleAdsData.BannerList datas, Dictionary<string, BannerView> addlist)
@@ -1490,9 +1495,9 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 				InitAvailabilityErrLog(AdExtension.AdExtensions.ToTitleCase(aspname));
 				throw new AdExtension.AdInitException(aspname);
 			}
-			// Only the entry whose CallTag equals the requested tag is built. Other entries are
-			// left for their own first show.
-			if (banner.CallTag != calltag)
+			// Only the entry whose CallTag equals the requested tag is built, and only while no
+			// view holds that tag. Other entries are left for their own first show.
+			if (banner.CallTag != calltag || addlist.ContainsKey(calltag))
 				continue;
 			AdExtension.AdDebug.LogFormat("{0}: {1}", calltag, banner.UnitID);
 			BannerView view = new BannerView(banner.UnitID, banner.Size, banner.Point);
@@ -1514,8 +1519,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 			}
 			try {
 				view.LoadAd(builder.Build());
-				// A repeated call tag keeps the first view. A later view for the same tag is
-				// loaded but never stored.
+				// A repeated call tag keeps the first view; later entries for it are skipped above.
 				if (!addlist.ContainsKey(banner.CallTag))
 					addlist.Add(banner.CallTag, view);
 			}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using Act.Extensions;
 
 namespace Act
@@ -50,9 +51,8 @@ namespace Act
         /// <remarks>キーが存在しない場合はdefaultvalueを返します</remarks>
         public static T Get<T>(string key, T defaultvalue)
         {
-            // A key present only for another device passes HasKey but yields default(T) from
-            // Convert, not defaultvalue.
-            if (HasKey(key))
+            // A key present only for another device has no entry here, so it gives defaultvalue.
+            if (data.GetData(key) != null)
             {
                 return data.Convert<T>(key);
             }
@@ -313,7 +313,7 @@ namespace Act
         /// The first entry with this key for Android or for all devices wins, so list order decides
         /// between the two.
         /// </summary>
-        private Data GetData(string key)
+        internal Data GetData(string key)
         {
             for (int i = 0; i < datas.Count; i++)
             {
@@ -349,9 +349,8 @@ namespace Act
         private object ConvertFloat(string value)
         {
             float val = 0f;
-            // Culture-dependent: where the decimal separator is a comma, "1.5" may not parse and
-            // gives 0.
-            float.TryParse(value,out val);
+            // Read with the invariant culture, so "1.5" is one and a half on every device.
+            float.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val);
             return val;
         }
         private object ConvertString(string value)
