@@ -244,7 +244,7 @@ public class CountLock : MonoBehaviour {
         for (int i = 0; i < buttons.Count; i++) {
             buttons[i].enabled = false;
         }
-        okbutton.enabled = false;
+        if (okbutton != null) okbutton.enabled = false;
     }
 
 

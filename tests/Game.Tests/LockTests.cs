@@ -89,6 +89,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CountLockWithoutAnOkButtonFinishesWithItsButtonsOff()
+        {
+            var buttons = new Collider2DList { Button<BoxCollider2D>("a"), Button<BoxCollider2D>("b") };
+            var countlock = CountLock("NONE", "NONE", buttons, new SpriteRenderList());
+            Set(countlock, "okbutton", null);
+
+            countlock.Finish();
+            Assert.True(countlock.IsAnswer);
+            Assert.False(buttons[0].enabled || buttons[1].enabled);
+        }
+
+        [Fact]
         public void ColorLockCyclesEachButtonThroughItsColours()
         {
             var buttons = new ButtonSpriteList { Button<ButtonSprite>("a"), Button<ButtonSprite>("b") };
