@@ -295,6 +295,19 @@ public class CountLock : MonoBehaviour {
                     Init();
                 }
             }
+        } else
+        if(buttontype == ButtonType.NONE) {
+            // A press or an error turns the buttons off; interval seconds later they come back on
+            // and the pressed normal hides.
+            float diff = Time.timeSinceLevelLoad - starttime;
+            if (diff >= interval) {
+                for (int i = 0; i < buttons.Count; i++) {
+                    buttons[i].enabled = true;
+                }
+                for (int i = 0; i < normals.Count; i++) {
+                    normals[i].enabled = false;
+                }
+            }
         }
     }
 }

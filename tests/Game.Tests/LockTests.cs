@@ -89,6 +89,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PlainCountLockShowsThePressedNormalAndTakesTapsAgainAfterItsInterval()
+        {
+            var buttons = new Collider2DList { Button<BoxCollider2D>("a"), Button<BoxCollider2D>("b") };
+            var normals = new SpriteRenderList { Button<SpriteRenderer>("na"), Button<SpriteRenderer>("nb") };
+            normals[0].enabled = normals[1].enabled = false;
+            var countlock = CountLock("NONE", "NONE", buttons, normals);
+            List<int> reported = null;
+            countlock.OnCheck += keys => reported = new List<int>(keys);
+
+            countlock.OnButtonTap(0);
+            Assert.False(buttons[0].enabled || buttons[1].enabled);
+            Assert.True(normals[0].enabled);
+            Engine.Run(1.1f);
+            Assert.True(buttons[0].enabled && buttons[1].enabled);
+            Assert.False(normals[0].enabled);
+            countlock.OnButtonTap(1);
+            Assert.Equal(new[] { 0, 1 }, reported);
+
+            // An error turns the buttons off for the same interval.
+            countlock.Error();
+            Engine.Run(1.1f);
+            Assert.True(buttons[0].enabled && buttons[1].enabled);
+        }
+
+        [Fact]
         public void CountLockWithoutAnOkButtonFinishesWithItsButtonsOff()
         {
             var buttons = new Collider2DList { Button<BoxCollider2D>("a"), Button<BoxCollider2D>("b") };
