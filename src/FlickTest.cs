@@ -66,6 +66,7 @@ public class FlickTest : MonoBehaviour
     {
 		if (isrelease) return;
 		isrelease = true;
+		isdown = false;
 		// Input is refreshed first so BgTapPoint holds the release point, not the press point.
 		Singleton<BaseGameManager>.Instance.GetInputEvent.InputUpdate();
 		var angle = Vector3.Normalize(InputEventTrigger.BgTapPoint - tappoint);
@@ -101,7 +102,7 @@ public class FlickTest : MonoBehaviour
 
 	IEnumerator IEventStart ()
     {
-		// A second flick is ignored once one has started; isflick is never cleared here.
+		// A flick is ignored while an earlier one still moves the object.
 		if (isflick) yield break;
 		var movestarttime = Time.realtimeSinceStartup;
 		var diff = Time.realtimeSinceStartup - movestarttime;
@@ -116,6 +117,7 @@ public class FlickTest : MonoBehaviour
 			yield return null;
 		}
 		yield return null;
+		isflick = false;
     }
 
 }

@@ -192,8 +192,16 @@ namespace Game.Tests
             Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(-1f, 0.2f, 0f)), false);
             flick.OnRelease();
             Engine.Run(1.2f);
-
             Near(new Vector3(-2f, 0f, 0f), moved.position);
+
+            // A second flick, once the first has moved the object, moves it again.
+            Engine.SetPointer(cam.WorldToScreenPoint(Vector3.zero), true);
+            Engine.Frame();
+            flick.OnDown();
+            Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(0.2f, 1f, 0f)), false);
+            flick.OnRelease();
+            Engine.Run(1.2f);
+            Near(new Vector3(-2f, 2f, 0f), moved.position);
         }
     }
 }
