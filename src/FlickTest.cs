@@ -18,9 +18,9 @@ public class FlickTest : MonoBehaviour
 	private Vector3 flickdir;
 
 	/// <summary>
-	/// Flick window is ten frames of the delta time read when the field is initialised.
+	/// Flick window is ten frames of the delta time read at the press.
 	/// </summary>
-	private float interval = Time.deltaTime * 10f;
+	private float interval;
 
 	public Vector3 Position
     {
@@ -57,6 +57,7 @@ public class FlickTest : MonoBehaviour
     {
 		if (isdown) return;
 		starttime = Time.realtimeSinceStartup;
+		interval = Time.deltaTime * 10f;
 		isdown = true;
 		isrelease = false;
 		tappoint = InputEventTrigger.BgTapPoint;

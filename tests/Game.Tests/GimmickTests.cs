@@ -176,12 +176,11 @@ namespace Game.Tests
         [Fact]
         public void FlickTestMovesItsObjectTwoUnitsTheWayAQuickFlickWent()
         {
-            // The flick window is read from the frame time when the component is made, so the scene has run a frame.
-            Engine.Frame();
+            // Made at scene load, before any frame has run.
+            var flick = Make<FlickTest>();
             var stage = Stage();
             var cam = SceneCamera("bg camera");
             Set(stage, "inputevent", TapPoints("bgcamera", cam));
-            var flick = Make<FlickTest>();
             var moved = new GameObject("moved").transform;
             Set(flick, "test", moved);
             flick.gameObject.SetActive(true);
