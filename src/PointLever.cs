@@ -14,6 +14,7 @@ public class PointLever : MonoBehaviour {
             cache.position = value; }
     }
     public bool IsMove { get; set; }
+    public Vector3 Target { get; set; }
     public Direction direction;
 
     [SerializeField]

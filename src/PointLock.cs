@@ -36,8 +36,8 @@ public class PointLock : MonoBehaviour {
 
     private float starttime;
     /// <summary>
-    /// One shared target and start time, so if two levers move at once, both head toward the latest
-    /// target.
+    /// The target of the lever tapped last; each lever keeps its own. The start time is shared, so if
+    /// two levers move at once, both finish at the end of the latest slide.
     /// </summary>
     private Vector3 target;
     public bool IsAnswer { get; set; }
@@ -51,9 +51,9 @@ public class PointLock : MonoBehaviour {
             float diff = Time.realtimeSinceStartup - starttime;
 
             if (diff <= interval) {
-                levers[i].Position = Vector3.Lerp(levers[i].Position, target, diff / interval);
+                levers[i].Position = Vector3.Lerp(levers[i].Position, levers[i].Target, diff / interval);
             } else {
-                levers[i].Position = target;
+                levers[i].Position = levers[i].Target;
                 levers[i].IsMove = false;
             }
         }
@@ -81,6 +81,7 @@ public class PointLock : MonoBehaviour {
         } else {
             target.x = levers[index].Position.x;
         }
+        levers[index].Target = target;
 
 
         starttime = Time.realtimeSinceStartup;

@@ -194,6 +194,14 @@ namespace Game.Tests
             pointlock.OnLever(1);
             Assert.Equal(new[] { "10", "11", "10" }, reported);
             Assert.Equal(new Vector3(5f, 1f, 0f), levers[1].transform.position);
+
+            // A lever tapped while another still slides leaves that one on its own way.
+            Engine.Run(0.3f);
+            pointlock.OnLever(0);
+            pointlock.OnLever(1);
+            Engine.Run(0.3f);
+            Assert.Equal(new Vector3(2f, 0f, 0f), levers[0].transform.position);
+            Assert.Equal(new Vector3(5f, 1f, 0f), levers[1].transform.position);
         }
 
         static RotationLock RotationLock(string oktype, BgObjEventList knobs)
