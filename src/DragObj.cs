@@ -32,9 +32,8 @@ public class DragObj : MonoBehaviour {
 
         Vector3 curscreenpoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenpoint.z);
 
-        // Camera.main is used here while the press uses viewcamera, so the two must match for the
-        // offset to hold.
-        Vector3 curposition = Camera.main.ScreenToWorldPoint(curscreenpoint) + offset;
+        // The same camera as the press, so the offset holds.
+        Vector3 curposition = viewcamera.ScreenToWorldPoint(curscreenpoint) + offset;
 
         transform.position = curposition;
     }

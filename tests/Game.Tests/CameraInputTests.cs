@@ -46,6 +46,22 @@ namespace Game.Tests
             Near(new Vector3(3f, 0f, 0f), drag.transform.position);
         }
 
+        [Fact]
+        public void DragObjSeenThroughItsOwnCameraMovesAsFarAsThePointer()
+        {
+            var cam = MainCamera();
+            var drag = WithBox(Make<DragObj>(), Vector2.one);
+            drag.transform.position = new Vector3(1f, 1f, 0f);
+            Set(drag, "cache", drag.transform);
+            Set(drag, "viewcamera", SceneCamera("view camera", 5f));
+            drag.gameObject.SetActive(true);
+
+            var grab = cam.WorldToScreenPoint(new Vector3(1.25f, 1f, 0f));
+            Pointer(grab, true);
+            Pointer(grab + new Vector3(192f, -96f, 0f), true);
+            Near(new Vector3(3f, 0f, 0f), drag.transform.position);
+        }
+
         /// <summary>A close-up piece (in front of its range) under a parent placed off the origin stays inside the range in world space.</summary>
         [Fact]
         public void DragMoveObjectIsClampedInsideItsRangeAndReportsTheRelease()
