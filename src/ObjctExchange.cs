@@ -105,9 +105,8 @@ public class ObjctExchange : MonoBehaviour {
         target.z = exchangeobjs[tapindex].LocalPosition.z;
 
         while( diff <= interval) {
-            // The arguments are reversed, so the object moves toward target fastest at the start
-            // and the final assignment snaps it there.
-            exchangeobjs[tapindex].LocalPosition = Vector3.Lerp(target, exchangeobjs[tapindex].LocalPosition, diff /  interval);
+            // Eases from the current position toward target; the final assignment settles it there.
+            exchangeobjs[tapindex].LocalPosition = Vector3.Lerp(exchangeobjs[tapindex].LocalPosition, target, diff /  interval);
             yield return null;
             diff = Time.realtimeSinceStartup - starttime;
         }
@@ -127,7 +126,7 @@ public class ObjctExchange : MonoBehaviour {
         target.z = exchangeobjs[tapindex].LocalPosition.z;
 
         while (diff <= interval) {
-            exchangeobjs[tapindex].LocalPosition = Vector3.Lerp(target, exchangeobjs[tapindex].LocalPosition, diff / interval);
+            exchangeobjs[tapindex].LocalPosition = Vector3.Lerp(exchangeobjs[tapindex].LocalPosition, target, diff / interval);
             yield return null;
             diff = Time.realtimeSinceStartup - starttime;
         }
