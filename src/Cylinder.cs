@@ -74,7 +74,7 @@ public class Cylinder : MonoBehaviour
         if (mats[0] != null)
         {
             int bg = mats[0].mainTexture.width;
-            int width = bg / contents;
+            float width = (float)bg / contents;
             uv = (float)width / (float)bg;
         }
 
