@@ -60,8 +60,6 @@ public class ClockHandRotation : MonoBehaviour {
 
     IEnumerator IRote(int index, int addclock) {
 
-        if (SingletonMonoBehaviour<AudioController>.Instance != null) AudioController.Play("btn");
-
         float starttime = Time.realtimeSinceStartup;
         float diff = Time.realtimeSinceStartup - starttime;
         float interval = 0.1f;
