@@ -305,7 +305,7 @@ public class CountLock : MonoBehaviour {
                     buttons[i].enabled = true;
                 }
                 for (int i = 0; i < normals.Count; i++) {
-                    normals[i].enabled = false;
+                    if (normals[i] != null) normals[i].enabled = false;
                 }
             }
         }
