@@ -244,7 +244,7 @@ public class CountLock : MonoBehaviour {
         for (int i = 0; i < buttons.Count; i++) {
             buttons[i].enabled = false;
         }
-        okbutton.enabled = false;
+        if (okbutton != null) okbutton.enabled = false;
     }
 
 
@@ -293,6 +293,19 @@ public class CountLock : MonoBehaviour {
                 float diff = Time.timeSinceLevelLoad - starttime;
                 if(diff >= interval) {
                     Init();
+                }
+            }
+        } else
+        if(buttontype == ButtonType.NONE) {
+            // A press or an error turns the buttons off; interval seconds later they come back on
+            // and the pressed normal hides.
+            float diff = Time.timeSinceLevelLoad - starttime;
+            if (diff >= interval) {
+                for (int i = 0; i < buttons.Count; i++) {
+                    buttons[i].enabled = true;
+                }
+                for (int i = 0; i < normals.Count; i++) {
+                    if (normals[i] != null) normals[i].enabled = false;
                 }
             }
         }

@@ -18,9 +18,9 @@ public class FlickTest : MonoBehaviour
 	private Vector3 flickdir;
 
 	/// <summary>
-	/// Flick window is ten frames of the delta time read when the field is initialised.
+	/// Flick window is ten frames of the delta time read at the press.
 	/// </summary>
-	private float interval = Time.deltaTime * 10f;
+	private float interval;
 
 	public Vector3 Position
     {
@@ -57,6 +57,7 @@ public class FlickTest : MonoBehaviour
     {
 		if (isdown) return;
 		starttime = Time.realtimeSinceStartup;
+		interval = Time.deltaTime * 10f;
 		isdown = true;
 		isrelease = false;
 		tappoint = InputEventTrigger.BgTapPoint;
@@ -66,6 +67,7 @@ public class FlickTest : MonoBehaviour
     {
 		if (isrelease) return;
 		isrelease = true;
+		isdown = false;
 		// Input is refreshed first so BgTapPoint holds the release point, not the press point.
 		Singleton<BaseGameManager>.Instance.GetInputEvent.InputUpdate();
 		var angle = Vector3.Normalize(InputEventTrigger.BgTapPoint - tappoint);
@@ -101,7 +103,7 @@ public class FlickTest : MonoBehaviour
 
 	IEnumerator IEventStart ()
     {
-		// A second flick is ignored once one has started; isflick is never cleared here.
+		// A flick is ignored while an earlier one still moves the object.
 		if (isflick) yield break;
 		var movestarttime = Time.realtimeSinceStartup;
 		var diff = Time.realtimeSinceStartup - movestarttime;
@@ -116,6 +118,7 @@ public class FlickTest : MonoBehaviour
 			yield return null;
 		}
 		yield return null;
+		isflick = false;
     }
 
 }

@@ -176,12 +176,11 @@ namespace Game.Tests
         [Fact]
         public void FlickTestMovesItsObjectTwoUnitsTheWayAQuickFlickWent()
         {
-            // The flick window is read from the frame time when the component is made, so the scene has run a frame.
-            Engine.Frame();
+            // Made at scene load, before any frame has run.
+            var flick = Make<FlickTest>();
             var stage = Stage();
             var cam = SceneCamera("bg camera");
             Set(stage, "inputevent", TapPoints("bgcamera", cam));
-            var flick = Make<FlickTest>();
             var moved = new GameObject("moved").transform;
             Set(flick, "test", moved);
             flick.gameObject.SetActive(true);
@@ -192,8 +191,16 @@ namespace Game.Tests
             Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(-1f, 0.2f, 0f)), false);
             flick.OnRelease();
             Engine.Run(1.2f);
-
             Near(new Vector3(-2f, 0f, 0f), moved.position);
+
+            // A second flick, once the first has moved the object, moves it again.
+            Engine.SetPointer(cam.WorldToScreenPoint(Vector3.zero), true);
+            Engine.Frame();
+            flick.OnDown();
+            Engine.SetPointer(cam.WorldToScreenPoint(new Vector3(0.2f, 1f, 0f)), false);
+            flick.OnRelease();
+            Engine.Run(1.2f);
+            Near(new Vector3(-2f, 2f, 0f), moved.position);
         }
     }
 }
