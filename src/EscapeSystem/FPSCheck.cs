@@ -8,27 +8,27 @@ namespace EscapeSystem
 
         [SerializeField]
         private UILabel label;
-        private int farencount;
+        private int framecount;
         private float prevtime;
 
 
         // Use this for initialization
         void Start()
         {
-            this.farencount = 0;
+            this.framecount = 0;
             this.prevtime = 0.0f;
         }
 
         // Update is called once per frame
         void Update()
         {
-            farencount++;
+            framecount++;
             var time = Time.realtimeSinceStartup - prevtime;
             if (time >= 0.5f)
             {
                 // The format ".00" gives two decimal places and drops a leading zero below 1.
                 label.text = this.GetFPS(time).ToString(".00");
-                farencount = 0;
+                framecount = 0;
                 prevtime = Time.realtimeSinceStartup;
             }
         }
@@ -36,7 +36,7 @@ namespace EscapeSystem
         //FPS計測
         public float GetFPS(float time)
         {
-            return farencount / time;
+            return framecount / time;
         }
     }
 }
