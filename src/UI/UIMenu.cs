@@ -76,7 +76,7 @@ namespace UI
             if (IsActive)
                 IsActive = false;
 
-            IsAnswewr   = false;
+            IsAnswer   = false;
 
             // The stage number is read once here, and it is not refreshed if the scene changes
             // without Init running again.
@@ -262,7 +262,7 @@ namespace UI
 
             MenuSound("btn");
             MenuClose_NoSE();
-            IsAnswewr = true;
+            IsAnswer = true;
             HintShow(answertag, HintDataUtility.Data.Answer);
         }
 
@@ -394,6 +394,6 @@ namespace UI
         /// <summary>
         /// This is set to false in Init and to true when the answer is shown.
         /// </summary>
-        public bool IsAnswewr   { get;private set; }
+        public bool IsAnswer   { get;private set; }
     }
 }

@@ -252,7 +252,7 @@ namespace Game.Tests
             var menu = HintMenu("Stage05");
             menu.OnHint();
             Assert.Equal("hint_05", TextLine(menu));
-            Assert.False(menu.IsActive || menu.IsAnswewr);
+            Assert.False(menu.IsActive || menu.IsAnswer);
         }
 
         [Fact]
@@ -261,7 +261,7 @@ namespace Game.Tests
             var menu = HintMenu("Stage02");
             menu.OnAnswer();
             Assert.Equal("answer_02", TextLine(menu));
-            Assert.True(menu.IsAnswewr);
+            Assert.True(menu.IsAnswer);
             Assert.False(menu.IsActive);
         }
 
