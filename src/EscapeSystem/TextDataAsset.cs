@@ -253,7 +253,7 @@ namespace EscapeSystem
         {
             // Loads from a Resources folder path "Data/HintData"; returns quietly when the asset
             // is missing.
-            HintData hintData = Resources.Load<HintData>("Data/HintData") as HintData;
+            HintData hintData = Resources.Load<HintData>("Data/HintData");
             string answer = "";
             string hint1 = "";
             string hint2 = "";
