@@ -209,8 +209,6 @@ namespace EscapeSystem
         /// </summary>
         public IEnumerator Init()
         {
-            Transform cache = this.transform;
-
             //--初期化--------------------------
             EditorInit();
 
@@ -534,9 +532,7 @@ namespace EscapeSystem
                 nowobj = bggroups[id].CacheGameObject;
 
                 ///背景名の変更
-                string bgname = PublicMethod.StringBuild(new object[] { bggroups[id].Location, "の", bggroups[id].Tag });
-
-                GetBgName = bgname;
+                GetBgName = PublicMethod.StringBuild(new object[] { bggroups[id].Location, "の", bggroups[id].Tag });
                 GetBgTag = bggroups[id].Tag;
             }
             catch (Exception e)
@@ -671,9 +667,7 @@ namespace EscapeSystem
             ret = bggroups[id].Tag;
 
             //背景名の変更
-            string bgname = PublicMethod.StringBuild(new object[] { bggroups[id].Location, "の", bggroups[id].Tag });
-
-            GetBgName = bgname;
+            GetBgName = PublicMethod.StringBuild(new object[] { bggroups[id].Location, "の", bggroups[id].Tag });
             GetBgTag = bggroups[id].Tag;
 
             return ret;
