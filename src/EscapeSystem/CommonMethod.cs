@@ -110,10 +110,10 @@ namespace EscapeSystem
             // components declare the same tag, dictionary order decides which one wins.
             foreach (var commonmethodkey in this.commonmethods.Keys)
             {
-                var option_delete = commonmethods[commonmethodkey].GetEventTags.
+                var tagoption = commonmethods[commonmethodkey].GetEventTags.
                     Where(option =>  option.tag == eventtag).FirstOrDefault();
                 
-                if (option_delete != null)
+                if (tagoption != null)
                 {
                     return commonmethods[commonmethodkey];
                 }
