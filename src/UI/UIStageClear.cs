@@ -284,10 +284,8 @@ namespace UI
             //BGMのフェードアウトを開始
             AudioController.StopMusic(0.5f);
 
-            string audiotag = "btn";
-
             AudioObject audio =
-                AudioController.Play(audiotag);
+                AudioController.Play("btn");
 
             // Both flags are set before the transition starts, so the loading text shows and the
             // fade cannot be interrupted.
@@ -295,8 +293,7 @@ namespace UI
             
             CameraFade.IsFadeLock = true;
 
-            IEnumerator enumerator = CameraFade.Trans(0.5f, scenename);                 //0.5
-            yield return enumerator;
+            yield return CameraFade.Trans(0.5f, scenename);                 //0.5
         }
         //<<<---------------------------------------------------------
     }
