@@ -31,8 +31,7 @@ namespace UI
         /// </summary>
         public string GetAddMinutes( double addminutes)
         {
-            var dt = GetNowTime;
-            return dt.AddMinutes(addminutes).ToShortTimeString();
+            return GetNowTime.AddMinutes(addminutes).ToShortTimeString();
         }
     }
 }
