@@ -18,15 +18,15 @@ namespace UI
             int ten = 0;
             int one = 0;
 
-            // Index 1 is the last digit and goes into ten, and index 0 goes into one. So for "07",
-            // ten=7 and one=0. stageids[0] then shows the last digit.
-            int.TryParse(stageid[1].ToString(), out ten);
-            int.TryParse(stageid[0].ToString(), out one);
+            // Index 1 is the last digit and goes into one, and index 0 goes into ten. So for "07",
+            // ten=0 and one=7. stageids[0] then shows the last digit.
+            int.TryParse(stageid[1].ToString(), out one);
+            int.TryParse(stageid[0].ToString(), out ten);
             
             // Each digit is padded again to make the sprite name, so a digit of 7 gives
             // "menu_number_07".
-            stageids[0].spriteName = SpriteName(ten.ToString("d2"));
-            stageids[1].spriteName = SpriteName(one.ToString("d2"));
+            stageids[0].spriteName = SpriteName(one.ToString("d2"));
+            stageids[1].spriteName = SpriteName(ten.ToString("d2"));
         }
 
         private string SpriteName(string spritename)
