@@ -70,7 +70,7 @@ public class UINingu : MonoBehaviour, UI.IUIObject
     /// <summary>
     /// プレイヤーが見ている画面の3d空間を映しているカメラ、背景、表へ移動するオブジェクトを映しているカメラ
     /// </summary>
-    private Camera vimecamera;
+    private Camera viewcamera;
     private BaseGameManager manager;
 
 
@@ -157,7 +157,7 @@ public class UINingu : MonoBehaviour, UI.IUIObject
         isopen = false;
         
         manager = _manager;
-        vimecamera = manager.GetCameraCon.GetBgCamera.GetCamera;
+        viewcamera = manager.GetCameraCon.GetBgCamera.GetCamera;
 
         // In scene 1 the drawer starts hidden and is shown on the first tool pickup.
         if (SceneMerge.GetActiveSceneID() == 1)
@@ -319,7 +319,7 @@ public class UINingu : MonoBehaviour, UI.IUIObject
     {
         // アイテムの位置をBGカメラから見るように変換
         var viewpos = uicamera.WorldToViewportPoint(item.transform.position);
-        var worldpos = vimecamera.ViewportToWorldPoint(viewpos);
+        var worldpos = viewcamera.ViewportToWorldPoint(viewpos);
         worldpos.z = 0;
 
         // オブジェクトがあるかどうか
