@@ -22,8 +22,7 @@ public static class StringExtension
 	/// </summary>
 	public static bool IsMatchHiragana(this string self)
 	{
-		bool ret = Regex.IsMatch(self, @"^\p{IsHiragana}+$");
-		return ret;
+		return Regex.IsMatch(self, @"^\p{IsHiragana}+$");
 	}
 	
 	public static bool IsHiragana(this char self)
