@@ -128,9 +128,7 @@ public class BaseCamera : BaseObject
 	public bool IsFxProUse()
 	{
 		// Always false here.
-		bool ret = false;
-		
-		return ret;
+		return false;
 	}
 
     /// <summary>
