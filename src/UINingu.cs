@@ -323,8 +323,7 @@ public class UINingu : MonoBehaviour, UI.IUIObject
         worldpos.z = 0;
 
         // オブジェクトがあるかどうか
-        var hitobj = Physics2D.OverlapPoint(worldpos);
-        return hitobj;
+        return Physics2D.OverlapPoint(worldpos);
     }
 
     /// <summary>
