@@ -41,11 +41,11 @@ public class UIStageLevelUGUI : MonoBehaviour
         {
             // Each part is optional; only the assigned ones are updated.
             isrelease = value;
-            var color_ = isrelease ? Color.white : pre_color;
+            var color = isrelease ? Color.white : pre_color;
 
             if (button != null)
             {
-                button.SetColor(color_);
+                button.SetColor(color);
             }
 
             if (release != null)
