@@ -16,7 +16,7 @@ public class Stage05 : BaseGameManager
     //--------------------------------クラス用変数------------------------------------
     [SerializeField] private Item item;
     [SerializeField] private Bg bg;
-    [SerializeField] private kb bgup;
+    [SerializeField] private BgUpObjects bgup;
     [SerializeField] private ItemUp itemup;
     [SerializeField] private List<int> bg07_shelflock_answer;
     //--------------------------------------------------------------------------------
@@ -454,7 +454,7 @@ public class Stage05 : BaseGameManager
 
     #region Bgの拡大表示オブジェクトを格納した変数
     [Serializable]
-    public class kb
+    public class BgUpObjects
     {
         //棚のロック
         public SpriteLock bg07_shelflock;

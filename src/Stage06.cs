@@ -16,7 +16,7 @@ public class Stage06 : BaseGameManager
     //--------------------------------クラス用変数------------------------------------
     [SerializeField] private Item item;
     [SerializeField] private Bg bg;
-    [SerializeField] private kl bgup;
+    [SerializeField] private BgUpObjects bgup;
     [SerializeField] private ItemUp itemup;
     [SerializeField] private List<int> boxlock_answer;
     [SerializeField] private List<int> woodboxlock_answer;
@@ -638,7 +638,7 @@ public class Stage06 : BaseGameManager
 
     #region Bgの拡大表示オブジェクトを格納した変数
     [Serializable]
-    public class kl
+    public class BgUpObjects
     {
         //箱の鍵
         public TweenObject boxkey;

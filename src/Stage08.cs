@@ -43,7 +43,7 @@ public class Stage08 : BaseGameManager
     /// in Bg.
     /// </summary>
     [System.Serializable]
-    public class lk
+    public class BgUpObjects
     {
         public Ship ship = null;
         public SpriteLock baglock = null;
@@ -57,7 +57,7 @@ public class Stage08 : BaseGameManager
 
     [SerializeField] private Item item = null;
     [SerializeField] private Bg bg = null;
-    [SerializeField] private lk bgup = null;
+    [SerializeField] private BgUpObjects bgup = null;
 
     // UI
     private UIShip uiship;

@@ -430,7 +430,7 @@ namespace Game.Tests
             Set(stage, "bg", new Stage05.Bg { butterfly = butterfly });
             var shelf = Cover<ShelfCover>(stage, "洋風(中)の棚");
             var shelflock = Cycle(stage, "棚のロックアップ", false);
-            Set(stage, "bgup", new Stage05.kb
+            Set(stage, "bgup", new Stage05.BgUpObjects
             {
                 bg07_shelflock = shelflock, bg07_shelf = shelf, boxlock = Sequence(stage, "巻物"),
                 shells = new BgObjEventList { Obj(stage, "棚のロック", "shell"), Obj(stage, "棚のロック", "shell2") },
@@ -495,7 +495,7 @@ namespace Game.Tests
             var woodlock = Cycle(stage, "木箱ロック", true);
             var woodbox = Cover<BoxCover>(stage, "洋風(中)の土");
             var boxlock = Sequence(stage, "中華風(内)の箱のロック");
-            Set(stage, "bgup", new Stage06.kl
+            Set(stage, "bgup", new Stage06.BgUpObjects
             {
                 boxkey = key, boxlock = boxlock, box_lockcover = Obj(stage, "中華風(内)の箱のロック", "cover"),
                 boxcover = Cover<BoxCover>(stage, "中華風(内)の箱"), soil = soil, bg07_soil = dug, woodboxlock = woodlock, woodbox = woodbox,
@@ -591,12 +591,12 @@ namespace Game.Tests
             ship.gameObject.SetActive(true);
             var baglock = Cycle(stage, "バッグのロック", false);
             var bag = Cover<BagCover>(stage, "間欠泉のバッグ");
-            var plan = new Stage08.lk { ship = ship, baglock = baglock, bag = bag };
+            var plan = new Stage08.BgUpObjects { ship = ship, baglock = baglock, bag = bag };
             foreach (var part in new[] { "oar", "support", "rope", "wood", "sail" })
             {
                 var onplan = Obj(stage, "イカダ設計図", part);
                 onplan.IsActive = false;
-                typeof(Stage08.lk).GetField(part).SetValue(plan, onplan);
+                typeof(Stage08.BgUpObjects).GetField(part).SetValue(plan, onplan);
             }
             Set(stage, "bgup", plan);
             Set(stage, "baglock_answer", new List<int> { 2, 2, 1 });
