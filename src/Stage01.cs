@@ -244,7 +244,7 @@ public class Stage01 : BaseGameManager
             // longer reset the lock.
             diarylock.IsAnswer = true;
             EventLock(true);
-            StartCoroutine(IDiaryLockSucces());
+            StartCoroutine(IDiaryLockSuccess());
         }
         else
         {
@@ -253,7 +253,7 @@ public class Stage01 : BaseGameManager
         }
     }
 
-    IEnumerator IDiaryLockSucces()
+    IEnumerator IDiaryLockSuccess()
     {
         // Shows only the sprite at index 1 of the lock sprites as the opened state. The list needs
         // at least two entries for anything to show.

@@ -315,7 +315,7 @@ public class Stage02 : BaseGameManager
             // then on instead of resetting the lock.
             boxlock.Finish();
             boxcover.enabled = true;
-            StartCoroutine(IBoxLockSucces());
+            StartCoroutine(IBoxLockSuccess());
         }
         else
         {
@@ -324,7 +324,7 @@ public class Stage02 : BaseGameManager
         }
     }
 
-    IEnumerator IBoxLockSucces()
+    IEnumerator IBoxLockSuccess()
     {
         EventLock(true);
         yield return stagebehavior.IAudioLengthWait("lock_open");

@@ -398,11 +398,11 @@ public class Stage05 : BaseGameManager
             //ボタンのイベントロック
             EventLock(true, true);
 
-            StartCoroutine(IShelfLockSucces());
+            StartCoroutine(IShelfLockSuccess());
         }
     }
 
-    IEnumerator IShelfLockSucces()
+    IEnumerator IShelfLockSuccess()
     {
         //ボタンのイベントロック
         EventLock(true, true);

@@ -339,7 +339,7 @@ public class Stage06 : BaseGameManager
             //ボタンのイベントロック
             EventLock(true, true);
 
-            StartCoroutine(IBoxLockSucces());
+            StartCoroutine(IBoxLockSuccess());
         }
         else
         {
@@ -349,7 +349,7 @@ public class Stage06 : BaseGameManager
         }
     }
 
-    IEnumerator IBoxLockSucces()
+    IEnumerator IBoxLockSuccess()
     {
         yield return stagebehavior.IAudioLengthWait("lock_open");
 
@@ -515,7 +515,7 @@ public class Stage06 : BaseGameManager
             //ボタンのイベントロック
             EventLock(true, true);
 
-            StartCoroutine(IWoodBoxLockSucces());
+            StartCoroutine(IWoodBoxLockSuccess());
         }
         else
         {
@@ -524,7 +524,7 @@ public class Stage06 : BaseGameManager
         }
     }
 
-    IEnumerator IWoodBoxLockSucces()
+    IEnumerator IWoodBoxLockSuccess()
     {
         yield return stagebehavior.IAudioLengthWait("lock_open");
 

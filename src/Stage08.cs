@@ -521,11 +521,11 @@ public class Stage08 : BaseGameManager
         {
             bgup.baglock.Finish();
             EventLock(true, true);
-            StartCoroutine(IBagLockSucces());
+            StartCoroutine(IBagLockSuccess());
         }
     }
 
-    private IEnumerator IBagLockSucces()
+    private IEnumerator IBagLockSuccess()
     {
         // Waits for the unlock sound to finish before closing the close-up.
         yield return stagebehavior.IAudioLengthWait("lock_open");
