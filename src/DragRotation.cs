@@ -96,7 +96,7 @@ public class DragRotation : MonoBehaviour
         if (isdown) return;
         isdown = true;
 
-        LockAtDummy();
+        LookAtDummy();
 
         // Starting angles of pointer and disc are stored so the disc follows the change in pointer
         // angle rather than snapping to it.
@@ -109,7 +109,7 @@ public class DragRotation : MonoBehaviour
         }
     }
 
-    void LockAtDummy()
+    void LookAtDummy()
     {
         Vector3 targetpoint = (objetype == ObjType.Up) ? InputEventTrigger.UpTapPoint : InputEventTrigger.BgTapPoint;
         dummypointer.LookAt(targetpoint, Vector3.forward);
@@ -122,7 +122,7 @@ public class DragRotation : MonoBehaviour
     {
         if (!isdown) return;
 
-        LockAtDummy();
+        LookAtDummy();
 
         // The pointer delta is subtracted, so the disc turns opposite to the pointer's Euler
         // change; e.g. disc 30, pointer 10 to 40 gives 0.
