@@ -171,10 +171,10 @@ public class DragRotation : MonoBehaviour
             }
         }
         
-        var isTurn = colls.Count(element =>element.IsHit);
+        var hitcount = colls.Count(element =>element.IsHit);
         // A turn counts only when every checkpoint was hit; with an empty list this holds on every
         // drag and count rises each frame.
-        if (isTurn == colls.Count)
+        if (hitcount == colls.Count)
         {
             collcheck = true;
 
