@@ -47,7 +47,7 @@ public class FlickTest : MonoBehaviour
 			if (isrelease)
 			{
 				isrelease = false;
-				EvnetStart();
+				EventStart();
 				isflick = true;
 			}
 		}
@@ -96,7 +96,7 @@ public class FlickTest : MonoBehaviour
         }
     }
 
-	void EvnetStart()
+	void EventStart()
     {
 		StartCoroutine(IEventStart());
     }
