@@ -39,7 +39,7 @@ public class DragMoveObject : MonoBehaviour
     public event Action<DragMoveObject> OnMouseUpEvent;
     private readonly Vector3 VECTOR_ZERO = new Vector3(0f, 0f, 0f);
 
-    Vector3 initops;
+    Vector3 initpos;
 
     public bool IsColl
     {
@@ -79,14 +79,14 @@ public class DragMoveObject : MonoBehaviour
     {
         // The local position at wake is the reset target for PositionInit, so it must be captured
         // before any drag moves the object.
-        initops = LocalPosition;
+        initpos = LocalPosition;
         isinit = true;
     }
 
     public void PositionInit()
     {
         istap = false;
-        LocalPosition = initops;
+        LocalPosition = initpos;
     }
 
     private void OnMouseDown()
