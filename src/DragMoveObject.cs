@@ -35,7 +35,7 @@ public class DragMoveObject : MonoBehaviour
     private bool istap;
     private bool isinit;
 
-    public event Func<bool> OnMouseDonwEvent;
+    public event Func<bool> OnMouseDownEvent;
     public event Action<DragMoveObject> OnMouseUpEvent;
     private readonly Vector3 VECTOR_ZERO = new Vector3(0f, 0f, 0f);
 
@@ -96,8 +96,8 @@ public class DragMoveObject : MonoBehaviour
         {
             // In PARENT mode a drag starts only if a listener exists and agrees; with no listener
             // the object cannot be dragged.
-            if (OnMouseDonwEvent == null) return;
-            if (!OnMouseDonwEvent()) return;
+            if (OnMouseDownEvent == null) return;
+            if (!OnMouseDownEvent()) return;
         }
         istap = true;
         var view_mousepos = Input.mousePosition;

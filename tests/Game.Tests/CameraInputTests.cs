@@ -83,7 +83,7 @@ namespace Game.Tests
             piece.gameObject.SetActive(true);
             bool allow = false;
             DragMoveObject released = null;
-            piece.OnMouseDonwEvent += () => allow;
+            piece.OnMouseDownEvent += () => allow;
             piece.OnMouseUpEvent += p => released = p;
 
             var start = cam.WorldToScreenPoint(piece.transform.position);
