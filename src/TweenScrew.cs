@@ -10,12 +10,12 @@ public class TweenScrew : MonoBehaviour
 	/// <summary>
 	/// タップ処理が出来るかチェック
 	/// </summary>
-	public event Func<bool> OnTapEbent;
+	public event Func<bool> OnTapEvent;
 	
 	/// <summary>
 	/// ネジを１つタップしたら終了
 	/// </summary>
-	public event Action<int> OnTapFinishEbent;
+	public event Action<int> OnTapFinishEvent;
 
     public event Action OnFinish;
 
@@ -40,7 +40,7 @@ public class TweenScrew : MonoBehaviour
 	/// </summary>
 	public void OnScrew(int index)
     {
-		if (!this.OnTapEbent())
+		if (!this.OnTapEvent())
 		{
 			return;
 		}
@@ -48,9 +48,9 @@ public class TweenScrew : MonoBehaviour
 		this.finishcount++;
 		this.screwobjs[index].IsColl = false;
 		this.screws[index].Play(TweenObjExtention.TweenerType.Rotation|TweenObjExtention.TweenerType.Alpha, true);
-		if (this.OnTapFinishEbent != null)
+		if (this.OnTapFinishEvent != null)
 		{
-			this.OnTapFinishEbent(this.finishcount);
+			this.OnTapFinishEvent(this.finishcount);
 		}
     }
 	

@@ -42,8 +42,8 @@ namespace Game.Tests
             bool allowed = false;
             var counts = new List<int>();
             int finished = 0;
-            tweenscrew.OnTapEbent += () => allowed;
-            tweenscrew.OnTapFinishEbent += count => counts.Add(count);
+            tweenscrew.OnTapEvent += () => allowed;
+            tweenscrew.OnTapFinishEvent += count => counts.Add(count);
             tweenscrew.OnFinish += () => finished++;
             tweenscrew.Init();
 
