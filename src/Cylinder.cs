@@ -75,7 +75,7 @@ public class Cylinder : MonoBehaviour
         {
             int bg = mats[0].mainTexture.width;
             float width = (float)bg / contents;
-            uv = (float)width / (float)bg;
+            uv = width / bg;
         }
 
         if(looptype == LoopType.RighttoLeft)
