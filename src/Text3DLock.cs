@@ -51,15 +51,15 @@ public class Text3DLock : MonoBehaviour
 
     public event Action<ButtonTextMesh> OnStringChange;
 	
-	private bool IsAnswer_;
+	private bool isanswer;
     public bool IsAnswer {
         get
         {
-			return this.IsAnswer_;
+			return this.isanswer;
         }
         set
         {
-			this.IsAnswer_ = value;
+			this.isanswer = value;
         }
     }
 	
