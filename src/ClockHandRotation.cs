@@ -41,8 +41,8 @@ public class ClockHandRotation : MonoBehaviour {
     public void OnMinuteTap(int addmin) {
         if (IsAnswer || isrotation) return;
         isrotation = true;
-        var init_count = pushcounts[1] + addmin;
-        pushcounts[1] = init_count < 60 ? init_count : init_count - 60 ;
+        var newcount = pushcounts[1] + addmin;
+        pushcounts[1] = newcount < 60 ? newcount : newcount - 60 ;
         mincount += addmin;
         if (SingletonMonoBehaviour<AudioController>.Instance != null) AudioController.Play("btn");
         StartCoroutine(IRote(1, addmin));
@@ -50,8 +50,8 @@ public class ClockHandRotation : MonoBehaviour {
     public void OnSecondTap(int addsecond) {
         if (IsAnswer || isrotation) return;
         isrotation = true;
-        var init_count = pushcounts[2] + addsecond;
-        pushcounts[2] = init_count < 60 ? init_count : init_count - 60;
+        var newcount = pushcounts[2] + addsecond;
+        pushcounts[2] = newcount < 60 ? newcount : newcount - 60;
         if (SingletonMonoBehaviour<AudioController>.Instance != null) AudioController.Play("btn");
         secocount += addsecond;
         StartCoroutine(IRote(2, addsecond));
