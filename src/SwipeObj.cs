@@ -36,8 +36,8 @@ public class SwipeObj : MonoBehaviour {
 	{
 		// Screen pixel delta; Normalize turns it into a unit vector, and a zero drag stays zero,
 		// so the dot is 0.
-		var fm = this.ScreenPoint() - this.startpoint;
-		fm.Normalize();
+		var delta = this.ScreenPoint() - this.startpoint;
+		delta.Normalize();
 		Vector3 angle = Vector3.zero;
 		if (this.direction == DIRECTION.UP)
 		{
@@ -57,7 +57,7 @@ public class SwipeObj : MonoBehaviour {
 		}
 		// Cosine of the angle between the drag and the target; with min 0.7 and max 1, drags
 		// within about 45 degrees pass.
-		var dot = Vector3.Dot(angle, fm);
+		var dot = Vector3.Dot(angle, delta);
 		// Both bounds are inclusive; min and max are meant to lie in the range -1 to 1.
 		if (dot >= this.min && dot <= this.max)
 		{
