@@ -35,11 +35,11 @@ public class DragMoveObject : MonoBehaviour
     private bool istap;
     private bool isinit;
 
-    public event Func<bool> OnMouseDonwEvent;
+    public event Func<bool> OnMouseDownEvent;
     public event Action<DragMoveObject> OnMouseUpEvent;
     private readonly Vector3 VECTOR_ZERO = new Vector3(0f, 0f, 0f);
 
-    Vector3 initops;
+    Vector3 initpos;
 
     public bool IsColl
     {
@@ -79,14 +79,14 @@ public class DragMoveObject : MonoBehaviour
     {
         // The local position at wake is the reset target for PositionInit, so it must be captured
         // before any drag moves the object.
-        initops = LocalPosition;
+        initpos = LocalPosition;
         isinit = true;
     }
 
     public void PositionInit()
     {
         istap = false;
-        LocalPosition = initops;
+        LocalPosition = initpos;
     }
 
     private void OnMouseDown()
@@ -96,8 +96,8 @@ public class DragMoveObject : MonoBehaviour
         {
             // In PARENT mode a drag starts only if a listener exists and agrees; with no listener
             // the object cannot be dragged.
-            if (OnMouseDonwEvent == null) return;
-            if (!OnMouseDonwEvent()) return;
+            if (OnMouseDownEvent == null) return;
+            if (!OnMouseDownEvent()) return;
         }
         istap = true;
         var view_mousepos = Input.mousePosition;

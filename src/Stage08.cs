@@ -43,7 +43,7 @@ public class Stage08 : BaseGameManager
     /// in Bg.
     /// </summary>
     [System.Serializable]
-    public class lk
+    public class BgUpObjects
     {
         public Ship ship = null;
         public SpriteLock baglock = null;
@@ -57,7 +57,7 @@ public class Stage08 : BaseGameManager
 
     [SerializeField] private Item item = null;
     [SerializeField] private Bg bg = null;
-    [SerializeField] private lk bgup = null;
+    [SerializeField] private BgUpObjects bgup = null;
 
     // UI
     private UIShip uiship;
@@ -521,11 +521,11 @@ public class Stage08 : BaseGameManager
         {
             bgup.baglock.Finish();
             EventLock(true, true);
-            StartCoroutine(IBagLockSucces());
+            StartCoroutine(IBagLockSuccess());
         }
     }
 
-    private IEnumerator IBagLockSucces()
+    private IEnumerator IBagLockSuccess()
     {
         // Waits for the unlock sound to finish before closing the close-up.
         yield return stagebehavior.IAudioLengthWait("lock_open");
