@@ -12,23 +12,23 @@ public class CrewAd : MonoBehaviour {
     public event Action<bool, string> OnLoaded {
         // Handlers are kept in a private delegate and only invoked from the load or error
         // callbacks, so subscribing after the page has loaded never replays the result.
-        add { np += value; }
-        remove { np -= value; }
+        add { onloaded += value; }
+        remove { onloaded -= value; }
     }
     /// <summary> JS読み込みイベント</summary>
     public event Action<string> OnJSEvent {
-        add { nq += value; }
-        remove { nq -= value; }
+        add { onjsevent += value; }
+        remove { onjsevent -= value; }
     }
     /// <summary> 広告表示時</summary>
     public event Action OnShow {
-        add { nr += value; }
-        remove { nr -= value; }
+        add { onshow += value; }
+        remove { onshow -= value; }
     }
     /// <summary> 広告非表示時</summary>
     public event Action OnHide {
-        add { ns += value; }
-        remove { ns -= value; }
+        add { onhide += value; }
+        remove { onhide -= value; }
     }
 
     //--------------------------------------------------
@@ -53,16 +53,16 @@ public class CrewAd : MonoBehaviour {
     //--------------------------------------------------
 
     /// <summary> 広告の読み込み時処理 </summary>
-    private Action<bool, string> np;   //ページ読み込み完了時
+    private Action<bool, string> onloaded;   //ページ読み込み完了時
 
     /// <summary> JSイベント受信機関係 </summary>
-    private Action<string> nq; //JSイベント受信機
+    private Action<string> onjsevent; //JSイベント受信機
 
     /// <summary> 広告の表示時 </summary>
-    private Action nr;
+    private Action onshow;
 
     /// <summary> 広告の非表示時 </summary>
-    private Action ns;
+    private Action onhide;
 
     //--------------------------------------------------
 
@@ -144,8 +144,8 @@ public class CrewAd : MonoBehaviour {
         // early.
         IsShow = true;
 
-        if (nr != null) {
-            nr();
+        if (onshow != null) {
+            onshow();
         }
     }
 
@@ -164,8 +164,8 @@ public class CrewAd : MonoBehaviour {
         }
         IsShow = false;
 
-        if (ns != null) {
-            ns();
+        if (onhide != null) {
+            onhide();
         }
     }
     /// <summary>
@@ -175,15 +175,15 @@ public class CrewAd : MonoBehaviour {
     private void Loaded(bool issuccess, string message) {
         isshowed = issuccess;
 
-        if (np != null) {
-            np(issuccess, message);
+        if (onloaded != null) {
+            onloaded(issuccess, message);
         }
     }
 
     /// <summary> JSイベントの通知 </summary>
     private void JSEvent(string message) {
-        if (nq != null) {
-            nq(message);
+        if (onjsevent != null) {
+            onjsevent(message);
         }
     }
 
