@@ -160,9 +160,6 @@ public class UnityAdsUtility
     private static UnityAdsReceiver UnityAdsOnAdSkipped;
     private static UnityAdsReceiver UnityAdsOnAdFinished;
 
-    private static System.Action<ShowResult> _handleResultAction_r;
-    private static System.Action<ShowResult> _handleResultAction_noRevert;
-
 
     /// <summary>
     /// Ad Show Failed.
@@ -279,7 +276,7 @@ public class UnityAdsUtility
             Advertisement.Show(null,
                 new ShowOptions()
                 {
-                    resultCallback = _handleResultAction_r ?? (_handleResultAction_r = HandleShowResult)
+                    resultCallback = HandleShowResult
                 });
             return true;
         }
@@ -292,7 +289,7 @@ public class UnityAdsUtility
         {
             Advertisement.Show(rewardedid, new ShowOptions()
             {
-                resultCallback = _handleResultAction_noRevert ?? (_handleResultAction_noRevert = HandleShowResult)
+                resultCallback = HandleShowResult
             });
 
             return true;
