@@ -14,7 +14,7 @@ namespace Zucks
         /// 広告バナー検証込の初期化処理
         /// </summary>
         /// <param name="data">初期化処理に必要な広告バナー検証データ</param>
-        public void Init(AdData .ZucksData .BannerData data)
+        public void Init(AdData.ZucksData.BannerData data)
         {
             // Only the Android frame ID comes from data. The banner is always centred
             // horizontally, and its vertical position comes from data.Point.

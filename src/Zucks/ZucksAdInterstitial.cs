@@ -14,7 +14,7 @@ namespace Zucks
         /// インステクラス初期化処理
         /// </summary>
         /// <param name="data">Zucksのインステデータ</param>
-        public void Init(AdData .ZucksData .InsteData data)
+        public void Init(AdData.ZucksData.InsteData data)
         {
             this.frameId.android = data.ID;
 
