@@ -335,13 +335,13 @@ public class AdDataUtility {
                 AdDebug.LogWarning(contens);
             } else {
                 if (request.responseCode == 200) {
-                    string get_date = request.downloadHandler.text;
+                    string get_data = request.downloadHandler.text;
                     //Text-Jsonから広告データの反映
-                    if (!string.IsNullOrEmpty(get_date)) {
+                    if (!string.IsNullOrEmpty(get_data)) {
                         try {
                             // TryParse sets the version to 0 on text that is not an integer, which
                             // never exceeds the stored version.
-                            int.TryParse(get_date, out adcode_version);
+                            int.TryParse(get_data, out adcode_version);
                         } catch (Exception excepetion) {
                             AdDebug.LogException(excepetion);
                         }
@@ -430,11 +430,11 @@ public class AdDataUtility {
                             Debug.LogWarning(contens);
                         } else {
                             if (request.responseCode == 200) {
-                                string get_date = request.downloadHandler.text;
+                                string get_data = request.downloadHandler.text;
                                 //Text-Jsonから広告データの反映
-                                if (!string.IsNullOrEmpty(get_date)) {
+                                if (!string.IsNullOrEmpty(get_data)) {
                                     try {
-                                        JsonUpdate(jsonnames[i], get_date);
+                                        JsonUpdate(jsonnames[i], get_data);
                                     } catch (Exception excepetion) {
                                         AdDebug.LogException(excepetion);
                                     }
