@@ -16,22 +16,22 @@ public class AdDataUtility {
     /// UTF-8 without a byte order mark, so cached files begin directly with the JSON text.
     /// </summary>
     private static readonly Encoding utf8 = new UTF8Encoding(false);
-    private static readonly string JSON_DIRECTRY = Application.streamingAssetsPath + "/json";
-    private static readonly string CACHE_DIRECTRY = Application.temporaryCachePath;
+    private static readonly string JSON_DIRECTORY = Application.streamingAssetsPath + "/json";
+    private static readonly string CACHE_DIRECTORY = Application.temporaryCachePath;
 
     private static int adcode_version = 0;
 
     /// <summary>
     /// Caching and downloading each count as one of two groups, so each fills half of Progress.
     /// </summary>
-    private static int proces_group = 2;
+    private static int process_group = 2;
 
     /// <summary>
     /// With 2 groups each group adds 0.5 in total; with 5 files each file adds 0.1.
     /// </summary>
-    private static float proces_group_rate {
+    private static float process_group_rate {
         get {
-            return 1.0f / proces_group;
+            return 1.0f / process_group;
         }
     }
     /// <summary> Json処理の現在の進捗状態 /// 0=0%-1=100% </summary>
@@ -253,10 +253,10 @@ public class AdDataUtility {
     private static IEnumerator ICacheJsonFile(List<string> jsonnames) {
         // An empty name list makes this divide by zero, giving infinity, but the loop then never
         // runs.
-        float rate = proces_group_rate / jsonnames.Count;
+        float rate = process_group_rate / jsonnames.Count;
         for (int i = 0; i < jsonnames.Count; i++) {
-            string basepath = JSON_DIRECTRY + "/" + jsonnames[i] + ".json";
-            string cachepath = CACHE_DIRECTRY + "/" + jsonnames[i] + ".json";
+            string basepath = JSON_DIRECTORY + "/" + jsonnames[i] + ".json";
+            string cachepath = CACHE_DIRECTORY + "/" + jsonnames[i] + ".json";
             if (!IsCacheFile(jsonnames[i])) {
                 // A missing cache file resets the stored version so the next check downloads every
                 // file again.
@@ -331,8 +331,8 @@ public class AdDataUtility {
             // Any network error, non 200 status or empty body leaves adcode_version unchanged.
             yield return request.Send();
             if (request.isError) {
-                string contens = adcheck_url + "\n" + request.responseCode + " :" + request.error;
-                AdDebug.LogWarning(contens);
+                string contents = adcheck_url + "\n" + request.responseCode + " :" + request.error;
+                AdDebug.LogWarning(contents);
             } else {
                 if (request.responseCode == 200) {
                     string get_data = request.downloadHandler.text;
@@ -342,16 +342,16 @@ public class AdDataUtility {
                             // TryParse sets the version to 0 on text that is not an integer, which
                             // never exceeds the stored version.
                             int.TryParse(get_data, out adcode_version);
-                        } catch (Exception excepetion) {
-                            AdDebug.LogException(excepetion);
+                        } catch (Exception exception) {
+                            AdDebug.LogException(exception);
                         }
                     } else {
-                        string contens = adcheck_url + ": File To Empty!!";
-                        AdDebug.LogError(contens);
+                        string contents = adcheck_url + ": File To Empty!!";
+                        AdDebug.LogError(contents);
                     }
                 } else {
-                    string contens = adcheck_url + "----->" + request.responseCode;
-                    AdDebug.LogError(contens);
+                    string contents = adcheck_url + "----->" + request.responseCode;
+                    AdDebug.LogError(contents);
                 }
             }
         }
@@ -398,7 +398,7 @@ public class AdDataUtility {
     }
 
     private static bool IsCacheFile(string filename) {
-        string cachepath = CACHE_DIRECTRY + "/" + filename + ".json";
+        string cachepath = CACHE_DIRECTORY + "/" + filename + ".json";
         AdDebug.LogFormat("Cache File Path: {0}", cachepath);
         bool isfile = File.Exists(cachepath);
         if (!isfile) {
@@ -413,7 +413,7 @@ public class AdDataUtility {
         AdDebug.Log("Json Update Start");
         // Each successful or failed file adds the same share, so Progress rises by half in total
         // regardless of errors.
-        float rate = proces_group_rate / jsonnames.Count;
+        float rate = process_group_rate / jsonnames.Count;
         for (int i = 0; i < jsonnames.Count; i++) {
             if (!string.IsNullOrEmpty(jsonnames[i])) {
                 string url = "https://game-server.example/" + "whale" + "/json/" + jsonnames[i] + ".json";
@@ -426,8 +426,8 @@ public class AdDataUtility {
                     try {
                         if (request.isError) {
                             PlayerPrefs.SetInt("adcode_version", 0);
-                            string contens = url + "\n" + request.responseCode + " :" + request.error;
-                            Debug.LogWarning(contens);
+                            string contents = url + "\n" + request.responseCode + " :" + request.error;
+                            Debug.LogWarning(contents);
                         } else {
                             if (request.responseCode == 200) {
                                 string get_data = request.downloadHandler.text;
@@ -435,16 +435,16 @@ public class AdDataUtility {
                                 if (!string.IsNullOrEmpty(get_data)) {
                                     try {
                                         JsonUpdate(jsonnames[i], get_data);
-                                    } catch (Exception excepetion) {
-                                        AdDebug.LogException(excepetion);
+                                    } catch (Exception exception) {
+                                        AdDebug.LogException(exception);
                                     }
                                 } else {
-                                    string contens = url + ": Json To Empty!!";
-                                    AdDebug.LogError(contens);
+                                    string contents = url + ": Json To Empty!!";
+                                    AdDebug.LogError(contents);
                                 }
                             } else {
-                                string contens = url + "----->" + request.responseCode;
-                                AdDebug.LogError(contens);
+                                string contents = url + "----->" + request.responseCode;
+                                AdDebug.LogError(contents);
                             }
                         }
                     } catch (Exception e) {
@@ -462,8 +462,8 @@ public class AdDataUtility {
             return;
         }
 
-        string path = JSON_DIRECTRY + "/" + jsonname + ".json";
-        string cachepath = CACHE_DIRECTRY + "/" + jsonname + ".json";
+        string path = JSON_DIRECTORY + "/" + jsonname + ".json";
+        string cachepath = CACHE_DIRECTORY + "/" + jsonname + ".json";
         // Only files that already have a cache are overwritten; a name absent from the cache is
         // not created from the download.
         if (File.Exists(cachepath)) {
@@ -485,7 +485,7 @@ public class AdDataUtility {
     private static T FromJson<T>(string filename) where T : new() {
         T output = default(T);
         try {
-            string cachepath = CACHE_DIRECTRY + "/" + filename + ".json";
+            string cachepath = CACHE_DIRECTORY + "/" + filename + ".json";
             string inputJson = string.Empty;
             if (File.Exists(cachepath)) {
                 inputJson = File.ReadAllText(cachepath , utf8);
