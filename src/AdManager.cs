@@ -714,7 +714,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 
 	void OnDestroy()
 	{
-		// Each network's Destry method is added once per init call, so it may run more than once.
+		// Each network's Destroy method is added once per init call, so it may run more than once.
 		// Every run clears its dictionaries, so repeats do nothing.
 		if (this.OnAdsDestroy != null) this.OnAdsDestroy();
 	}
@@ -736,7 +736,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 		// This subscribes before creation, so banners made before a partial failure are still
 		// destroyed with the manager.
-		this.OnAdsDestroy += NendDestry;
+		this.OnAdsDestroy += NendDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				NendBannerInit(nend_tbs, nenddata.TopBanners, "NendTopBanner");
@@ -898,7 +898,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 		
-	private void NendDestry()
+	private void NendDestroy()
 	{
 		NendBannerDestroy(nend_tbs);
 		NendBannerDestroy(nend_bbs);
@@ -930,7 +930,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (imobiledata == null) {
 			throw new AdExtension.AdInitException("imobile Init Exception");
 		}
-		this.OnAdsDestroy += ImobileDestry;
+		this.OnAdsDestroy += ImobileDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				ImobileBannerInit(imobile_tbs, imobiledata.TopBanners, "ImobieTopBanner");
@@ -1082,7 +1082,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 
-	private void ImobileDestry()
+	private void ImobileDestroy()
 	{
 		ImobileBannersDestroy(imobile_tbs);
 		ImobileBannersDestroy(imobile_bbs);
@@ -1117,7 +1117,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (zucksdata == null) {
 			throw new AdExtension.AdInitException("zucks Init Exception");
 		}
-		this.OnAdsDestroy += ZucksDestry;
+		this.OnAdsDestroy += ZucksDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				ZucksBannerInit(zucks_tbs, zucksdata.TopBanners, "ZucksTopBanner");
@@ -1247,7 +1247,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 
-	private void ZucksDestry()
+	private void ZucksDestroy()
 	{
 		ZucksBannersDestroy(zucks_tbs);
 		ZucksBannersDestroy(zucks_bbs);
@@ -1281,7 +1281,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (webviewdata == null) {
 			throw new AdExtension.AdInitException("webview Init Exception");
 		}
-		this.OnAdsDestroy += WebViewDestry;
+		this.OnAdsDestroy += WebViewDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				WebViewBannerInit(webview_tbs, webviewdata.TopBanners, "WebViewTopBanner");
@@ -1409,7 +1409,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 
-	private void WebViewDestry()
+	private void WebViewDestroy()
 	{
 		WebViewBannersDestroy(webview_tbs);
 		WebViewBannersDestroy(webview_bbs);
