@@ -819,7 +819,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.AdLoaded += NendBannerLoad;
 		banner.AdClicked += NendBannerClicked;
 		banner.AdBacked += NendBannerBacked;
-		banner.AdFailedToReceive += NendBannerFaild;
+		banner.AdFailedToReceive += NendBannerFailed;
 		return banner;
 	}
 
@@ -846,7 +846,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("nend", AdExtension.BannerState.BACKED);
 	}
 
-	private void NendBannerFaild(object sender, EventArgs e)
+	private void NendBannerFailed(object sender, EventArgs e)
 	{
 		string message = AdExtension.AdExtensions.StringBuild("広告の受信に失敗しました。エラーメッセージ: ", e);
 		LogWarning(message);
@@ -983,7 +983,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.OnShow += ImobileBannerBacked;
 		banner.OnClick += ImobileBannerClicked;
 		banner.OnClose += ImobileBannerClose;
-		banner.OnFaild += ImobileBannerFaild;
+		banner.OnFailed += ImobileBannerFailed;
 		return banner;
 	}
 
@@ -1016,7 +1016,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("imobile", AdExtension.BannerState.CLOSE);
 	}
 
-	private void ImobileBannerFaild(string value)
+	private void ImobileBannerFailed(string value)
 	{
 		string message = AdExtension.AdExtensions.StringBuild("Imobile Faild\n", value);
 		LogWarning(message);
@@ -1167,7 +1167,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.transform.localPosition = new Vector3(0f, 0f, 0f);
 		banner.OnLoad += ZucksBannerLoad;
 		banner.OnTap += ZucksBannerClicked;
-		banner.OnFaid += ZucksBannerFaild;
+		banner.OnFailed += ZucksBannerFailed;
 		return banner;
 	}
 
@@ -1186,7 +1186,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("zucks", AdExtension.BannerState.CLICK);
 	}
 
-	private void ZucksBannerFaild(object sender, EventArgs e)
+	private void ZucksBannerFailed(object sender, EventArgs e)
 	{
 		string message = AdExtension.AdExtensions.StringBuild("Zucks Faild\n", e);
 		LogWarning(message);
@@ -1329,7 +1329,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.transform.localPosition = new Vector3(0f, 0f, 0f);
 		banner.OnLoad += WebViewBannerLoad;
 		banner.OnClick += WebViewBannerClicked;
-		banner.OnFaild += WebViewBannerFaild;
+		banner.OnFailed += WebViewBannerFailed;
 		return banner;
 	}
 
@@ -1348,7 +1348,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("webview", AdExtension.BannerState.CLICK);
 	}
 
-	private void WebViewBannerFaild(string message, string calltag)
+	private void WebViewBannerFailed(string message, string calltag)
 	{
 		message = AdExtension.AdExtensions.StringBuild("WebView Faild\n", message);
 		LogWarning(message);

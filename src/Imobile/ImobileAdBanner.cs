@@ -13,7 +13,7 @@ namespace Imobile {
         public event Action<string> OnShow;
         public event Action<string> OnClick;
         public event Action<string> OnClose;
-        public event Action<string> OnFaild;
+        public event Action<string> OnFailed;
 
         private ImobileData.BannerData banner;
 
@@ -57,7 +57,7 @@ namespace Imobile {
         }
 
         public void SpotDidFail(string value) {
-            if (OnFaild != null) OnFaild(value);
+            if (OnFailed != null) OnFailed(value);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace WebViewAd {
         /// <summary> バナーのタップ (message, calltag) </summary>
         public event Action<string, string> OnClick;
         /// <summary> 読み込み失敗 (message, calltag) </summary>
-        public event Action<string, string> OnFaild;
+        public event Action<string, string> OnFailed;
 
         private WebViewObject webview;
         private string calltag;
@@ -67,7 +67,7 @@ namespace WebViewAd {
         }
 
         private void OnErrReceiver(string message) {
-            if (OnFaild != null) OnFaild(message, calltag);
+            if (OnFailed != null) OnFailed(message, calltag);
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace Zucks
 
             this.sizeAdjust=true;
             // Each Init call adds these handlers again. Calling Init twice on one instance
-            // delivers every notification twice to OnLoad, OnTap and OnFaid.
+            // delivers every notification twice to OnLoad, OnTap and OnFailed.
             this.OnReceiveAd+=HandleReceiveAd;
             this.OnTapAd+=HandleTapAd;
             this.OnFailAd+=HandleFailAd;
@@ -63,7 +63,7 @@ namespace Zucks
         /// <summary>
         /// 広告情報ロード失敗
         /// </summary>
-        public event MessageReceiveDelegate OnFaid;
+        public event MessageReceiveDelegate OnFailed;
 
         /// <summary>
         /// 広告バナー返却・タップ・情報ロード失敗メッセージ受渡し処理
@@ -105,7 +105,7 @@ namespace Zucks
         /// <param name="e">送信するイベント情報</param>
         private void HandleFailAd (object sender, EventArgs e)
         {
-            MessageReceive(this.OnFaid,sender,e);
+            MessageReceive(this.OnFailed,sender,e);
         }
 
         /// <summary>

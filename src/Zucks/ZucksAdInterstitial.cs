@@ -47,7 +47,7 @@ namespace Zucks
         /// <summary>
         /// 広告情報ロード失敗
         /// </summary>
-        public event MessageReceiveDelegate OnLoadFaid;
+        public event MessageReceiveDelegate OnLoadFailed;
 
         /// <summary>
         /// 広告返却
@@ -57,7 +57,7 @@ namespace Zucks
         /// <summary>
         /// 広告返却失敗
         /// </summary>
-        public event MessageReceiveDelegate OnShowFaid;
+        public event MessageReceiveDelegate OnShowFailed;
 
         /// <summary>
         /// 広告返却キャンセル
@@ -108,7 +108,7 @@ namespace Zucks
         private void HandleLoadFailAd (object sender, EventArgs e)
         {
             AdDebug.Log("Zucksインステ広告情報ロードエラー");
-            MessageReceive(this.OnLoadFaid,sender,e);
+            MessageReceive(this.OnLoadFailed,sender,e);
         }
         /// <summary>
         /// 広告表示
@@ -128,10 +128,10 @@ namespace Zucks
         private void HandleShowFailAd (object sender, EventArgs e)
         {
             AdDebug.Log("Zucksインステ広告表示エラー");
-            // Load runs before the notification. A new ad is already requested when OnShowFaid
+            // Load runs before the notification. A new ad is already requested when OnShowFailed
             // subscribers run, and stays requested even if one of them throws.
             this.Load();
-            MessageReceive(this.OnShowFaid,sender,e);
+            MessageReceive(this.OnShowFailed,sender,e);
         }
         /// <summary>
         /// 広告表示キャンセル

@@ -325,7 +325,7 @@ namespace Game.Tests
             var zucks = Scene<Zucks.ZucksAdInterstitial>();
             var events = new List<string>();
             zucks.OnShow += (s, e) => events.Add("show");
-            zucks.OnShowFaid += (s, e) => events.Add("show failed");
+            zucks.OnShowFailed += (s, e) => events.Add("show failed");
             zucks.OnClose += (s, e) => events.Add("close");
             zucks.Init(AdDataUtility.ZucksData.Inste);
             zucks.Show();
