@@ -171,12 +171,12 @@ public class ActPackage : MonoBehaviour
         }
         // The panel is 2:3; with imgwidth 240 and scale 1.25 it is 300 x 450 before the DPI ratio.
         float widthpx = imgwidth * aspectrate;
-        float heighpx = imgwidth * 1.5f * aspectrate;
+        float heightpx = imgwidth * 1.5f * aspectrate;
 
         // Ceiling then integer halving; odd sizes lose a pixel, so right and bottom margins can
         // exceed left and top by one.
         int half_width = Mathf.CeilToInt(widthpx * DeviceInfo.WebDpiRatio) / 2;
-        int half_height = Mathf.CeilToInt(heighpx * DeviceInfo.WebDpiRatio) / 2;
+        int half_height = Mathf.CeilToInt(heightpx * DeviceInfo.WebDpiRatio) / 2;
 
         int left_space = Screen.width / 2 - half_width;
         int top_space = Screen.height / 2 - half_height;
