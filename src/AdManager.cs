@@ -714,7 +714,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 
 	void OnDestroy()
 	{
-		// Each network's Destry method is added once per init call, so it may run more than once.
+		// Each network's Destroy method is added once per init call, so it may run more than once.
 		// Every run clears its dictionaries, so repeats do nothing.
 		if (this.OnAdsDestroy != null) this.OnAdsDestroy();
 	}
@@ -736,7 +736,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 		// This subscribes before creation, so banners made before a partial failure are still
 		// destroyed with the manager.
-		this.OnAdsDestroy += NendDestry;
+		this.OnAdsDestroy += NendDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				NendBannerInit(nend_tbs, nenddata.TopBanners, "NendTopBanner");
@@ -819,7 +819,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.AdLoaded += NendBannerLoad;
 		banner.AdClicked += NendBannerClicked;
 		banner.AdBacked += NendBannerBacked;
-		banner.AdFailedToReceive += NendBannerFaild;
+		banner.AdFailedToReceive += NendBannerFailed;
 		return banner;
 	}
 
@@ -846,7 +846,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("nend", AdExtension.BannerState.BACKED);
 	}
 
-	private void NendBannerFaild(object sender, EventArgs e)
+	private void NendBannerFailed(object sender, EventArgs e)
 	{
 		string message = AdExtension.AdExtensions.StringBuild("広告の受信に失敗しました。エラーメッセージ: ", e);
 		LogWarning(message);
@@ -898,7 +898,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 		
-	private void NendDestry()
+	private void NendDestroy()
 	{
 		NendBannerDestroy(nend_tbs);
 		NendBannerDestroy(nend_bbs);
@@ -930,7 +930,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (imobiledata == null) {
 			throw new AdExtension.AdInitException("imobile Init Exception");
 		}
-		this.OnAdsDestroy += ImobileDestry;
+		this.OnAdsDestroy += ImobileDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				ImobileBannerInit(imobile_tbs, imobiledata.TopBanners, "ImobieTopBanner");
@@ -983,7 +983,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.OnShow += ImobileBannerBacked;
 		banner.OnClick += ImobileBannerClicked;
 		banner.OnClose += ImobileBannerClose;
-		banner.OnFaild += ImobileBannerFaild;
+		banner.OnFailed += ImobileBannerFailed;
 		return banner;
 	}
 
@@ -1016,7 +1016,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("imobile", AdExtension.BannerState.CLOSE);
 	}
 
-	private void ImobileBannerFaild(string value)
+	private void ImobileBannerFailed(string value)
 	{
 		string message = AdExtension.AdExtensions.StringBuild("Imobile Faild\n", value);
 		LogWarning(message);
@@ -1082,7 +1082,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 
-	private void ImobileDestry()
+	private void ImobileDestroy()
 	{
 		ImobileBannersDestroy(imobile_tbs);
 		ImobileBannersDestroy(imobile_bbs);
@@ -1117,7 +1117,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (zucksdata == null) {
 			throw new AdExtension.AdInitException("zucks Init Exception");
 		}
-		this.OnAdsDestroy += ZucksDestry;
+		this.OnAdsDestroy += ZucksDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				ZucksBannerInit(zucks_tbs, zucksdata.TopBanners, "ZucksTopBanner");
@@ -1167,7 +1167,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.transform.localPosition = new Vector3(0f, 0f, 0f);
 		banner.OnLoad += ZucksBannerLoad;
 		banner.OnTap += ZucksBannerClicked;
-		banner.OnFaid += ZucksBannerFaild;
+		banner.OnFailed += ZucksBannerFailed;
 		return banner;
 	}
 
@@ -1186,7 +1186,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("zucks", AdExtension.BannerState.CLICK);
 	}
 
-	private void ZucksBannerFaild(object sender, EventArgs e)
+	private void ZucksBannerFailed(object sender, EventArgs e)
 	{
 		string message = AdExtension.AdExtensions.StringBuild("Zucks Faild\n", e);
 		LogWarning(message);
@@ -1247,7 +1247,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 
-	private void ZucksDestry()
+	private void ZucksDestroy()
 	{
 		ZucksBannersDestroy(zucks_tbs);
 		ZucksBannersDestroy(zucks_bbs);
@@ -1281,7 +1281,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (webviewdata == null) {
 			throw new AdExtension.AdInitException("webview Init Exception");
 		}
-		this.OnAdsDestroy += WebViewDestry;
+		this.OnAdsDestroy += WebViewDestroy;
 		try {
 			if (point == AdExtension.AdBannerPoint.TOP) {
 				WebViewBannerInit(webview_tbs, webviewdata.TopBanners, "WebViewTopBanner");
@@ -1329,7 +1329,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		banner.transform.localPosition = new Vector3(0f, 0f, 0f);
 		banner.OnLoad += WebViewBannerLoad;
 		banner.OnClick += WebViewBannerClicked;
-		banner.OnFaild += WebViewBannerFaild;
+		banner.OnFailed += WebViewBannerFailed;
 		return banner;
 	}
 
@@ -1348,7 +1348,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		if (OnBannerEvent != null) OnBannerEvent("webview", AdExtension.BannerState.CLICK);
 	}
 
-	private void WebViewBannerFaild(string message, string calltag)
+	private void WebViewBannerFailed(string message, string calltag)
 	{
 		message = AdExtension.AdExtensions.StringBuild("WebView Faild\n", message);
 		LogWarning(message);
@@ -1409,7 +1409,7 @@ public class AdManager : AdExtension.Singleton<AdManager> {
 		}
 	}
 
-	private void WebViewDestry()
+	private void WebViewDestroy()
 	{
 		WebViewBannersDestroy(webview_tbs);
 		WebViewBannersDestroy(webview_bbs);
