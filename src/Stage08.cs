@@ -339,7 +339,7 @@ public class Stage08 : BaseGameManager
         var ui_camera = GetUIManager.GetUICamera.cachedCamera;
         // The slot is on the UI camera, so it is projected to screen space and back through the
         // background camera to get a world target.
-        var ui_screen = ui_camera.WorldToScreenPoint(GetItem.GetLastBoxTransfom().position);
+        var ui_screen = ui_camera.WorldToScreenPoint(GetItem.GetLastBoxTransform().position);
         var pos_target = GetCameraCon.GetBgCamera.ScreenToWorldPoint(ui_screen);
         // Keeps the part on its own depth so only x and y move.
         pos_target.z = parts.Position.z;

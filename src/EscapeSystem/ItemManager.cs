@@ -129,7 +129,7 @@ namespace EscapeSystem
         /// <summary>
         /// 一番右のアイテム枠（Stage08はここへ部品を飛ばす）
         /// </summary>
-        public Transform GetLastBoxTransfom()
+        public Transform GetLastBoxTransform()
         {
             return itemboxes[itemboxes.Count - 1].CacheTransform;
         }

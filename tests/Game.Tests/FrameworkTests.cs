@@ -200,7 +200,7 @@ namespace Game.Tests
         {
             var stage = Started(new[] { "洞窟" }, new string[0], new string[0]);
             var bar = stage.GetUIManager.ToolBar;
-            var slot = stage.GetItem.GetLastBoxTransfom().GetComponent<ItemBox>();
+            var slot = stage.GetItem.GetLastBoxTransform().GetComponent<ItemBox>();
 
             stage.EventLock(true);
             Assert.True(stage.GetBgObj.IsColl && stage.GetUpScreen.IsColl && !slot.IsColl2D);
