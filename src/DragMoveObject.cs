@@ -151,30 +151,30 @@ public class DragMoveObject : MonoBehaviour
             // the range.
             var size_x = coll.bounds.size.x / 2f;
             var size_y = coll.bounds.size.y / 2f;
-            var af_p = self.position;
+            var clampedpos = self.position;
             var pos = self.position;
 
             if (pos.x + size_x > rage.bounds.max.x)
             {
-                af_p.x = rage.bounds.max.x - size_x;
+                clampedpos.x = rage.bounds.max.x - size_x;
             }
             else if (pos.x - size_x < rage.bounds.min.x)
             {
-                af_p.x = rage.bounds.min.x + size_x;
+                clampedpos.x = rage.bounds.min.x + size_x;
             }
 
             if (pos.y + size_y > rage.bounds.max.y)
             {
-                af_p.y = rage.bounds.max.y - size_y;
+                clampedpos.y = rage.bounds.max.y - size_y;
             }
             else if (pos.y - size_y < rage.bounds.min.y)
             {
-                af_p.y = rage.bounds.min.y + size_y;
+                clampedpos.y = rage.bounds.min.y + size_y;
             }
 
             // World position is written again after clamping, overriding the unclamped cursor
             // position set above.
-            self.position = af_p;
+            self.position = clampedpos;
         }
     }
 }
